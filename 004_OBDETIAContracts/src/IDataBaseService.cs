@@ -1,0 +1,23 @@
+using System.Data;
+using System.Data.OleDb;
+
+namespace OBDETIA.Contracts
+{
+    /// <summary>
+    /// Prepared OleDb queries for the design code and concrete tables.
+    /// </summary>
+    public interface IDataBaseCommandProvider
+    {
+        OleDbCommand getDesignCodeQuery();
+        OleDbCommand getConcreteQuery(EDesignCode designCode);
+    }
+
+    /// <summary>
+    /// readDataTable names the returned DataTable after tableName.
+    /// </summary>
+    public interface IDataBaseConnection : IDataBaseCommandProvider
+    {
+        DataTable readDataTable(string sql, string tableName);
+        DataTable readDataTable(OleDbCommand command, string tableName);
+    }
+}
