@@ -46,7 +46,7 @@ namespace SellaVia.Debug {
       }
       TraceListBox.ResumeLayout(true);
       foreach (ListViewItem item in TraceListBox.Items) {
-        string tmp = item.SubItems[1].Text;
+        string tmp = item.SubItems[0].Text;
         if ((string.Compare(tmp, "Critical", false) == 0) | (string.Compare(tmp, "Error", false) == 0)) {
           item.UseItemStyleForSubItems = true;
           item.ForeColor = System.Drawing.Color.Red;

@@ -9,7 +9,9 @@ namespace SellaVia.Z88
 	/// <summary>
 	/// Type of Shape in this case Rectangle
 	/// </summary>
+#if DUPLICATE_SHAPECAT // built from IZ88Calculation.cs
 	public enum ShapeCat { Rectangle }
+#endif
 	#endregion	
 
 	

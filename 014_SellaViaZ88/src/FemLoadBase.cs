@@ -6,7 +6,9 @@ namespace SellaVia.Z88
     /// <summary>
     /// Type of Load definitions
     /// </summary>
+#if DUPLICATE_ELOADCAT // built from FemLoadEnums.cs
     public enum ELoadCat { Permanent, Temporary }
+#endif
     #endregion
 
     /// <summary>

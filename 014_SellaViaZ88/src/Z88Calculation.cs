@@ -13,7 +13,6 @@ using System.Globalization;
 
 using GeoLib;
 
-using SellaVia.Foundation;
 
 #endregion
 
@@ -50,10 +49,10 @@ namespace SellaVia.Z88
         {
             // z88Path is the Z88 folder beside this assembly. It holds the executables and the
             // template files. Paths are built by string concatenation, so both folders must end
-            // with a backslash.
+            // with a directory separator.
             z88Path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
-            z88Path += "\\Z88\\";
+            z88Path = Path.Combine(z88Path, "Z88") + Path.DirectorySeparatorChar;
             // Until ProjectPath is set, input and output files are written into the template
             // folder.
             this.projectPath = z88Path;
@@ -398,7 +397,7 @@ namespace SellaVia.Z88
                     string strPath = this.projectPath + LCPath;
                     if(!Directory.Exists(strPath))
                         Directory.CreateDirectory(strPath);
-                    strPath += "\\";
+                    strPath += Path.DirectorySeparatorChar;
                     string z88O0 = this.projectPath + "z88O0.txt";
                     string z88O1 = this.projectPath + "z88O1.txt";
                     string z88O2 = this.projectPath + "z88O2.txt";
@@ -3781,11 +3780,11 @@ namespace SellaVia.Z88
             {
                 LCPath = string.Format("lc{0}", loadcombinationNr);
                 string path = projectPath + LCPath;
-                path += "\\";
-                // Windows file names ignore case, so "z88o4.txt" finds the saved "z88O4.txt".
-                string filename = path + "z88o4.txt";
+                path += Path.DirectorySeparatorChar;
+                // The names are those Calculate saved, so they also match where file names keep case.
+                string filename = path + "z88O4.txt";
                 if (analyseTypeOfLC[loadcombinationNr - 1] == EAnalysisType.Thermal)
-                    filename = path + "z88to6.txt";
+                    filename = path + "z88TO6.txt";
                 if (!File.Exists(filename))
                 {
                     string error = string.Format("Unexpected Exception in GetReactionForcesZ88: {0} does not exist", filename);
@@ -3856,7 +3855,7 @@ namespace SellaVia.Z88
 
                 if (analyseTypeOfLC[loadcombinationNr - 1] == EAnalysisType.Thermal)
                 {
-                    string filethmname = path + "z88to3.txt";
+                    string filethmname = path + "z88TO3.txt";
                     if (!File.Exists(filethmname))
                     {
                         string error = string.Format("Unexpected Exception in GetReactionForcesZ88: {0} does not exist", filethmname);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using GeoLib;
-using GeoPolygons;
 
 namespace SellaVia.Z88
 {
