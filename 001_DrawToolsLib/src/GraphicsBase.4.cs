@@ -35,7 +35,8 @@ namespace DrawToolsLib
             List<String> QC2 = new List<String>();
             List<String> QC3 = new List<String>();
             // get loads on connectors
-            Parent.getDowelFixingLoadFromPositionStr(QC1, QC2, QC3);
+            // x, annotation, height: the canvas fills x, height, annotation (as in .6 and .7).
+            Parent.getDowelFixingLoadFromPositionStr(QC1, QC3, QC2);
 
             //get Extraloads
             Parent.getExtraloadsFromPositionStr(Q1, Q2, Q3, Q4, Q5, Q6);

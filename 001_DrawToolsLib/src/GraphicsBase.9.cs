@@ -9,7 +9,6 @@ using System.Security.Cryptography;
 using System.Security.Policy;
 using System.Globalization;
 using System.Windows.Ink;
-using GeoPolygons;
 using System.IO;
 using System.Windows.Media.Media3D;
 

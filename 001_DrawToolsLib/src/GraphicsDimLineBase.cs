@@ -512,7 +512,7 @@ namespace DrawToolsLib
 		/// </summary>
 		public override Rect GetBoundingRectangle()
 		{
-			return new Rect(lineStart.X, lineStart.Y, lineEnd.X - lineStart.X, lineEnd.Y - lineStart.Y);
+			return new Rect(lineStart, lineEnd);
 		}
 
 		/// <summary>
