@@ -43,6 +43,8 @@ namespace OBDETIA.Contracts
         OBDETIA_S,
         [Description("OBDETIA-ST/5")]
         OBDETIA_ST,
+        [Description("Chemical anchor")]
+        Chemisch,
         Max
     }
 
@@ -63,6 +65,10 @@ namespace OBDETIA.Contracts
         HBVMZ,
         [Description("None")]
         None,
+        [Description("Concrete")]
+        Concrete,
+        [Description("Szilla")]
+        Szilla,
 
         Max
     }
@@ -79,7 +85,11 @@ namespace OBDETIA.Contracts
         [Description("ICC")]
         ICC = 3,
         [Description("ETACN")]
-        ETACN = 4
+        ETACN = 4,
+        [Description("NDS")]
+        NDS = 5,
+        [Description("ADC")]
+        ADC = 6
     }
 
     /// <summary>
@@ -89,7 +99,9 @@ namespace OBDETIA.Contracts
     {
         Permanent = 0,
         Variable = 1,
-        Additional = 2
+        Additional = 2,
+        DefaultLoad = 3,
+        L1 = 4
     }
 
     public enum ELoadType
@@ -97,7 +109,11 @@ namespace OBDETIA.Contracts
         [Description("Characteristic")]
         characteristic,
         [Description("Design")]
-        design
+        design,
+        [Description("Wind")]
+        Wind,
+        [Description("Static load")]
+        StaticLoad
     }
 
     public enum EBaseSide
@@ -117,7 +133,21 @@ namespace OBDETIA.Contracts
         [Description("Top right")]
         TopRight,
         [Description("Bottom right")]
-        BottomRight
+        BottomRight,
+        [Description("Left")]
+        Left,
+        [Description("Right")]
+        Right,
+        [Description("Bottom centre")]
+        가운데아래,
+        [Description("Origin")]
+        Zero,
+        [Description("Centre")]
+        Center,
+        [Description("Global point")]
+        GlobalPoint,
+        [Description("Pier top")]
+        PIER_TOP
     }
 
     /// <summary>
@@ -153,6 +183,10 @@ namespace OBDETIA.Contracts
         SC,
         [Description("DS")]
         DS13_SL30,
+        [Description("DS")]
+        DS30,
+        [Description("DS")]
+        DS35,
 
         Max
     }
@@ -165,6 +199,10 @@ namespace OBDETIA.Contracts
         SpacerBolt,
         [Description("Anchor fixing")]
         Dowelfixing,
+        [Description("Without bracket")]
+        Halterfrei,
+        [Description("Standard element")]
+        StandartElement,
 
         Max
     }

@@ -20,4 +20,11 @@ namespace OBDETIA.Contracts
         DataTable readDataTable(string sql, string tableName);
         DataTable readDataTable(OleDbCommand command, string tableName);
     }
+
+    /// <summary>
+    /// The database service: a service that is also the connection to the program's database.
+    /// </summary>
+    public interface IDataBaseService : IService, IDataBaseConnection
+    {
+    }
 }

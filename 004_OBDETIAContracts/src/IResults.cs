@@ -29,6 +29,8 @@ namespace OBDETIA.Contracts
 
         void RemoveMsg(EValidationMessageType type, EValidationMessageID id, string messageString);
 
+        void RemoveMsg(EValidationMessageType type, EValidationMessageID id);
+
         IList<ILoadCombination> OBDETIALoadCombiList { get; set; }
 
         IList<ILoadCombination> SpacerBoltLoadCombiList { get; set; }

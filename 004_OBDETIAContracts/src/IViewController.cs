@@ -6,7 +6,7 @@ namespace OBDETIA.Contracts
     /// <summary>
     /// Extends the framework view controller with drawing-canvas access and position handling.
     /// </summary>
-    public interface IViewController : SellaVia.Common.IViewController
+    public interface IViewController : SellaVia.Common.IViewController, IService
     {
         void Clear();
 

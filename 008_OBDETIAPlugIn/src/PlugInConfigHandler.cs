@@ -55,10 +55,8 @@ namespace OBDETIA.PlugIn
                 autoInstance = XML.GetAttributes<Boolean>(refNode, "AutoInstance", false);
                 
 
-                assmblyFileName = assmblyFileName.Trim();
-                // Gives the file name a leading backslash so it can be appended to the directory.
-                if (assmblyFileName.IndexOf('\\') != 0)
-                    assmblyFileName = "\\" + assmblyFileName;
+                // A leading separator is dropped, so the name is combined with the directory.
+                assmblyFileName = assmblyFileName.Trim().TrimStart('\\', '/');
 
                 // Relative Path
                 Uri exePath = new Uri(typeof(PlugInConfigHandler).Assembly.CodeBase);
@@ -66,10 +64,7 @@ namespace OBDETIA.PlugIn
                 string dllFilePath = exePath.LocalPath;
 
                 FileInfo fileinf = new FileInfo(dllFilePath);
-                dllFilePath = fileinf.DirectoryName;
-                if (dllFilePath[dllFilePath.Length - 1].ToString() != "\\")
-                    dllFilePath += "\\";
-                dllFilePath += assmblyFileName;
+                dllFilePath = Path.Combine(fileinf.DirectoryName, assmblyFileName);
 
                 // A missing file drops the entry without any trace.
                 if (!File.Exists(dllFilePath))

@@ -24,7 +24,7 @@ namespace OBDETIA.Project
         private EAnchorType m_fpatype;
         private IMeasurementProperty<Linear> m_x = null;
         private IMeasurementProperty<Linear> m_y = null;
-        private EBasePt m_refPt = EBasePt.left;
+        private EBasePt m_refPt = EBasePt.Left;
         private IMeasurementProperty<Pointload> m_loadgroup;
         private IMeasurementProperty<Pointload> m_fvrd;
         private bool m_bSpecialLength;
@@ -63,10 +63,10 @@ namespace OBDETIA.Project
         /// </summary>
         public FPAnchor()
         {
-            OBDETIA_type = EAnchorType.OBDETIA3;
+            OBDETIA_type = EAnchorType.OBDETIA_3;
             x = new MeasurementProperty<Linear>("x");
             y = new MeasurementProperty<Linear>("y");
-            refPt = EBasePt.right;
+            refPt = EBasePt.Right;
             LoadGroup = new MeasurementProperty<Pointload>("loadgroup");
             Fvrd = new MeasurementProperty<Pointload>("fvrd");
             IsSpecialLength = false;
@@ -229,77 +229,77 @@ namespace OBDETIA.Project
             {
                 switch (m_fpatype)
                 {
-                    case EAnchorType.OBDETIA3:
+                    case EAnchorType.OBDETIA_3:
                         return "OBDETIA-3";
-                    case EAnchorType.OBDETIA5:
+                    case EAnchorType.OBDETIA_5:
                         return "OBDETIA-5";
-                    case EAnchorType.OBDETIA5A:
+                    case EAnchorType.OBDETIA_5A:
                         return "OBDETIA-5A";
-                    case EAnchorType.OBDETIA5Z:
+                    case EAnchorType.OBDETIA_5Z:
                         return "OBDETIA-5Z";
-                    case EAnchorType.OBDETIA5AZ:
+                    case EAnchorType.OBDETIA_5AZ:
                         return "OBDETIA-5AZ";
-                    case EAnchorType.OBDETIA5S:
+                    case EAnchorType.OBDETIA_5S:
                         return "OBDETIA-5S";
-                    case EAnchorType.FPAS:
+                    case EAnchorType.OBDETIA_S:
                         return "OBDETIA-S";
-                    case EAnchorType.FPAST:
+                    case EAnchorType.OBDETIA_ST:
                         return "OBDETIA-ST";
-                    case EAnchorType.OBDETIA3SL:
+                    case EAnchorType.OBDETIA_3_SL30:
                         return "OBDETIA-3-SL30";
-                    case EAnchorType.OBDETIA5SL:
+                    case EAnchorType.OBDETIA_5_SL30:
                         return "OBDETIA-5-SL30";
-                    case EAnchorType.OBDETIA5ASL:
+                    case EAnchorType.OBDETIA_5A_SL30:
                         return "OBDETIA-5A-SL30";
-                    case EAnchorType.OBDETIA5ZSL:
+                    case EAnchorType.OBDETIA_5Z_SL30:
                         return "OBDETIA-5Z-SL30";
-                    case EAnchorType.OBDETIA5AZSL:
+                    case EAnchorType.OBDETIA_5AZ_SL30:
                         return "OBDETIA-5AZ-SL30";
-                    case EAnchorType.OBDETIA5SSL:
+                    case EAnchorType.OBDETIA_5S_SL30:
                         return "OBDETIA-5S-SL30";
                     default:
                         return "";
                 }
             }
             // Parses a display name back into the enum. Any string not listed, including "", sets
-            // EAnchorType.none and still raises OBDETIA_type changed.
+            // EAnchorType.None and still raises OBDETIA_type changed.
             set
             {
                 if (value != this.ObdetiaStr)
                 {
                     var old = this.OBDETIA_type;
-                    EAnchorType @new = EAnchorType.none;
+                    EAnchorType @new = EAnchorType.None;
 
                     // The comparison is exact and case-sensitive, so "obdetia-5" falls through to
                     // none.
                     if (value == "OBDETIA-3")
-                        @new = EAnchorType.OBDETIA3;
+                        @new = EAnchorType.OBDETIA_3;
                     else if (value == "OBDETIA-5")
-                        @new = EAnchorType.OBDETIA5;
+                        @new = EAnchorType.OBDETIA_5;
                     else if (value == "OBDETIA-5A")
-                        @new = EAnchorType.OBDETIA5A;
+                        @new = EAnchorType.OBDETIA_5A;
                     else if (value == "OBDETIA-5AZ")
-                        @new = EAnchorType.OBDETIA5AZ;
+                        @new = EAnchorType.OBDETIA_5AZ;
                     else if (value == "OBDETIA-5Z")
-                        @new = EAnchorType.OBDETIA5Z;
+                        @new = EAnchorType.OBDETIA_5Z;
                     else if (value == "OBDETIA-5S")
-                        @new = EAnchorType.OBDETIA5S;
+                        @new = EAnchorType.OBDETIA_5S;
                     else if (value == "OBDETIA-S")
-                        @new = EAnchorType.FPAS;
+                        @new = EAnchorType.OBDETIA_S;
                     else if (value == "OBDETIA-ST")
-                        @new = EAnchorType.FPAST;
+                        @new = EAnchorType.OBDETIA_ST;
                     else if (value == "OBDETIA-3-SL30")
-                        @new = EAnchorType.OBDETIA3SL;
+                        @new = EAnchorType.OBDETIA_3_SL30;
                     else if (value == "OBDETIA-5-SL30")
-                        @new = EAnchorType.OBDETIA5SL;
+                        @new = EAnchorType.OBDETIA_5_SL30;
                     else if (value == "OBDETIA-5A-SL30")
-                        @new = EAnchorType.OBDETIA5ASL;
+                        @new = EAnchorType.OBDETIA_5A_SL30;
                     else if (value == "OBDETIA-5AZ-SL30")
-                        @new = EAnchorType.OBDETIA5AZSL;
+                        @new = EAnchorType.OBDETIA_5AZ_SL30;
                     else if (value == "OBDETIA-5Z-SL30")
-                        @new = EAnchorType.OBDETIA5ZSL;
+                        @new = EAnchorType.OBDETIA_5Z_SL30;
                     else if (value == "OBDETIA-5S-SL30")
-                        @new = EAnchorType.OBDETIA5SSL;
+                        @new = EAnchorType.OBDETIA_5S_SL30;
 
                     this.m_fpatype = @new;
                     this.firePropertyChanged<EAnchorType>("OBDETIA_type", old, @new);
@@ -683,27 +683,27 @@ namespace OBDETIA.Project
         {
             // The SL30 and S variants match none of these branches, so M stays equal to orderNo.
             M_orderNoL = orderNo;
-            if (OBDETIA_type == EAnchorType.OBDETIA3)
+            if (OBDETIA_type == EAnchorType.OBDETIA_3)
                 M_orderNoL = M_orderNoL.Replace(".080.", ".220.");
-            else if (OBDETIA_type == EAnchorType.OBDETIA5)
+            else if (OBDETIA_type == EAnchorType.OBDETIA_5)
                 M_orderNoL = M_orderNoL.Replace(".030.", ".170.");
-            else if (OBDETIA_type == EAnchorType.OBDETIA5Z)
+            else if (OBDETIA_type == EAnchorType.OBDETIA_5Z)
                 M_orderNoL = M_orderNoL.Replace(".060.", ".200.");
-            else if (OBDETIA_type == EAnchorType.OBDETIA5A)
+            else if (OBDETIA_type == EAnchorType.OBDETIA_5A)
                 M_orderNoL = M_orderNoL.Replace(".040.", ".180.");
-            else if (OBDETIA_type == EAnchorType.OBDETIA5AZ)
+            else if (OBDETIA_type == EAnchorType.OBDETIA_5AZ)
                 M_orderNoL = M_orderNoL.Replace(".070.", ".210.");
 
             E_orderNoL = orderNo;
-            if (OBDETIA_type == EAnchorType.OBDETIA3)
+            if (OBDETIA_type == EAnchorType.OBDETIA_3)
                 E_orderNoL = E_orderNoL.Replace(".080.", ".250.");
-            else if (OBDETIA_type == EAnchorType.OBDETIA5)
+            else if (OBDETIA_type == EAnchorType.OBDETIA_5)
                 E_orderNoL = E_orderNoL.Replace(".030.", ".250.");
-            else if (OBDETIA_type == EAnchorType.OBDETIA5Z)
+            else if (OBDETIA_type == EAnchorType.OBDETIA_5Z)
                 E_orderNoL = E_orderNoL.Replace(".060.", ".250.");
-            else if (OBDETIA_type == EAnchorType.OBDETIA5A)
+            else if (OBDETIA_type == EAnchorType.OBDETIA_5A)
                 E_orderNoL = E_orderNoL.Replace(".040.", ".250.");
-            else if (OBDETIA_type == EAnchorType.OBDETIA5AZ)
+            else if (OBDETIA_type == EAnchorType.OBDETIA_5AZ)
                 E_orderNoL = E_orderNoL.Replace(".070.", ".250.");
             // Keeps the 9-character prefix "dddd.ddd." and drops any suffix before the load code
             // is appended.
@@ -729,7 +729,7 @@ namespace OBDETIA.Project
 
             // Built from E after the suffix is added, so R carries the same load code, with .250.
             // replaced by .110.
-            if (OBDETIA_type == EAnchorType.OBDETIA3)
+            if (OBDETIA_type == EAnchorType.OBDETIA_3)
             {
                 R_orderNoL = E_orderNoL;
                 R_orderNoL = R_orderNoL.Replace(".250.", ".110.");
@@ -842,7 +842,7 @@ namespace OBDETIA.Project
             get
             {
                 bool bSigma = false;
-                if ((OBDETIA_type == EAnchorType.OBDETIA3SL) || (OBDETIA_type == EAnchorType.OBDETIA5SL) || (OBDETIA_type == EAnchorType.OBDETIA5ZSL) || (OBDETIA_type == EAnchorType.OBDETIA5SSL) || (OBDETIA_type == EAnchorType.OBDETIA5ASL) || (OBDETIA_type == EAnchorType.OBDETIA5AZSL))
+                if ((OBDETIA_type == EAnchorType.OBDETIA_3_SL30) || (OBDETIA_type == EAnchorType.OBDETIA_5_SL30) || (OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30) || (OBDETIA_type == EAnchorType.OBDETIA_5S_SL30) || (OBDETIA_type == EAnchorType.OBDETIA_5A_SL30) || (OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30))
                     bSigma = true;
                 return bSigma;
             }
@@ -945,10 +945,10 @@ namespace OBDETIA.Project
             if (xmlNode.Name != "FPAnchor") return;
             // Fields are written directly, so no PropertyChanged fires while a node is loaded.
             // Each missing child falls back to the default given in the call.
-            m_fpatype = SellaVia.XML.ParseEnum<EAnchorType>(xmlNode.SelectSingleNode("FPAtype"), "value", EAnchorType.none);
+            m_fpatype = SellaVia.XML.ParseEnum<EAnchorType>(xmlNode.SelectSingleNode("FPAtype"), "value", EAnchorType.None);
             m_x[Linear.cm] = SellaVia.XML.GetAttributes<double>(xmlNode.SelectSingleNode("x"), "value", 0);
             m_y[Linear.cm] = SellaVia.XML.GetAttributes<double>(xmlNode.SelectSingleNode("y"), "value", 0);
-            m_refPt = SellaVia.XML.ParseEnum<EBasePt>(xmlNode.SelectSingleNode("refPt"), "value", EBasePt.left);
+            m_refPt = SellaVia.XML.ParseEnum<EBasePt>(xmlNode.SelectSingleNode("refPt"), "value", EBasePt.Left);
             m_loadgroup[Pointload.N] = SellaVia.XML.GetAttributes<double>(xmlNode.SelectSingleNode("loadgroup"), "value", 0);
             m_fvrd[Pointload.N] = SellaVia.XML.GetAttributes<double>(xmlNode.SelectSingleNode("fvrd"), "value", 0);
             m_bSpecialLength = SellaVia.XML.GetAttributes<bool>(xmlNode.SelectSingleNode("IsSpecialLength"), "value", false);
@@ -1023,15 +1023,15 @@ namespace OBDETIA.Project
 
             // Sets the 9-character prefix that getComponetOrderNo expects. The S and ST types get
             // "", and getComponetOrderNo would then throw on Substring.
-            if (anker.OBDETIA_type == EAnchorType.OBDETIA3 || anker.OBDETIA_type == EAnchorType.OBDETIA3SL)
+            if (anker.OBDETIA_type == EAnchorType.OBDETIA_3 || anker.OBDETIA_type == EAnchorType.OBDETIA_3_SL30)
                 anker.orderNo = "0240.080.";
-            else if (anker.OBDETIA_type == EAnchorType.OBDETIA5 || anker.OBDETIA_type == EAnchorType.OBDETIA5SL)
+            else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30)
                 anker.orderNo = "0240.030.";
-            else if (anker.OBDETIA_type == EAnchorType.OBDETIA5Z || anker.OBDETIA_type == EAnchorType.OBDETIA5ZSL)
+            else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
                 anker.orderNo = "0240.060.";
-            else if (anker.OBDETIA_type == EAnchorType.OBDETIA5A || anker.OBDETIA_type == EAnchorType.OBDETIA5ASL)
+            else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5A || anker.OBDETIA_type == EAnchorType.OBDETIA_5A_SL30)
                 anker.orderNo = "0240.040.";
-            else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA5AZSL)
+            else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30)
                 anker.orderNo = "0240.070.";
             else
                 anker.orderNo = "";
@@ -1050,7 +1050,7 @@ namespace OBDETIA.Project
             // Same test as IsTypeSL30. SL30 types always take the first class branch, whatever the
             // load.
             bool bSigma = false;
-            if ((OBDETIA_type == EAnchorType.OBDETIA3SL) || (OBDETIA_type == EAnchorType.OBDETIA5SL) || (OBDETIA_type == EAnchorType.OBDETIA5ZSL) || (OBDETIA_type == EAnchorType.OBDETIA5SSL) || (OBDETIA_type == EAnchorType.OBDETIA5ASL) || (OBDETIA_type == EAnchorType.OBDETIA5AZSL))
+            if ((OBDETIA_type == EAnchorType.OBDETIA_3_SL30) || (OBDETIA_type == EAnchorType.OBDETIA_5_SL30) || (OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30) || (OBDETIA_type == EAnchorType.OBDETIA_5S_SL30) || (OBDETIA_type == EAnchorType.OBDETIA_5A_SL30) || (OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30))
                 bSigma = true;
 
             if ((dgr <= LS5) || (bSigma))
@@ -1078,23 +1078,23 @@ namespace OBDETIA.Project
                     anker.crmin[Linear.mm] = 150; // dcrmin5 = 150
                 }
 
-                if (anker.OBDETIA_type == EAnchorType.OBDETIA5 || anker.OBDETIA_type == EAnchorType.OBDETIA5SL)
+                if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30)
                 {
                     anker.Thread = "13";
                     dLoadT = 14.75;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5Z || anker.OBDETIA_type == EAnchorType.OBDETIA5ZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
                 {
                     anker.Thread = "8.5";
                     anker.sz[Linear.mm] = 120;
                     dLoadT = 14.75;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5A || anker.OBDETIA_type == EAnchorType.OBDETIA5ASL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5A || anker.OBDETIA_type == EAnchorType.OBDETIA_5A_SL30)
                 {
                     anker.Thread = "11";
                     anker.ar[Linear.mm] = 110;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA5AZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30)
                 {
                     anker.Thread = "8.5";
                     // 5AZ derives sz from the current ar and the load class just set, so LoadGroup
@@ -1114,23 +1114,23 @@ namespace OBDETIA.Project
                 anker.ebug = "ø6 x 250 mm";
                 anker.rbug = "ø6 x 200 mm";
 
-                if (anker.OBDETIA_type == EAnchorType.OBDETIA5 || anker.OBDETIA_type == EAnchorType.OBDETIA5SL)
+                if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30)
                 {
                     anker.Thread = "17";
                     dLoadT = 15.75;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5Z || anker.OBDETIA_type == EAnchorType.OBDETIA5ZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
                 {
                     anker.Thread = "10.5";
                     anker.sz[Linear.mm] = 135;
                     dLoadT = 15.75;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5A || anker.OBDETIA_type == EAnchorType.OBDETIA5ASL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5A || anker.OBDETIA_type == EAnchorType.OBDETIA_5A_SL30)
                 {
                     anker.Thread = "13";
                     anker.ar[Linear.mm] = 135;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA5AZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30)
                 {
                     anker.Thread = "10.5";
                     CalculateSzOf5AZ();
@@ -1148,23 +1148,23 @@ namespace OBDETIA.Project
                 anker.ebug = "ø8 x 250 mm";
                 anker.rbug = "ø8 x 200 mm";
 
-                if (anker.OBDETIA_type == EAnchorType.OBDETIA5 || anker.OBDETIA_type == EAnchorType.OBDETIA5SL)
+                if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30)
                 {
                     anker.Thread = "21";
                     dLoadT = 19.25;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5Z || anker.OBDETIA_type == EAnchorType.OBDETIA5ZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
                 {
                     anker.Thread = "12.5";
                     anker.sz[Linear.mm] = 160;
                     dLoadT = 19.25;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5A || anker.OBDETIA_type == EAnchorType.OBDETIA5ASL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5A || anker.OBDETIA_type == EAnchorType.OBDETIA_5A_SL30)
                 {
                     anker.Thread = "17";
                     anker.ar[Linear.mm] = 155;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA5AZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30)
                 {
                     anker.Thread = "12.5";
                     CalculateSzOf5AZ();
@@ -1182,23 +1182,23 @@ namespace OBDETIA.Project
                 anker.ebug = "ø8 x 350 mm";
                 anker.rbug = "ø8 x 250 mm";
 
-                if (anker.OBDETIA_type == EAnchorType.OBDETIA5 || anker.OBDETIA_type == EAnchorType.OBDETIA5SL)
+                if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30)
                 {
                     anker.Thread = "21";
                     dLoadT = 21.5;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5Z || anker.OBDETIA_type == EAnchorType.OBDETIA5ZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
                 {
                     anker.Thread = "12.5";
                     anker.sz[Linear.mm] = 160;
                     dLoadT = 21.5;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5A || anker.OBDETIA_type == EAnchorType.OBDETIA5ASL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5A || anker.OBDETIA_type == EAnchorType.OBDETIA_5A_SL30)
                 {
                     anker.Thread = "21";
                     anker.ar[Linear.mm] = 210;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA5AZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30)
                 {
                     anker.Thread = "12.5";
                     CalculateSzOf5AZ();
@@ -1216,23 +1216,23 @@ namespace OBDETIA.Project
                 anker.ebug = "ø8 x 400 mm";
                 anker.rbug = "ø10 x 250 mm";
 
-                if (anker.OBDETIA_type == EAnchorType.OBDETIA5 || anker.OBDETIA_type == EAnchorType.OBDETIA5SL)
+                if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30)
                 {
                     anker.Thread = "21";
                     dLoadT = 23.5;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5Z || anker.OBDETIA_type == EAnchorType.OBDETIA5ZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
                 {
                     anker.Thread = "16.5";
                     anker.sz[Linear.mm] = 170;
                     dLoadT = 23.5;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5A || anker.OBDETIA_type == EAnchorType.OBDETIA5ASL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5A || anker.OBDETIA_type == EAnchorType.OBDETIA_5A_SL30)
                 {
                     anker.Thread = "21";
                     anker.ar[Linear.mm] = 210;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA5AZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30)
                 {
                     anker.Thread = "16.5";
                     CalculateSzOf5AZ();
@@ -1250,23 +1250,23 @@ namespace OBDETIA.Project
                 anker.ebug = "ø10 x 500, 25 mm abgekröpft";
                 anker.rbug = "ø12 x 300 mm";
 
-                if (anker.OBDETIA_type == EAnchorType.OBDETIA5 || anker.OBDETIA_type == EAnchorType.OBDETIA5SL)
+                if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30)
                 {
                     anker.Thread = "25";
                     dLoadT = 27.75;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5Z || anker.OBDETIA_type == EAnchorType.OBDETIA5ZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
                 {
                     anker.Thread = "22.5";
                     anker.sz[Linear.mm] = 190;
                     dLoadT = 27.75;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5A || anker.OBDETIA_type == EAnchorType.OBDETIA5ASL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5A || anker.OBDETIA_type == EAnchorType.OBDETIA_5A_SL30)
                 {
                     anker.Thread = "25";
                     anker.ar[Linear.mm] = 260;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA5AZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30)
                 {
                     anker.Thread = "22.5";
                     CalculateSzOf5AZ();
@@ -1284,24 +1284,24 @@ namespace OBDETIA.Project
                 anker.ebug = "ø12 x 500 mm, 42 mm abgekröpft";
                 anker.rbug = "ø16 x 350 mm";
 
-                if (anker.OBDETIA_type == EAnchorType.OBDETIA5 || anker.OBDETIA_type == EAnchorType.OBDETIA5SL)
+                if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30)
                 {
                     anker.Thread = "28";
                     dLoadT = 34.0;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5Z || anker.OBDETIA_type == EAnchorType.OBDETIA5ZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
                 {
                     anker.Thread = "25";
                     anker.sz[Linear.mm] = 250;
                     dLoadT = 34.0;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5A || anker.OBDETIA_type == EAnchorType.OBDETIA5ASL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5A || anker.OBDETIA_type == EAnchorType.OBDETIA_5A_SL30)
                 {
                     // -999 marks ar as unbounded. CalculateSzOf5AZ reads a negative ar the same
                     // way.
                     anker.ar[Linear.mm] = -999;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA5AZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30)
                 {
                     CalculateSzOf5AZ();
                 }
@@ -1318,22 +1318,22 @@ namespace OBDETIA.Project
                 anker.ebug = "ø12 x 600 mm, 52 mm abgekröpft";
                 anker.rbug = "ø16 x 400 mm";
 
-                if (anker.OBDETIA_type == EAnchorType.OBDETIA5 || anker.OBDETIA_type == EAnchorType.OBDETIA5SL)
+                if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30)
                 {
                     anker.Thread = "31";
                     dLoadT = 35.25;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5Z || anker.OBDETIA_type == EAnchorType.OBDETIA5ZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
                 {
                     anker.Thread = "25";
                     anker.sz[Linear.mm] = 315;
                     dLoadT = 35.25;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5A || anker.OBDETIA_type == EAnchorType.OBDETIA5ASL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5A || anker.OBDETIA_type == EAnchorType.OBDETIA_5A_SL30)
                 {
                     anker.ar[Linear.mm] = -999;
                 }
-                else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA5AZSL)
+                else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30)
                 {
                     CalculateSzOf5AZ();
                 }
@@ -1343,7 +1343,7 @@ namespace OBDETIA.Project
             // without a dLoadT it stays 0.
             double dHvx = dLoadT;
 
-            if (anker.OBDETIA_type == EAnchorType.OBDETIA5 || anker.OBDETIA_type == EAnchorType.OBDETIA5SL || anker.OBDETIA_type == EAnchorType.OBDETIA5Z || anker.OBDETIA_type == EAnchorType.OBDETIA5ZSL)
+            if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
             {
                 // Substring(4) drops the "OBDETIA-" prefix after "-SL30" is removed, so "OBDETIA-5Z-SL30"
                 // queries TYP "5Z". The class is written with F1 in the invariant culture, giving
@@ -1366,8 +1366,8 @@ namespace OBDETIA.Project
             double dHx = anker.hx[Linear.mm];
             double dBr_abg = 0.0;
             double dP_abg = 0.0;
-            if ((anker.OBDETIA_type == EAnchorType.OBDETIA3) ||
-                (anker.OBDETIA_type == EAnchorType.OBDETIA3SL))
+            if ((anker.OBDETIA_type == EAnchorType.OBDETIA_3) ||
+                (anker.OBDETIA_type == EAnchorType.OBDETIA_3_SL30))
             {
                 string sqlStr = string.Format("select * from TAB_OBDETIA3_GEO where Laststufe_kN = {0}",
                                    anker.LoadGroup[Pointload.kN].ToString("F1", System.Globalization.CultureInfo.InvariantCulture));
@@ -1388,7 +1388,7 @@ namespace OBDETIA.Project
             double dAlphaMin = 25;
             // Reset so that an unmatched load leaves AlphaN at 0.
             m_alphaN = 0;
-            if (anker.OBDETIA_type == EAnchorType.OBDETIA3 || anker.OBDETIA_type == EAnchorType.OBDETIA3SL)
+            if (anker.OBDETIA_type == EAnchorType.OBDETIA_3 || anker.OBDETIA_type == EAnchorType.OBDETIA_3_SL30)
             {
 
                 // For OBDETIA3 the nominal angle depends only on load: 25° up to class 16 (26° for
@@ -1428,7 +1428,7 @@ namespace OBDETIA.Project
                 dAlphaMin = Math.Atan(dCav / (anker.hx[Linear.mm] - delta_Hxv)) * 180.0 / Math.PI;
                 anker.Alpha = dAlphaMin;
             }
-            else if (anker.OBDETIA_type == EAnchorType.OBDETIA5 || anker.OBDETIA_type == EAnchorType.OBDETIA5SL || anker.OBDETIA_type == EAnchorType.OBDETIA5Z || anker.OBDETIA_type == EAnchorType.OBDETIA5ZSL)
+            else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
             {
                 // OBDETIA5 and 5Z: the nominal angle comes from cavity band and load class. Narrower
                 // cavities get flatter angles, and a row with no entry marks the load as
@@ -1922,7 +1922,7 @@ namespace OBDETIA.Project
                 dAlphaMin = Math.Atan(dCav / (anker.hx[Linear.mm] - dHvx)) * 180 / Math.PI;
                 anker.Alpha = dAlphaMin;
             }
-            else if (anker.OBDETIA_type == EAnchorType.OBDETIA5A || anker.OBDETIA_type == EAnchorType.OBDETIA5ASL || anker.OBDETIA_type == EAnchorType.OBDETIA5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA5AZSL)
+            else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5A || anker.OBDETIA_type == EAnchorType.OBDETIA_5A_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30)
             {
                 // OBDETIA5A and 5AZ bands. Above class 34, only OBDETIA5AZ gets an angle; every other type
                 // in this group is marked infeasible.
@@ -2100,7 +2100,7 @@ namespace OBDETIA.Project
                         m_alphaN = 20.5;
                         anker.hx[Linear.mm] = 275;
                     }
-                    else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ && dgr <= LS46)
+                    else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ && dgr <= LS46)
                     {
                         m_alphaN = 16;
                     }
@@ -2141,11 +2141,11 @@ namespace OBDETIA.Project
                         m_alphaN = 22.5;
                         anker.hx[Linear.mm] = 270;
                     }
-                    else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ && dgr <= LS46)
+                    else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ && dgr <= LS46)
                     {
                         m_alphaN = 18;
                     }
-                    else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ && dgr <= LS56)
+                    else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ && dgr <= LS56)
                     {
                         m_alphaN = 15;
                     }
@@ -2186,11 +2186,11 @@ namespace OBDETIA.Project
                         m_alphaN = 22.5;
                         anker.hx[Linear.mm] = 265;
                     }
-                    else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ && dgr <= LS46)
+                    else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ && dgr <= LS46)
                     {
                         m_alphaN = 20;
                     }
-                    else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ && dgr <= LS56)
+                    else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ && dgr <= LS56)
                     {
                         m_alphaN = 17;
                     }
@@ -2333,7 +2333,7 @@ namespace OBDETIA.Project
                         else if (dCav <= 300) anker.hx[Linear.mm] = 695;
                         else if (dCav <= 310) anker.hx[Linear.mm] = 720;
                     }
-                    else if (anker.OBDETIA_type == EAnchorType.OBDETIA5AZ && dgr <= LS56)
+                    else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ && dgr <= LS56)
                     {
                         m_alphaN = 20;
                     }
@@ -2359,7 +2359,7 @@ namespace OBDETIA.Project
             if (anker.IsSpecialLength && bsigma)
             {
                 anker.hx[Linear.mm] = dHx;
-                if ((anker.OBDETIA_type == EAnchorType.OBDETIA3 || anker.OBDETIA_type == EAnchorType.OBDETIA3SL))
+                if ((anker.OBDETIA_type == EAnchorType.OBDETIA_3 || anker.OBDETIA_type == EAnchorType.OBDETIA_3_SL30))
                 {
                     dAlpha = Math.Atan((dCav + dBr_abg) / (dHx + dP_abg)) * 180.0 / Math.PI;
                 }
@@ -2383,7 +2383,7 @@ namespace OBDETIA.Project
             dgr = anker.LoadGroup[Pointload.kN] * ds_gamma;
             // Upper limit on loads that may trigger a class step-up: LS34 for OBDETIA5A (its ar runs
             // out above that), LS56 otherwise.
-            double dLoadTabg = anker.OBDETIA_type == EAnchorType.OBDETIA5A ? LS34 : LS56;
+            double dLoadTabg = anker.OBDETIA_type == EAnchorType.OBDETIA_5A ? LS34 : LS56;
             if (bSigma)
             {
                 dLoadTabg = LS5;
@@ -2499,7 +2499,7 @@ namespace OBDETIA.Project
         public void CalculateSzOf5AZ()
         {
             IFPAnchor anker = this;
-            if ((anker.OBDETIA_type != EAnchorType.OBDETIA5AZ) && !(anker.OBDETIA_type == EAnchorType.OBDETIA5AZSL))
+            if ((anker.OBDETIA_type != EAnchorType.OBDETIA_5AZ) && !(anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30))
                 return;
 
             // Exact matches on both class and ar. A fractional ar, such as 99.9, snaps to the
@@ -2698,7 +2698,7 @@ namespace OBDETIA.Project
             m_w[Linear.cm] = 0;
             m_ebug = "";
             m_rbug = "";
-            if (OBDETIA_type == EAnchorType.OBDETIA3 || OBDETIA_type == EAnchorType.OBDETIA3SL)
+            if (OBDETIA_type == EAnchorType.OBDETIA_3 || OBDETIA_type == EAnchorType.OBDETIA_3_SL30)
                 m_fixingType = EFixingArt.Szilla;
             m_fixingThread = "";
             m_orderNo = "";
@@ -2721,8 +2721,8 @@ namespace OBDETIA.Project
             // ar applies only to 5A/5AZ and sz only to 5Z/5AZ, so stale values on other types do
             // not change the key. The SL variants print "n/a" for both.
             key += string.Format("_{0:F0}_{1:F0}_{2:F0}_{3}_{4}_{5}", sb_f, y[Linear.mm], hx[Linear.mm],
-                (OBDETIA_type == EAnchorType.OBDETIA5A || OBDETIA_type == EAnchorType.OBDETIA5AZ) ? ar[Linear.mm].ToString("F0") : "n/a",
-                (OBDETIA_type == EAnchorType.OBDETIA5Z || OBDETIA_type == EAnchorType.OBDETIA5AZ) ? sz[Linear.mm].ToString("F0") : "n/a",
+                (OBDETIA_type == EAnchorType.OBDETIA_5A || OBDETIA_type == EAnchorType.OBDETIA_5AZ) ? ar[Linear.mm].ToString("F0") : "n/a",
+                (OBDETIA_type == EAnchorType.OBDETIA_5Z || OBDETIA_type == EAnchorType.OBDETIA_5AZ) ? sz[Linear.mm].ToString("F0") : "n/a",
                 fixingThread);
             return key;
         }

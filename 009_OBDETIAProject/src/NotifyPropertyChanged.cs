@@ -1,6 +1,7 @@
 using OBDETIA.Contracts;
 using System;
 using System.ComponentModel;
+using System.Linq.Expressions;
 using System.Reflection;
 
 namespace OBDETIA.Project
@@ -80,6 +81,14 @@ namespace OBDETIA.Project
                         PropertyChanged(this, clone);
                 }
             }
+        }
+
+        /// <summary>
+        /// The name of the member the expression reads, e.g. "LoadType" for () => this.LoadType.
+        /// </summary>
+        protected static string GetPropertyName<T>(Expression<Func<T>> property)
+        {
+            return ((MemberExpression)property.Body).Member.Name;
         }
     }
 }

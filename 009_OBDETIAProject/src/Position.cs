@@ -82,12 +82,12 @@ namespace OBDETIA.Project
             // sb_l = 500 cm, each anchor sits 100 cm from its corner and 20 cm in.
             anchorL.x[Linear.cm] = Geometry.sb_l[Linear.cm] / 5;
             anchorL.y[Linear.cm] = 20;
-            anchorL.refPt = EBasePt.BL;
+            anchorL.refPt = EBasePt.BottomLeft;
 
             anchorR.OBDETIA_type = EAnchorType.Chemisch;
             anchorR.x[Linear.cm] = Geometry.sb_l[Linear.cm] / 5;
             anchorR.y[Linear.cm] = 20;
-            anchorR.refPt = EBasePt.BR;
+            anchorR.refPt = EBasePt.BottomRight;
 
             spacerboltTL.Kat = ESuportArt.Halterfrei;
             // The spacer bolts are offset from the anchor positions, so the anchors must be set up
@@ -95,24 +95,24 @@ namespace OBDETIA.Project
             // cm.
             spacerboltTL.x[Linear.cm] = anchorL.x[Linear.cm] - 20;
             spacerboltTL.y[Linear.cm] = 15;
-            spacerboltTL.refPt = EBasePt.BL;
+            spacerboltTL.refPt = EBasePt.BottomLeft;
 
             spacerboltTR.Kat = ESuportArt.Halterfrei;
             spacerboltTR.x[Linear.cm] = anchorR.x[Linear.cm] - 20;
             spacerboltTR.y[Linear.cm] = 15;
-            spacerboltTR.refPt = EBasePt.BR;
+            spacerboltTR.refPt = EBasePt.BottomRight;
 
             spacerboltBL.Kat = ESuportArt.Halterfrei;
             spacerboltBL.x[Linear.cm] = anchorL.x[Linear.cm] -40;
             spacerboltBL.y[Linear.cm] = 15;
             // BL and BR take the top corners as their reference point, while TL and TR take the
             // bottom corners.
-            spacerboltBL.refPt = EBasePt.TL;
+            spacerboltBL.refPt = EBasePt.TopLeft;
 
             spacerboltBR.Kat = ESuportArt.Halterfrei;
             spacerboltBR.x[Linear.cm] = anchorR.x[Linear.cm]-40;
             spacerboltBR.y[Linear.cm] = 15;
-            spacerboltBR.refPt = EBasePt.TR;
+            spacerboltBR.refPt = EBasePt.TopRight;
 
             Material.Concrete = "C30/37";
 

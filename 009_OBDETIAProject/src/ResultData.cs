@@ -163,6 +163,15 @@ namespace OBDETIA.Project
         }
 
         /// <summary>
+        /// Remove every message of this type and id, whatever its text.
+        /// </summary>
+        public void RemoveMsg(EValidationMessageType type, EValidationMessageID id)
+        {
+            for (int i = messageList.Count - 1; i >= 0; i--)
+                if (messageList[i].Type == type && messageList[i].ID == (int)id) messageList.RemoveAt(i);
+        }
+
+        /// <summary>
         /// Clear the Output and message list.
         /// </summary>
         public void Clear()

@@ -4,9 +4,7 @@ using System.Globalization;
 using System.Text;
 using System.Xml;
 using System.Linq;
-using SellaVia.Container;
 using SellaVia.Measurement;
-using OBDETIA.Meassurements;
 using System.Diagnostics;
 using OBDETIA.Contracts;
 
@@ -190,7 +188,7 @@ namespace OBDETIA.Project
                         return "HFV";
                     case Contracts.EHorizontalAnchorType.HKZ:
                         return "HKZ";
-                    case Contracts.EHorizontalAnchorType.SP:
+                    case Contracts.EHorizontalAnchorType.SPV:
                         return "SPV";
                     case Contracts.EHorizontalAnchorType.WDI:
                         return "WDI";
@@ -198,7 +196,7 @@ namespace OBDETIA.Project
                         return "WDK";
                     case Contracts.EHorizontalAnchorType.SC:
                         return "SC";
-                    case Contracts.EHorizontalAnchorType.DS13SL30:
+                    case Contracts.EHorizontalAnchorType.DS13_SL30:
                         return "DS-13-SL30";
                 }
                 return "";
@@ -440,7 +438,7 @@ namespace OBDETIA.Project
                 {
                     return String.Format("{0}-{1}-{2:0}-{3}", TypeStr, Thread, Length, Material);
                 }
-                else if (Type == EHorizontalAnchorType.SP)
+                else if (Type == EHorizontalAnchorType.SPV)
                     return String.Format("{0}-{1}-{2:0}-{3}", TypeStr, LoadGroup[SellaVia.Measurement.Pointload.kN].ToString("F1", CultureInfo.InvariantCulture), Cavity, Material);
                 else if (Type == EHorizontalAnchorType.WDK)
                     return String.Format("{0}-DUE-{1}-{2}", TypeStr, LoadGroup[SellaVia.Measurement.Pointload.kN].ToString("F1", CultureInfo.InvariantCulture), Thread);
@@ -901,7 +899,7 @@ namespace OBDETIA.Project
         }
         public bool CalcDSLength()
         {
-            if (Type != EHorizontalAnchorType.DS13 && Type != EHorizontalAnchorType.DS13SL30 && Type != EHorizontalAnchorType.DS18 && Type != EHorizontalAnchorType.DS25 && Type != EHorizontalAnchorType.DS30 && Type != EHorizontalAnchorType.DS35)
+            if (Type != EHorizontalAnchorType.DS13 && Type != EHorizontalAnchorType.DS13_SL30 && Type != EHorizontalAnchorType.DS18 && Type != EHorizontalAnchorType.DS25 && Type != EHorizontalAnchorType.DS30 && Type != EHorizontalAnchorType.DS35)
                 return false;
             double addlength = 0;
             switch (Thread)
@@ -929,7 +927,7 @@ namespace OBDETIA.Project
                 case EHorizontalAnchorType.DS18:
                     addlength += 20.0;
                     break;
-                case Contracts.EHorizontalAnchorType.DS13SL30:
+                case Contracts.EHorizontalAnchorType.DS13_SL30:
                     addlength = -28.0;
                     break;
             }
@@ -1106,7 +1104,7 @@ namespace OBDETIA.Project
             try
             {
                 string keyName = Name;
-                if ((Type == EHorizontalAnchorType.DS13 || Type == EHorizontalAnchorType.DS18 || Type == EHorizontalAnchorType.DS25) || Type == EHorizontalAnchorType.DS13SL30)
+                if ((Type == EHorizontalAnchorType.DS13 || Type == EHorizontalAnchorType.DS18 || Type == EHorizontalAnchorType.DS25) || Type == EHorizontalAnchorType.DS13_SL30)
                 {
                     double cavityLen = Math.Round(Cavity / 20.0, 0, MidpointRounding.AwayFromZero) * 20.0;
                     keyName = String.Format("{0}-{1}-{2}", TypeStr, Thread, cavityLen);

@@ -33,11 +33,11 @@ namespace OBDETIA.Project
         private IMeasurementProperty<Linear> m_d = null; // 보강깊이
 
         //시공기준점위치 (왼쪽아래, 오른쪽 아래, 중간 아래, 원점)
-        private EBasePt m_refPt = EBasePt.왼쪽아래;
+        private EBasePt m_refPt = EBasePt.BottomLeft;
         /// <summary>
         /// Default is the inner side of the cage, and missing XML falls back to the same value.
         /// </summary>
-        private EBaseSide m_refSide = EBaseSide.cage안쪽;
+        private EBaseSide m_refSide = EBaseSide.BackSide;
 
         /// <summary>
         /// Defaults to 25.0. The comment says kN/m3, which is the unit that makes the weight
@@ -59,8 +59,8 @@ namespace OBDETIA.Project
             m_b = new MeasurementProperty<SellaVia.Measurement.Linear>("b");
             m_h = new MeasurementProperty<SellaVia.Measurement.Linear>("h");
             m_d = new MeasurementProperty<SellaVia.Measurement.Linear>("d");
-            m_refPt = EBasePt.왼쪽아래;
-            m_refSide = EBaseSide.cage안쪽;
+            m_refPt = EBasePt.BottomLeft;
+            m_refSide = EBaseSide.BackSide;
             m_specificweight = 25.0d;
             m_weight = new MeasurementProperty<Pointload>("weight");
         }
@@ -396,8 +396,8 @@ namespace OBDETIA.Project
             m_b[Linear.cm] = XML.GetAttributes(xmlNode.SelectSingleNode("b"), "value", 0.0);
             m_h[Linear.cm] = XML.GetAttributes(xmlNode.SelectSingleNode("h"), "value", 0.0);
             m_d[Linear.cm] = XML.GetAttributes(xmlNode.SelectSingleNode("d"), "value", 0.0);
-            m_refPt = XML.ParseEnum(xmlNode.SelectSingleNode("refPt"), "value", EBasePt.왼쪽아래);
-            m_refSide= XML.ParseEnum(xmlNode.SelectSingleNode("refSide"), "value", EBaseSide.cage안쪽);
+            m_refPt = XML.ParseEnum(xmlNode.SelectSingleNode("refPt"), "value", EBasePt.BottomLeft);
+            m_refSide= XML.ParseEnum(xmlNode.SelectSingleNode("refSide"), "value", EBaseSide.BackSide);
             m_weight[Pointload.N] = XML.GetAttributes(xmlNode.SelectSingleNode("weight"), "value", 0.0);
             // The default here is 0.0, so a file without specificweight loads with zero weight.
             m_specificweight  = XML.GetAttributes(xmlNode.SelectSingleNode("specificweight"), "value",0.0);

@@ -20,7 +20,7 @@ namespace OBDETIA.Project
     /// Keeps the views attached to it in step with the current model and the drawing canvas, and
     /// asks before leaving a position whose edits differ from the stored copy.
     /// </summary>
-    internal class ViewController : OBDETIA.Contracts.IViewController
+    internal class ViewController : OBDETIA.Contracts.IViewController, IDataElementService
     {
         #region Ctor
         #region Fields

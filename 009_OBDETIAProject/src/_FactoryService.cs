@@ -3,6 +3,8 @@ using OBDETIA.Services;
 using SellaVia.Common;
 using SellaVia.Measurement;
 using System.Collections.Generic;
+using IService = SellaVia.Common.IService;
+using IViewController = OBDETIA.Contracts.IViewController;
 
 namespace OBDETIA.Project
 {

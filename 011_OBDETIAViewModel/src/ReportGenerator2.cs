@@ -251,12 +251,12 @@ namespace OBDETIA.ViewModel
                 obdetiaTable.Add(new List<string> { SymbolCodes.aplha, string.Format("{0:0.0}", FPAnchore.Alpha), "d" + Subscript("min"), "-" });
                 // a_r is shown only for these types and s_z only for the types in the next check.
                 // All other types show "-".
-                if (FPAnchore.OBDETIA_type == EAnchorType.OBDETIA5 || FPAnchore.OBDETIA_type == EAnchorType.OBDETIA5A || 
-                    FPAnchore.OBDETIA_type == EAnchorType.OBDETIA5AZ || FPAnchore.OBDETIA_type == EAnchorType.SL30)
+                if (FPAnchore.OBDETIA_type == EAnchorType.OBDETIA_5 || FPAnchore.OBDETIA_type == EAnchorType.OBDETIA_5A || 
+                    FPAnchore.OBDETIA_type == EAnchorType.OBDETIA_5AZ || FPAnchore.OBDETIA_type == EAnchorType.SL30)
                     obdetiaTable.Add(new List<string> { "a" + Subscript("r"), $"{FPAnchore.ar[Linear.mm]:0.0}", "d", "" });
                 else
                     obdetiaTable.Add(new List<string> { "a" + Subscript("r"), "-", "d", "" });
-                if (FPAnchore.OBDETIA_type == EAnchorType.OBDETIA3 || FPAnchore.OBDETIA_type == EAnchorType.OBDETIA5 || 
+                if (FPAnchore.OBDETIA_type == EAnchorType.OBDETIA_3 || FPAnchore.OBDETIA_type == EAnchorType.OBDETIA_5 || 
                     FPAnchore.OBDETIA_type == EAnchorType.OBDETIA3A || FPAnchore.OBDETIA_type == EAnchorType.SL30)
                     obdetiaTable.Add(new List<string> { "S" + Subscript("z"), $"{FPAnchore.sz[Linear.mm]:0.0}", "d" + Subscript("r"), "" });
                 else
@@ -370,8 +370,8 @@ namespace OBDETIA.ViewModel
                         // A single anchor without an extra threaded part is counted twice for
                         // these anchor types. The '+' branch keeps the factor parsed from the spec
                         // instead.
-                        if (FPAnchore.OBDETIA_type == EAnchorType.OBDETIA3 || 
-                            FPAnchore.OBDETIA_type == EAnchorType.OBDETIA5 || 
+                        if (FPAnchore.OBDETIA_type == EAnchorType.OBDETIA_3 || 
+                            FPAnchore.OBDETIA_type == EAnchorType.OBDETIA_5 || 
                             FPAnchore.OBDETIA_type == EAnchorType.OBDETIA3A || 
                             FPAnchore.OBDETIA_type == EAnchorType.SL30)
                             multiplicationFactor = 2;
