@@ -354,10 +354,10 @@ namespace OBDETIA.Calculation
                 }
                 else
                 {
-                    // The type key is taken from ObdetiaStr with any "-SL30" removed and the first
-                    // four characters dropped. ObdetiaStr must be longer than four characters after
+                    // The type key is taken from ObdetiaStr with any "-SL30" removed and the
+                    // "OBDETIA-" prefix dropped. ObdetiaStr must be longer than eight characters after
                     // the removal, or Substring throws.
-                    string test_str = Anchor.ObdetiaStr.Replace("-SL30", "").Substring(4);
+                    string test_str = Anchor.ObdetiaStr.Replace("-SL30", "").Substring(8);
 
                     query = $"select * from TAB_STB_GEO where TYP = \"{test_str }\" AND Laststufe_kN = {Anchor.LoadGroup[Pointload.kN].ToString("F1", CultureInfo.InvariantCulture)}";
                     // Type 5AZ uses the 5A row up to and including load group 34 kN and its own

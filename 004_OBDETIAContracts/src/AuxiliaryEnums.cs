@@ -89,7 +89,19 @@ namespace OBDETIA.Contracts
         [Description("NDS")]
         NDS = 5,
         [Description("ADC")]
-        ADC = 6
+        ADC = 6,
+        [Description("Classic")]
+        Classic = 7,
+        [Description("FEM")]
+        FEM = 8,
+        [Description("Hellmich")]
+        Hellmich = 9,
+        [Description("Hoehenings")]
+        Hoehenings = 10,
+        [Description("MerzDiss")]
+        MerzDiss = 11,
+        [Description("ZulAlt")]
+        ZulAlt = 12
     }
 
     /// <summary>

@@ -1,15 +1,15 @@
 using System.Data;
-using System.Data.OleDb;
+using MySqlConnector;
 
 namespace OBDETIA.Contracts
 {
     /// <summary>
-    /// Prepared OleDb queries for the design code and concrete tables.
+    /// Prepared queries for the design code and concrete tables.
     /// </summary>
     public interface IDataBaseCommandProvider
     {
-        OleDbCommand getDesignCodeQuery();
-        OleDbCommand getConcreteQuery(EDesignCode designCode);
+        MySqlCommand getDesignCodeQuery();
+        MySqlCommand getConcreteQuery(EDesignCode designCode);
     }
 
     /// <summary>
@@ -18,7 +18,7 @@ namespace OBDETIA.Contracts
     public interface IDataBaseConnection : IDataBaseCommandProvider
     {
         DataTable readDataTable(string sql, string tableName);
-        DataTable readDataTable(OleDbCommand command, string tableName);
+        DataTable readDataTable(MySqlCommand command, string tableName);
     }
 
     /// <summary>

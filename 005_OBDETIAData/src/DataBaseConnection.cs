@@ -1,7 +1,7 @@
 using OBDETIA.Contracts;
 using SellaVia.DataBase;
 using System.Data;
-using System.Data.OleDb;
+using MySqlConnector;
 
 namespace OBDETIA.Data
 {
@@ -15,21 +15,21 @@ namespace OBDETIA.Data
         /// <summary>
         /// Returns a command with no connection attached; the caller passes it to readDataTable.
         /// </summary>
-        public OleDbCommand getDesignCodeQuery()
+        public MySqlCommand getDesignCodeQuery()
         {
-            OleDbCommand cmd = new OleDbCommand("qryDesignCodes");
+            MySqlCommand cmd = new MySqlCommand("qryDesignCodes");
             cmd.CommandType = CommandType.StoredProcedure;
 
             return cmd;
         }
 
-        public OleDbCommand getConcreteQuery(EDesignCode designCode)
+        public MySqlCommand getConcreteQuery(EDesignCode designCode)
         {
-            OleDbCommand cmd = new OleDbCommand("qryConcretesByDesignCode");
+            MySqlCommand cmd = new MySqlCommand("qryConcretesByDesignCode");
             cmd.CommandType = CommandType.StoredProcedure;
 
-            // The enum value is passed as the parameter; OleDb binds stored query parameters by
-            // position, not by the name given here.
+            // The enum value is passed as the parameter; MySqlConnector binds stored procedure
+            // parameters by name, so the name is the procedure's parameter name.
             cmd.Parameters.AddWithValue("@DesignCodeID", designCode);
             return cmd;
         }

@@ -1,11 +1,12 @@
 using OBDETIA.Contracts;
 using SellaVia.Common;
 using SellaVia.DataBase;
+using IService = SellaVia.Common.IService;
 using System;
 using System.Data;
-using System.Data.OleDb;
+using MySqlConnector;
 using System.Diagnostics;
-using System.Reflection;
+using System.Configuration;
 
 namespace OBDETIA.Data
 {
@@ -34,19 +35,15 @@ namespace OBDETIA.Data
         private DataBaseConnection m_dbConnection = null;
         public DataBaseService()
         {
-            string filePath = Assembly.GetExecutingAssembly().Location;
-            // Cuts the path at the last backslash, leaving the assembly's folder so the database
-            // is found next to the program.
-            filePath = filePath.Substring(0, filePath.LastIndexOf('\\'));
-
-            m_dbConnection = new DataBaseConnection(filePath+"\\OBDETIA.DB.mdb", DataBaseTypes.ACCESS2003
-                                                  ,DataBaseSecurityLevel.SQLDisabled, m_sUserinfo);
+            // The connection string comes from the program's config; the database runs on this machine.
+            m_dbConnection = new DataBaseConnection(ConfigurationManager.ConnectionStrings["OBDETIA.DB"].ConnectionString,
+                                                  DataBaseTypes.MariaDB, DataBaseSecurityLevel.SQLDisabled, m_sUserinfo);
             // KeepOpen false means the file is not held open between reads; ThrowException makes
             // read failures throw instead of failing silently.
             m_dbConnection.KeepOpen = false;
             m_dbConnection.ThrowException = true;
         }
-        public DataTable readDataTable(OleDbCommand command, string tableName)
+        public DataTable readDataTable(MySqlCommand command, string tableName)
         {
             return m_dbConnection.readDataTable(command, tableName);
         }
@@ -55,15 +52,16 @@ namespace OBDETIA.Data
             return m_dbConnection.readDataTable(sql, tableName);
         }
         [DebuggerStepThrough]
-        public OleDbCommand getConcreteQuery(EDesignCode designCode)
+        public MySqlCommand getConcreteQuery(EDesignCode designCode)
             => m_dbConnection.getConcreteQuery(designCode);
 
         [DebuggerStepThrough]
-        public OleDbCommand getDesignCodeQuery()
+        public MySqlCommand getDesignCodeQuery()
             => m_dbConnection.getDesignCodeQuery();
 
         /// <summary>
-        /// Static field, so it is initialized before the constructor reads it at line 75.
+        /// Static field, so it is initialized before the constructor reads it; used only when the
+        /// connection string names no user.
         /// </summary>
         static UserInfo m_sUserinfo = new UserInfo("Admin", "<password>");
     }

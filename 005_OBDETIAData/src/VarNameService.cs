@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.OleDb;
+using MySqlConnector;
 using OBDETIA.Contracts;
 using SellaVia.Common;
+using IViewController = OBDETIA.Contracts.IViewController;
 
 namespace OBDETIA.Data
 {
-	public class VarNameService : IVarNameService , IDisposable
+	public class VarNameService : IVarNameService , IView, IDisposable
 	{
 		#region Private Data Members
 
@@ -215,34 +216,34 @@ namespace OBDETIA.Data
 
 		private DataTable loadVars()
 		{
-			OleDbCommand cmd = new OleDbCommand("QueryVarEnums");
+			MySqlCommand cmd = new MySqlCommand("QueryVarEnums");
 			cmd.CommandType = CommandType.StoredProcedure;
 			return m_dbService.readDataTable(cmd, "TAB_VALUEVARENUM");
 		}
 
 		private DataTable loadBy(string propertyName, EDesignCode designCode)
 		{
-			OleDbCommand cmd = createVarNameQuery(propertyName, designCode);
+			MySqlCommand cmd = createVarNameQuery(propertyName, designCode);
 			return m_dbService.readDataTable(cmd, "TAB_VARNAMES");
 		}
 
 		private DataTable loadBy(string propertyName)
 		{
 			// default(EDesignCode) is the enum's zero value, which selects the default entry.
-			OleDbCommand cmd = createVarNameQuery(propertyName, default(EDesignCode));
+			MySqlCommand cmd = createVarNameQuery(propertyName, default(EDesignCode));
 			return m_dbService.readDataTable(cmd, "TAB_VARNAMES");
 		}
 
-		protected OleDbCommand createVarNameQuery(string propertyName, EDesignCode designCode)
+		protected MySqlCommand createVarNameQuery(string propertyName, EDesignCode designCode)
 		{
-			OleDbCommand cmd = new OleDbCommand("QueryVarNameByName");
+			MySqlCommand cmd = new MySqlCommand("QueryVarNameByName");
 			cmd.CommandType = CommandType.StoredProcedure;
-			// OleDb binds parameters by position, not by name, so they must be added in the stored
-			// procedure's parameter order.
-			OleDbParameter propertyNameParam = new OleDbParameter("@PropertyName", OleDbType.VarChar);
+			// MySqlConnector binds stored procedure parameters by name, so the names are the
+			// procedure's parameter names.
+			MySqlParameter propertyNameParam = new MySqlParameter("@PropertyName", MySqlDbType.VarChar);
 			propertyNameParam.Value = propertyName;
 			cmd.Parameters.Add(propertyNameParam);
-			OleDbParameter designCodeParam = new OleDbParameter ("@DesignCode", OleDbType.Integer );
+			MySqlParameter designCodeParam = new MySqlParameter ("@DesignCode", MySqlDbType.Int32 );
 			designCodeParam.Value = designCode;
 			cmd.Parameters.Add(designCodeParam);
 			return cmd;

@@ -1,7 +1,8 @@
 using OBDETIA.Contracts;
 using SellaVia.Common;
 using SellaVia.DataBase;
-using System.Data.OleDb;
+using IService = SellaVia.Common.IService;
+using MySqlConnector;
 
 namespace OBDETIA.Data
 {

@@ -1345,11 +1345,11 @@ namespace OBDETIA.Project
 
             if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
             {
-                // Substring(4) drops the "OBDETIA-" prefix after "-SL30" is removed, so "OBDETIA-5Z-SL30"
+                // Substring(8) drops the "OBDETIA-" prefix after "-SL30" is removed, so "OBDETIA-5Z-SL30"
                 // queries TYP "5Z". The class is written with F1 in the invariant culture, giving
                 // "11.5" and never "11,5".
                 string sqlStr = string.Format("select * from TAB_STB_GEO where TYP = \"{0}\" AND Laststufe_kN = {1}",
-                                              anker.ObdetiaStr.Replace("-SL30", "").Substring(4),
+                                              anker.ObdetiaStr.Replace("-SL30", "").Substring(8),
                                               anker.LoadGroup[Pointload.kN].ToString("F1", System.Globalization.CultureInfo.InvariantCulture));
                 DataTable dt = DataBaseService.readDataTable(sqlStr, "TAB_STB_GEO");
                 if (dt != null && dt.Rows.Count > 0)
