@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows;
 using System.Xml.Serialization;
 using SellaVia.Z88;
@@ -20,6 +22,43 @@ namespace OBDETIA.Tests
         {
             return new FemGraphicsPolyLine { Shape = shape, Thick = 60, Material = "Concrete", IsClosed = true,
                 Points = new[] { new Point(x0, y0), new Point(x1, y0), new Point(x1, y1), new Point(x0, y1) } };
+        }
+
+        /// <summary>A 1000 x 500 plate on three corner supports with one point load, as z88.xml and FPAFEM.cfg.</summary>
+        private static string PlateModel(double load, double x, double y, FemPanelTemperaturLoad temperature = null)
+        {
+            string dir = NewFolder();
+            File.WriteAllText(dir + "FPAFEM.cfg", "ELETYP=20\nMESHWIDTH=250\n");
+            XmlSerializationHelper model = new XmlSerializationHelper();
+            model.Materials.Add(new FemMaterial { Name = "Concrete", EModul = 30000, Poisonratio = 0.2, Density = 2.5e-9 });
+            model.Graphics.Add(Rect(ShapeCat.Body, 0, 0, 1000, 500));
+            model.Loads.Add(new FemPointLoad(1, ELoadCat.Permanent, EDegreeOfFreedom.Uz, x, y, 0, load));
+            foreach (Point p in new[] { new Point(0, 0), new Point(1000, 0), new Point(0, 500) })
+                model.Displacements.Add(new FemDisplacement(1, EDegreeOfFreedom.Uz, p.X, p.Y, 0, 0));
+            if (temperature != null)
+                model.Temploads.Add(temperature);
+            model.LoadCombinations.Add(new FemLoadCombination("LC1", 1, "G", new List<int> { 1 }));
+            using (FileStream fs = File.Create(dir + "z88.xml"))
+                new XmlSerializer(typeof(XmlSerializationHelper)).Serialize(fs, model);
+            return dir;
+        }
+
+        [Fact]
+        public void PlateIsMeshedAndSolvedByDebiansZ88AndItsReactionsBalanceTheLoad()
+        {
+            double load = -5, x = 750, y = 250;
+            Z88Calculation calc = new Z88Calculation { ProjectPath = PlateModel(load, x, y) };
+            calc.Start();
+
+            Assert.True(calc.IsSuccessful);
+            Dictionary<int, double> reactions = new Dictionary<int, double>();
+            calc.GetReactionForcesZ88(1, 1, reactions);   // plates: w is freedom 1
+            Func<double, double, double> at = (px, py) => reactions[calc.Nodelist.Single(n => n.X == px && n.Y == py).Nr];
+            // Three supports make the plate statically determinate: force and moment balance about both axes.
+            Assert.Equal(-load * x / 1000, at(1000, 0), 3);
+            Assert.Equal(-load * y / 500, at(0, 500), 3);
+            Assert.Equal(-load - at(1000, 0) - at(0, 500), at(0, 0), 3);
+            Assert.Equal(-load, reactions.Values.Sum(), 3);
         }
 
         [Fact]
