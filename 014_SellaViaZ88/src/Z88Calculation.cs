@@ -3726,6 +3726,7 @@ namespace SellaVia.Z88
                 throw;
             }
 
+            string thermoErrors = "";
             try
             {
                 psinfo.Arguments = "-c -";
@@ -3742,7 +3743,6 @@ namespace SellaVia.Z88
                     }
                     using (StreamReader sr = File.OpenText(outputFileName))
                     {
-                        string error = "";
                         string line;
                         while ((line = sr.ReadLine()) != null)
                         {
@@ -3752,7 +3752,7 @@ namespace SellaVia.Z88
                                 temp.Trim();
                                 temp += "\n";
 
-                                error += temp;
+                                thermoErrors += temp;
                             }
                         }
                     }
@@ -3765,6 +3765,9 @@ namespace SellaVia.Z88
                                        MessageBoxButtons.OK, MessageBoxIcon.Error);
                 throw;
             }
+            // The "###" lines of z88th.log end the run, as z88r.log's do in SolverStarten.
+            if (thermoErrors != "")
+                throw new System.Exception(thermoErrors);
         }
 
         /// <summary>

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Collections.Concurrent;
+using System.Threading;
 using System.Windows;
 using System.Xml.Serialization;
 using SellaVia.Z88;
@@ -59,6 +61,41 @@ namespace OBDETIA.Tests
             Assert.Equal(-load * y / 500, at(0, 500), 3);
             Assert.Equal(-load - at(1000, 0) - at(0, 500), at(0, 0), 3);
             Assert.Equal(-load, reactions.Values.Sum(), 3);
+        }
+
+        /// <summary>Holds what the calculation posts to its caller's thread (progress, completion) until the test runs it.</summary>
+        private sealed class PostedQueue : SynchronizationContext
+        {
+            public readonly BlockingCollection<Action> Posted = new BlockingCollection<Action>();
+            public override void Post(SendOrPostCallback d, object state) { Posted.Add(() => d(state)); }
+        }
+
+        [Fact]
+        public void ThermalRunFailsWithTheThermalStandInsMessage()
+        {
+            Z88Calculation calc = new Z88Calculation { ProjectPath = PlateModel(-5, 750, 250, new FemPanelTemperaturLoad(1, ELoadCat.Permanent, 30, 10)) };
+            SynchronizationContext caller = SynchronizationContext.Current;
+            PostedQueue queue = new PostedQueue();
+            SynchronizationContext.SetSynchronizationContext(queue);
+            Exception error = null;
+            try
+            {
+                calc.Start();   // returns once the failed run has asked to cancel
+                Action posted;
+                while (calc.IsBusy && queue.Posted.TryTake(out posted, 60000))
+                {
+                    try { posted(); }
+                    catch (Exception ex) { error = ex; }   // the completion rethrows the run's error on the caller's thread
+                }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(caller);
+            }
+
+            Assert.Equal(EAnalysisType.Thermal, calc.AnalyseTypeOfLC[0]);
+            Assert.False(calc.IsSuccessful);
+            Assert.Contains("z88thermo: no thermal solver", error.Message);
         }
 
         [Fact]
