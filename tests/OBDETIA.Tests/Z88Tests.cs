@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Collections.Concurrent;
 using System.Threading;
 using System.Windows;
 using System.Xml.Serialization;
@@ -45,13 +44,40 @@ namespace OBDETIA.Tests
             return dir;
         }
 
+        /// <summary>The caller's context for the calculation's worker: runs what it posts at once and keeps the error its completion rethrows.</summary>
+        private sealed class CallerContext : SynchronizationContext
+        {
+            public Exception Error;
+            public int Running;
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                Interlocked.Increment(ref Running);
+                try { d(state); }
+                catch (Exception ex) { Error = ex; }
+                finally { Interlocked.Decrement(ref Running); }
+            }
+        }
+
+        /// <summary>Runs the calculation to its end (completion handled) and returns the error it ended with, if any.</summary>
+        private static Exception Run(Z88Calculation calc)
+        {
+            SynchronizationContext caller = SynchronizationContext.Current;
+            CallerContext context = new CallerContext();
+            SynchronizationContext.SetSynchronizationContext(context);
+            try { calc.Start(); }   // a failed run asks to cancel and returns before its completion
+            finally { SynchronizationContext.SetSynchronizationContext(caller); }
+            SpinWait.SpinUntil(() => !calc.IsBusy && context.Running == 0, 60000);
+            return context.Error;
+        }
+
         [Fact]
         public void PlateIsMeshedAndSolvedByDebiansZ88AndItsReactionsBalanceTheLoad()
         {
             double load = -5, x = 750, y = 250;
             Z88Calculation calc = new Z88Calculation { ProjectPath = PlateModel(load, x, y) };
-            calc.Start();
 
+            Assert.Null(Run(calc));
             Assert.True(calc.IsSuccessful);
             Dictionary<int, double> reactions = new Dictionary<int, double>();
             calc.GetReactionForcesZ88(1, 1, reactions);   // plates: w is freedom 1
@@ -59,39 +85,15 @@ namespace OBDETIA.Tests
             // Three supports make the plate statically determinate: force and moment balance about both axes.
             Assert.Equal(-load * x / 1000, at(1000, 0), 3);
             Assert.Equal(-load * y / 500, at(0, 500), 3);
-            Assert.Equal(-load - at(1000, 0) - at(0, 500), at(0, 0), 3);
+            Assert.Equal(-load * (1 - x / 1000 - y / 500), at(0, 0), 3);
             Assert.Equal(-load, reactions.Values.Sum(), 3);
-        }
-
-        /// <summary>Holds what the calculation posts to its caller's thread (progress, completion) until the test runs it.</summary>
-        private sealed class PostedQueue : SynchronizationContext
-        {
-            public readonly BlockingCollection<Action> Posted = new BlockingCollection<Action>();
-            public override void Post(SendOrPostCallback d, object state) { Posted.Add(() => d(state)); }
         }
 
         [Fact]
         public void ThermalRunFailsWithTheThermalStandInsMessage()
         {
             Z88Calculation calc = new Z88Calculation { ProjectPath = PlateModel(-5, 750, 250, new FemPanelTemperaturLoad(1, ELoadCat.Permanent, 30, 10)) };
-            SynchronizationContext caller = SynchronizationContext.Current;
-            PostedQueue queue = new PostedQueue();
-            SynchronizationContext.SetSynchronizationContext(queue);
-            Exception error = null;
-            try
-            {
-                calc.Start();   // returns once the failed run has asked to cancel
-                Action posted;
-                while (calc.IsBusy && queue.Posted.TryTake(out posted, 60000))
-                {
-                    try { posted(); }
-                    catch (Exception ex) { error = ex; }   // the completion rethrows the run's error on the caller's thread
-                }
-            }
-            finally
-            {
-                SynchronizationContext.SetSynchronizationContext(caller);
-            }
+            Exception error = Run(calc);
 
             Assert.Equal(EAnalysisType.Thermal, calc.AnalyseTypeOfLC[0]);
             Assert.False(calc.IsSuccessful);
