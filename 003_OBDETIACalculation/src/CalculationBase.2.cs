@@ -50,8 +50,8 @@ namespace OBDETIA.Calculation
             gamma = Position.Loads.VerticalLoads[i].Gamma;
             totalFv[Pointload.N] += Position.Loads.VerticalLoads[i].Fd[Pointload.N] * gamma;
             double x_i = Position.Loads.VerticalLoads[i].x[Linear.mm];
-            if (Position.Loads.VerticalLoads[i].refPt == EBasePt.Temax ||
-              Position.Loads.VerticalLoads[i].refPt == EBasePt.Tanfang)
+            if (Position.Loads.VerticalLoads[i].refPt == EBasePt.TopRight ||
+              Position.Loads.VerticalLoads[i].refPt == EBasePt.BottomRight)
             {
               // Loads referenced to Temax or Tanfang are measured from the other end, so they are
               // mirrored onto the same axis as the other positions.
@@ -122,8 +122,8 @@ namespace OBDETIA.Calculation
             gamma = Position.Loads.VerticalLoads[i].Gamma;
             double loadFv_n = Position.Loads.VerticalLoads[i].Fd[Pointload.N] * gamma;
             double x_i = Position.Loads.VerticalLoads[i].x[Linear.mm];
-            if (Position.Loads.VerticalLoads[i].refPt == EBasePt.Temax ||
-              Position.Loads.VerticalLoads[i].refPt == EBasePt.Tanfang)
+            if (Position.Loads.VerticalLoads[i].refPt == EBasePt.TopRight ||
+              Position.Loads.VerticalLoads[i].refPt == EBasePt.BottomRight)
             {
               x_i = Position.Geometry.sb_l[Linear.mm] - x_i;
             }

@@ -4,14 +4,10 @@ using System.ComponentModel;
 using System.Diagnostics;
 
 using OBDETIA.Contracts;
-using OBDETIA.Services.Service;
 using OBDETIA.Calculation.Resources;
 using System.Linq;
 using OBDETIA.Project;
 using SellaVia.Measurement;
-using OBDETIA.Model;
-using OBDETIA.Contracts.Resources;
-using OBDETIA.Services.Resources;
 using System.Data;
 using SellaVia.Common;
 using System.Globalization;
@@ -254,7 +250,7 @@ namespace OBDETIA.Calculation
             catch (Exception except)
             {
                 Trace.WriteLine($"Unexpected Exception in CalculateAnchorForces: {except.Message}");
-                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.Other,
+                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.UNEXPETED,
                     CalcResource.Unexpected_Error_DS);
             }
         }
@@ -267,7 +263,7 @@ namespace OBDETIA.Calculation
         /// </summary>
         public bool getAlpha(IFPAnchor Anchor)
         {
-            ELoadType loadType = (Position.Loads.DeadLoadFactor == 1.0 ? ELoadType.Onlydead : ELoadType.Onlylive);
+            ELoadType loadType = (Position.Loads.DeadLoadFactor == 1.0 ? ELoadType.StaticLoad : ELoadType.design);
 
             double parallelLength = Position.Geometry.sb_l[Linear.mm] - Position.FPAnchorL.x[Linear.mm] - Position.FPAnchorR.x[Linear.mm];
 
@@ -826,7 +822,7 @@ namespace OBDETIA.Calculation
             catch (Exception except)
             {
                 Trace.WriteLine($"Unexpected Exception in getZopt: {except.Message}");
-                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.Other,
+                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.UNEXPETED,
                     $"Unexpected Exception in getZopt: {except.Message}");
                 return (false);
             }

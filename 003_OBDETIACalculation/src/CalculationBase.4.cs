@@ -75,7 +75,7 @@ namespace OBDETIA.Calculation
                     SpacerBolt.Frd[Pointload.kN] = 0;
 
                 if (SpacerBolt.Frd[Pointload.kN] == 0)
-                    Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.HFVOverload, Resources.CalcResource.HFV_OVERLOAD);
+                    Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.HFV_OVERLOAD, Resources.CalcResource.HFV_OVERLOAD);
                 else
                     return true;
             }
@@ -356,7 +356,7 @@ namespace OBDETIA.Calculation
             if (SpacerBolt.Frd[Pointload.kN] == 0)
             {
                 if (preferred)
-                    Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.HFVInadequateLoad, Resources.CalcResource.HFV_PREFERREDFAILED);
+                    Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.HFV_PREFERREDFAILED, Resources.CalcResource.HFV_PREFERREDFAILED);
                 else
                 {
                     // This check always holds inside the else branch.
@@ -394,7 +394,7 @@ namespace OBDETIA.Calculation
 
                     // Overload is reported only when the 8/3/4 retry also gives zero.
                     if (SpacerBolt.Frd[Pointload.kN] == 0)
-                        Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.HFVOverload, Resources.CalcResource.HFV_OVERLOAD);
+                        Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.HFV_OVERLOAD, Resources.CalcResource.HFV_OVERLOAD);
                     else
                         return true;
 

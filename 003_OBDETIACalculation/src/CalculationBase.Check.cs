@@ -20,14 +20,14 @@ namespace OBDETIA.Calculation
             #region Prüfung Länge des Approbationsbereiches
             // Every check first removes its own message and then adds it again if the rule still
             // fails. Rerunning on unchanged input therefore gives the same list and no duplicates.
-            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CastInPartLength);
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CastInPartLength_L);
             // The helper returns an int, and only 1 counts as a failure here.
             if (this.IsOBDETIAEinbauteilTooCloseToOpening(this.Position.FPAnchorL) == 1)
-                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CastInPartLength, CalcResource.OBDETIA_CastInPartLength_L);
+                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CastInPartLength_L, CalcResource.OBDETIA_CastInPartLength_L);
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CastInPartLengthR);
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CastInPartLength_R);
             if (this.IsOBDETIAEinbauteilTooCloseToOpening(this.Position.FPAnchorR) == 1)
-                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CastInPartLengthR, CalcResource.OBDETIA_CastInPartLength_R);
+                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CastInPartLength_R, CalcResource.OBDETIA_CastInPartLength_R);
 
             #endregion
 
@@ -44,17 +44,17 @@ namespace OBDETIA.Calculation
             #region "Prüfung Tiefe der Fuge"
 
             // Prüfung Verstärkungselemente sind zu tief
-            this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.StrenthenHasTooSmallDepth);
+            this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.STRENTHENING_CAVITY);
             // Strengthening on the slab side does not enter the joint. The loop stops at the first
             // one that is too deep, so at most one warning is added.
             foreach (IStrenthening strenth in this.Position.StrentheningList)
             {
-                if (strenth.refSide == EBaseSide.ESLAB)
+                if (strenth.refSide == EBaseSide.FrontSide)
                     continue;
 
                 if (strenth.d[Linear.cm] > this.Position.Geometry.sb_b[Linear.cm])
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.StrenthenHasTooSmallDepth, CalcResource.StrentheningCavity);
+                    this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.STRENTHENING_CAVITY, CalcResource.StrentheningCavity);
                     break;
                 }
             }
@@ -94,60 +94,60 @@ namespace OBDETIA.Calculation
 
             #region "Prüfung Plattendicke"
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.Distance2 );
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_PanelThickMin );
             // Either anchor can trigger this, but the message always shows the left anchor's fmin.
             if ((this.Position.FPAnchorL.fmin[Linear.cm] > this.Position.Geometry.sb_f[Linear.cm]) ||
                 (this.Position.FPAnchorR.fmin[Linear.cm] > this.Position.Geometry.sb_f[Linear.cm]))
-                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.Distance2, string.Format(CalcResource.OBDETIA_PanelThickMin, this.Position.FPAnchorL.fmin[Linear.cm]));
+                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_PanelThickMin, string.Format(CalcResource.OBDETIA_PanelThickMin, this.Position.FPAnchorL.fmin[Linear.cm]));
 
             #endregion
 
             #region "Prüfung Randabstände"
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.Distance3 );
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_BrMin_L );
             // An anchor's y is its distance to the relevant edge. With SL30 a failed edge distance
             // makes the whole anchor not placeable instead of only reporting it.
             if (this.Position.FPAnchorL.brmin[Linear.cm] > this.Position.FPAnchorL.y[Linear.cm])
             {
-                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.Distance3, string.Format(CalcResource.OBDETIA_BrMin_L, this.Position.FPAnchorL.brmin[Linear.cm]));
+                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_BrMin_L, string.Format(CalcResource.OBDETIA_BrMin_L, this.Position.FPAnchorL.brmin[Linear.cm]));
 
                 // Wenn wegen SL30-System nicht mehr möglich ist, ist die ganze Einheit ungültig.
                 if (this.Position.IsSL30ToUse)
                     this.Position.Results.InvalidPt_FPAL = true;
             }
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.Distance4);
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_BrMin_R);
             if (this.Position.FPAnchorR.brmin[Linear.cm] > this.Position.FPAnchorR.y[Linear.cm])
             {
-                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.Distance4, string.Format(CalcResource.OBDETIA_BrMin_R, this.Position.FPAnchorR.brmin[Linear.cm]));
+                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_BrMin_R, string.Format(CalcResource.OBDETIA_BrMin_R, this.Position.FPAnchorR.brmin[Linear.cm]));
 
                 // Wenn wegen SL30-System nicht mehr möglich ist, ist die ganze Einheit ungültig.
                 if (this.Position.IsSL30ToUse)
                     this.Position.Results.InvalidPt_FPAR = true;
             }
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.Distance5);
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CrMin_L);
             // Same rule for the x edge distance, with x measured from each anchor's own side edge.
             if (this.Position.FPAnchorL.crmin[Linear.cm] > this.Position.FPAnchorL.x[Linear.cm])
             {
-                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.Distance5, string.Format(CalcResource.OBDETIA_CrMin_L, this.Position.FPAnchorL.crmin[Linear.cm]));
+                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CrMin_L, string.Format(CalcResource.OBDETIA_CrMin_L, this.Position.FPAnchorL.crmin[Linear.cm]));
 
                 // Wenn wegen SL30-System nicht mehr möglich ist, ist die ganze Einheit ungültig.
                 if (this.Position.IsSL30ToUse)
                     this.Position.Results.InvalidPt_FPAL = true;
             }
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.Distance6 );
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CrMin_R );
             if (this.Position.FPAnchorR.crmin[Linear.cm] > this.Position.FPAnchorR.x[Linear.cm])
             {
-                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.Distance6, string.Format(CalcResource.OBDETIA_CrMin_R, this.Position.FPAnchorR.crmin[Linear.cm]));
+                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CrMin_R, string.Format(CalcResource.OBDETIA_CrMin_R, this.Position.FPAnchorR.crmin[Linear.cm]));
 
                 // Wenn wegen SL30-System nicht mehr möglich ist, ist die ganze Einheit ungültig.
                 if (this.Position.IsSL30ToUse)
                     this.Position.Results.InvalidPt_FPAR = true;
             }
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.Distance7 );
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CrMin_LR );
             double crmini;
             if (this.Position.IsSL30ToUse)
             {
@@ -157,7 +157,7 @@ namespace OBDETIA.Calculation
                 // invalidates both anchors.
                 if (crmini > this.Position.Geometry.sb_l[Linear.cm] - this.Position.FPAnchorL.x[Linear.cm] - this.Position.FPAnchorR.x[Linear.cm])
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.Distance7, string.Format(CalcResource.OBDETIA_CrMin_LR, crmini));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CrMin_LR, string.Format(CalcResource.OBDETIA_CrMin_LR, crmini));
                     this.Position.Results.InvalidPt_FPAL = true;
                     this.Position.Results.InvalidPt_FPAR = true;
                 }
@@ -170,55 +170,55 @@ namespace OBDETIA.Calculation
                 if (this.Position.FPAnchorL.crmin[Linear.cm] * 2 > this.Position.Geometry.sb_l[Linear.cm] - this.Position.FPAnchorL.x[Linear.cm] - this.Position.FPAnchorR.x[Linear.cm] ||
                     this.Position.FPAnchorR.crmin[Linear.cm] * 2 > this.Position.Geometry.sb_l[Linear.cm] - this.Position.FPAnchorL.x[Linear.cm] - this.Position.FPAnchorR.x[Linear.cm])
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.Distance7, string.Format(CalcResource.OBDETIA_CrMin_LR, this.Position.FPAnchorL.crmin[Linear.cm] * 2));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_CrMin_LR, string.Format(CalcResource.OBDETIA_CrMin_LR, this.Position.FPAnchorL.crmin[Linear.cm] * 2));
                 }
             }
 
             // Abstandskontrolle bei SL30-System ist ungültig, falls OBDETIA an den unteren Plattenrand ist.
             if (this.Position.IsSL30ToUse)
             {
-                this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL307);
+                this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_SL30_BOTTOMDIST);
                 // With SL30 an anchor too close to the bottom edge is not placeable.
                 if (!this.IsDist2BottomEdgeOK(this.Position.FPAnchorL))
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL307, string.Format(CalcResource.OBDETIA_SL30_BottomEdge, CalcResource.LeftAnchor));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_SL30_BOTTOMDIST, string.Format(CalcResource.OBDETIA_SL30_BottomEdge, CalcResource.LeftAnchor));
                     this.Position.Results.InvalidPt_FPAL = true;
                 }
 
                 if (!this.IsDist2BottomEdgeOK(this.Position.FPAnchorR))
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL307, string.Format(CalcResource.OBDETIA_SL30_BottomEdge, CalcResource.RightAnchor));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_SL30_BOTTOMDIST, string.Format(CalcResource.OBDETIA_SL30_BottomEdge, CalcResource.RightAnchor));
                     this.Position.Results.InvalidPt_FPAR = true;
                 }
             }
             
-            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.Distance8  );
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_Gravity_L  );
             // gravityX is measured from the left edge. The left anchor must lie no farther from
             // its edge than the centre of gravity.
             if (this.Position.FPAnchorL.x[Linear.cm] > this.Position.Geometry.gravityX[Linear.cm])
-                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.Distance8  , string.Format(CalcResource.OBDETIA_Gravity_L, this.Position.Geometry.gravityX[Linear.cm]));
+                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_Gravity_L  , string.Format(CalcResource.OBDETIA_Gravity_L, this.Position.Geometry.gravityX[Linear.cm]));
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.Distance9 );
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_Gravity_R );
             // The right anchor's x is measured from the right edge, so its limit is sb_l -
             // gravityX. Example: 300 - 140 = 160 cm.
             if (this.Position.FPAnchorR.x[Linear.cm] > this.Position.Geometry.sb_l[Linear.cm] - this.Position.Geometry.gravityX[Linear.cm])
-                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.Distance9, string.Format(CalcResource.OBDETIA_Gravity_R, this.Position.Geometry.sb_l[Linear.cm] - this.Position.Geometry.gravityX[Linear.cm]));
+                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_Gravity_R, string.Format(CalcResource.OBDETIA_Gravity_R, this.Position.Geometry.sb_l[Linear.cm] - this.Position.Geometry.gravityX[Linear.cm]));
 
             #endregion
 
             #region "Prüfung SL30-Technologie ist möglich Teil1: mit einzubaunden Teilen"
             if (this.Position.IsSL30ToUse)
             {
-                this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OpeningTooClose);
+                this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OPEN_DIST);
                 if (this.IsFPASL30TooCloseToOpening(this.Position.FPAnchorL))
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, CalcResource.LeftAnchor));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, CalcResource.LeftAnchor));
                     this.Position.Results.InvalidPt_FPAL = true;
                 }
 
                 if (this.IsFPASL30TooCloseToOpening(this.Position.FPAnchorR))
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, CalcResource.RightAnchor));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, CalcResource.RightAnchor));
                     this.Position.Results.InvalidPt_FPAR = true;
                 }
             }
@@ -230,27 +230,27 @@ namespace OBDETIA.Calculation
                 int ret = this.IsOBDETIATooCloseToOpening(this.Position.FPAnchorL);
                 if (ret == 1)
                 {
-                    this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, CalcResource.LeftAnchor));
-                    this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, CalcResource.LeftAnchor));
+                    this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, CalcResource.LeftAnchor));
+                    this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, CalcResource.LeftAnchor));
                 }
 
                 if (ret == -1)
                 {
-                    this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_Inside_Panel, string.Format(CalcResource.InsideOpening, CalcResource.LeftAnchor, ""));
-                    this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_Inside_Panel, string.Format(CalcResource.InsideOpening, CalcResource.LeftAnchor, ""));
+                    this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_OPEN_INSIDE, string.Format(CalcResource.InsideOpening, CalcResource.LeftAnchor, ""));
+                    this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_OPEN_INSIDE, string.Format(CalcResource.InsideOpening, CalcResource.LeftAnchor, ""));
                 }
 
                 ret = this.IsOBDETIATooCloseToOpening(this.Position.FPAnchorR);
                 if (ret == 1)
                 {
-                    this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, CalcResource.RightAnchor));
-                    this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, CalcResource.RightAnchor));
+                    this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, CalcResource.RightAnchor));
+                    this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, CalcResource.RightAnchor));
                 }
 
                 if (ret == -1)
                 {
-                    this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_Inside_Panel, string.Format(CalcResource.InsideOpening, CalcResource.RightAnchor, ""));
-                    this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_Inside_Panel, string.Format(CalcResource.InsideOpening, CalcResource.RightAnchor, ""));
+                    this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_OPEN_INSIDE, string.Format(CalcResource.InsideOpening, CalcResource.RightAnchor, ""));
+                    this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_OPEN_INSIDE, string.Format(CalcResource.InsideOpening, CalcResource.RightAnchor, ""));
                 }
             }
             #endregion
@@ -315,20 +315,20 @@ namespace OBDETIA.Calculation
                 double dstdist = 400;
 
                 // Prüfung OBDETIA-HFV-SL30
-                this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30);
+                this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST);
 
                 // Each distance failure marks both parts involved as not placeable, so the drawing
                 // can flag either of them. The flags are only ever set here, never cleared.
                 if (ptFPAL.Distance(ptSTL) < mind)
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, stypstl, mind.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, stypstl, mind.ToString("F1")));
                     this.Position.Results.InvalidPt_FPAL = true;
                     this.Position.Results.InvalidPt_DSTL = true;
                 }
 
                 if (ptFPAL.Distance(ptSTR) < mind)
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, stypstl, mind.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, stypstl, mind.ToString("F1")));
                     this.Position.Results.InvalidPt_FPAL = true;
                     this.Position.Results.InvalidPt_DSTR = true;
                 }
@@ -338,7 +338,7 @@ namespace OBDETIA.Calculation
                 if ((!this.Position.SpacerBoltBL.Thread.Contains("SL30x2") && ptFPAL.Distance(ptSBL) < mind2BL) ||
                     (this.Position.SpacerBoltBL.Thread.Contains("SL30x2") && (ptFPAL.Distance(ptSBLl) < mind2BL || ptFPAL.Distance(ptSBLr) < mind2BL)))
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, styp1, mind2BL.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, styp1, mind2BL.ToString("F1")));
                     this.Position.Results.InvalidPt_FPAL = true;
                     this.Position.Results.InvalidPt_DSBL = true;
                 }
@@ -346,21 +346,21 @@ namespace OBDETIA.Calculation
                 if ((!this.Position.SpacerBoltBR.Thread.Contains("SL30x2") && ptFPAL.Distance(ptSBR) < mind2BR) ||
                     (this.Position.SpacerBoltBR.Thread.Contains("SL30x2") && (ptFPAL.Distance(ptSBRl) < mind2BR || ptFPAL.Distance(ptSBRr) < mind2BR)))
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, styp1, mind2BR.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, styp1, mind2BR.ToString("F1")));
                     this.Position.Results.InvalidPt_FPAL = true;
                     this.Position.Results.InvalidPt_DSBR = true;
                 }
 
                 if (ptFPLR.Distance(ptSTL) < mind)
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, stypstr, mind.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, stypstr, mind.ToString("F1")));
                     this.Position.Results.InvalidPt_FPAR = true;
                     this.Position.Results.InvalidPt_DSTL = true;
                 }
 
                 if (ptFPLR.Distance(ptSTR) < mind)
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, stypstr, mind.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, stypstr, mind.ToString("F1")));
                     this.Position.Results.InvalidPt_FPAR = true;
                     this.Position.Results.InvalidPt_DSTR = true;
                 }
@@ -368,7 +368,7 @@ namespace OBDETIA.Calculation
                 if ((!this.Position.SpacerBoltBL.Thread.Contains("SL30x2") && ptFPLR.Distance(ptSBL) < mind2BL) ||
                     (this.Position.SpacerBoltBL.Thread.Contains("SL30x2") && (ptFPLR.Distance(ptSBLl) < mind2BL || ptFPLR.Distance(ptSBLr) < mind2BL)))
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, styp2, mind2BL.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, styp2, mind2BL.ToString("F1")));
                     this.Position.Results.InvalidPt_FPAR = true;
                     this.Position.Results.InvalidPt_DSBL = true;
                 }
@@ -376,17 +376,17 @@ namespace OBDETIA.Calculation
                 if ((!this.Position.SpacerBoltBR.Thread.Contains("SL30x2") && ptFPLR.Distance(ptSBR) < mind2BR) ||
                     (this.Position.SpacerBoltBR.Thread.Contains("SL30x2") && (ptFPLR.Distance(ptSBRl) < mind2BR || ptFPLR.Distance(ptSBRr) < mind2BR)))
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, styp2, mind2BR.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, styp2, mind2BR.ToString("F1")));
                     this.Position.Results.InvalidPt_FPAR = true;
                     this.Position.Results.InvalidPt_DSBR = true;
                 }
 
                 // Prüfung DS-DS-HFV-SL30
-                this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30);
+                this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST);
 
                 if (ptSTL.Distance(ptSTR) < mind3)
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, stypstl, styp1, mind3.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, stypstl, styp1, mind3.ToString("F1")));
                     this.Position.Results.InvalidPt_DSTL = true;
                     this.Position.Results.InvalidPt_DSTR = true;
                 }
@@ -397,7 +397,7 @@ namespace OBDETIA.Calculation
                 if ((!this.Position.SpacerBoltBL.Thread.Contains("SL30x2") && ptSTL.Distance(ptSBL) < mind3) ||
                     (this.Position.SpacerBoltBL.Thread.Contains("SL30x2") && (ptSTL.Distance(ptSBLl) < mind4 || ptSTL.Distance(ptSBLr) < mind4)))
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, stypstl, styp1, mind3.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, stypstl, styp1, mind3.ToString("F1")));
                     this.Position.Results.InvalidPt_DSTL = true;
                     this.Position.Results.InvalidPt_DSBL = true;
                 }
@@ -405,7 +405,7 @@ namespace OBDETIA.Calculation
                 if ((!this.Position.SpacerBoltBR.Thread.Contains("SL30x2") && ptSTL.Distance(ptSBR) < mind3) ||
                     (this.Position.SpacerBoltBR.Thread.Contains("SL30x2") && (ptSTL.Distance(ptSBRl) < mind4 || ptSTL.Distance(ptSBRr) < mind4)))
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, stypstl, styp1, mind3.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, stypstl, styp1, mind3.ToString("F1")));
                     this.Position.Results.InvalidPt_DSTL = true;
                     this.Position.Results.InvalidPt_DSBR = true;
                 }
@@ -413,7 +413,7 @@ namespace OBDETIA.Calculation
                 if ((!this.Position.SpacerBoltBL.Thread.Contains("SL30x2") && ptSTR.Distance(ptSBL) < mind3) ||
                     (this.Position.SpacerBoltBL.Thread.Contains("SL30x2") && (ptSTR.Distance(ptSBLl) < mind4 || ptSTR.Distance(ptSBLr) < mind4)))
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, stypstr, styp2, mind3.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, stypstr, styp2, mind3.ToString("F1")));
                     this.Position.Results.InvalidPt_DSTR = true;
                     this.Position.Results.InvalidPt_DSBL = true;
                 }
@@ -421,7 +421,7 @@ namespace OBDETIA.Calculation
                 if ((!this.Position.SpacerBoltBR.Thread.Contains("SL30x2") && ptSTR.Distance(ptSBR) < mind3) ||
                     (this.Position.SpacerBoltBR.Thread.Contains("SL30x2") && (ptSTR.Distance(ptSBRl) < mind4 || ptSTR.Distance(ptSBRr) < mind4)))
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, stypstr, styp2, mind3.ToString("F1")));
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, stypstr, styp2, mind3.ToString("F1")));
                     this.Position.Results.InvalidPt_DSTR = true;
                     this.Position.Results.InvalidPt_DSBR = true;
                 }
@@ -442,7 +442,7 @@ namespace OBDETIA.Calculation
                             mind5 = "590";
                         else if ((!this.Position.SpacerBoltBL.Thread.Contains("SL30x2") && this.Position.SpacerBoltBR.Thread.Contains("SL30x2")) || (this.Position.SpacerBoltBL.Thread.Contains("SL30x2") && !this.Position.SpacerBoltBR.Thread.Contains("SL30x2")))
                             mind5 = "495";
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, styp1, styp2, mind5));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, styp1, styp2, mind5));
                         this.Position.Results.InvalidPt_DSBL = true;
                         this.Position.Results.InvalidPt_DSBR = true;
                     }
@@ -455,7 +455,7 @@ namespace OBDETIA.Calculation
                         (!this.Position.SpacerBoltBL.Thread.Contains("SL30x2") && this.Position.SpacerBoltBR.Thread.Contains("SL30x2") && ((ptSBL.Distance(ptSBRl) < mind4) || (ptSBL.Distance(ptSBRr) < mind4))) ||
                         (this.Position.SpacerBoltBL.Thread.Contains("SL30x2") && !this.Position.SpacerBoltBR.Thread.Contains("SL30x2") && (ptSBLl.Distance(ptSBR) < mind4 || ptSBLr.Distance(ptSBR) < mind4)))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, styp1, styp2, mind3.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, styp1, styp2, mind3.ToString("F1")));
                         this.Position.Results.InvalidPt_DSBL = true;
                         this.Position.Results.InvalidPt_DSBR = true;
                     }
@@ -468,7 +468,7 @@ namespace OBDETIA.Calculation
                     string EdgeBehTypBL = CalcResource.ResourceManager.GetString(this.Position.SpacerBoltBL.refPt.ToString(), CalcResource.Culture);
                     if (this.IsHFVSL30TooCloseToOpening(ptSBL) || (x2 && (this.IsHFVSL30TooCloseToOpening(ptSBLl) || this.IsHFVSL30TooCloseToOpening(ptSBLr))))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltBL.Type.ToString() + EdgeBehTypBL));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltBL.Type.ToString() + EdgeBehTypBL));
                         this.Position.Results.InvalidPt_DSBL = true;
                     }
 
@@ -481,8 +481,8 @@ namespace OBDETIA.Calculation
                         string strdist = (x2) ? "345" : "250";
                         // Removing the exact text before adding it keeps a rerun from listing the
                         // same edge message twice.
-                        this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceToEdgeTooSmall, string.Format(CalcResource.DistanceToEdgeTooSmallHFV, EdgeBehTypBL, strdist));
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceToEdgeTooSmall, string.Format(CalcResource.DistanceToEdgeTooSmallHFV, EdgeBehTypBL, strdist));
+                        this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0, string.Format(CalcResource.DistanceToEdgeTooSmallHFV, EdgeBehTypBL, strdist));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0, string.Format(CalcResource.DistanceToEdgeTooSmallHFV, EdgeBehTypBL, strdist));
                         this.Position.Results.InvalidPt_DSBL = true;
                     }
                 }
@@ -493,7 +493,7 @@ namespace OBDETIA.Calculation
                     string EdgeBehTypBR = CalcResource.ResourceManager.GetString(this.Position.SpacerBoltBR.refPt.ToString(), CalcResource.Culture);
                     if (this.IsHFVSL30TooCloseToOpening(ptSBR) || (x2 && (this.IsHFVSL30TooCloseToOpening(ptSBRl) || this.IsHFVSL30TooCloseToOpening(ptSBRr))))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltBR.Type.ToString() + EdgeBehTypBR));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltBR.Type.ToString() + EdgeBehTypBR));
                         this.Position.Results.InvalidPt_DSBR = true;
                     }
 
@@ -502,8 +502,8 @@ namespace OBDETIA.Calculation
                     if (plattenbreite - ptSBR.x < 250 || (x2 && plattenbreite - ptSBRr.x < 250))
                     {
                         string strdist = (x2) ? "345" : "250";
-                        this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceToEdgeTooSmall, string.Format(CalcResource.DistanceToEdgeTooSmallHFV, EdgeBehTypBR, strdist));
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceToEdgeTooSmall, string.Format(CalcResource.DistanceToEdgeTooSmallHFV, EdgeBehTypBR, strdist));
+                        this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0, string.Format(CalcResource.DistanceToEdgeTooSmallHFV, EdgeBehTypBR, strdist));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0, string.Format(CalcResource.DistanceToEdgeTooSmallHFV, EdgeBehTypBR, strdist));
                         this.Position.Results.InvalidPt_DSBR = true;
                     }
                 }
@@ -523,42 +523,42 @@ namespace OBDETIA.Calculation
                     // point for the right anchor.
                     if (ptFPAL.Distance(ptHFVDstL) < mind2 || (lasmitzwei && ptFPAL.Distance(ptHFVDstLl) < mind2))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, "HFV-SL30", mind2.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, "HFV-SL30", mind2.ToString("F1")));
                         this.Position.Results.InvalidPt_FPAL = true;
                     }
 
                     if (ptFPLR.Distance(ptHFVDstL) < mind2 || (lasmitzwei && ptFPLR.Distance(ptHFVDstLr) < mind2))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, "HFV-SL30", mind2.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, "HFV-SL30", mind2.ToString("F1")));
                         this.Position.Results.InvalidPt_FPAR = true;
                     }
 
                     if (ptHFVDstL.Distance(ptSTL) < mind4 || (lasmitzwei && (ptSTL.Distance(ptHFVDstLl) < mind4 || ptSTL.Distance(ptHFVDstLr) < mind4)))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstl, mind4.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstl, mind4.ToString("F1")));
                         this.Position.Results.InvalidPt_DSTL = true;
                     }
 
                     if (ptHFVDstL.Distance(ptSTR) < mind4 || (lasmitzwei && (ptSTR.Distance(ptHFVDstLl) < mind4 || ptSTR.Distance(ptHFVDstLr) < mind4)))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstl, mind4.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstl, mind4.ToString("F1")));
                         this.Position.Results.InvalidPt_DSTR = true;
                     }
 
                     if (ptHFVDstL.Distance(ptSBL) < mind4 || (lasmitzwei && (ptSBL.Distance(ptHFVDstLl) < mind4 || ptSBL.Distance(ptHFVDstLr) < mind4)))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstl, mind4.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstl, mind4.ToString("F1")));
                         this.Position.Results.InvalidPt_DSBL = true;
                     }
 
                     if (ptHFVDstL.Distance(ptSBR) < mind4 || (lasmitzwei && (ptSBR.Distance(ptHFVDstLl) < mind4 || ptSBR.Distance(ptHFVDstLr) < mind4)))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstl, mind4.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstl, mind4.ToString("F1")));
                         this.Position.Results.InvalidPt_DSBR = true;
                     }
 
                     if (this.IsHFVSL30TooCloseToOpening(ptHFVDstL) || (lasmitzwei && (this.IsHFVSL30TooCloseToOpening(ptHFVDstLl) || this.IsHFVSL30TooCloseToOpening(ptHFVDstLr))))
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltTL.Type.ToString() + CalcResource.ResourceManager.GetString(this.Position.SpacerBoltTL.refPt.ToString(), CalcResource.Culture)));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltTL.Type.ToString() + CalcResource.ResourceManager.GetString(this.Position.SpacerBoltTL.refPt.ToString(), CalcResource.Culture)));
                 }
 
 
@@ -573,42 +573,42 @@ namespace OBDETIA.Calculation
 
                     if (ptFPAL.Distance(ptHFVDstR) < mind2 || (lasmitzwei && ptFPAL.Distance(ptHFVDstRl) < mind2))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, "HFV-SL30", mind2.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, "HFV-SL30", mind2.ToString("F1")));
                         this.Position.Results.InvalidPt_FPAL = true;
                     }
 
                     if (ptFPLR.Distance(ptHFVDstR) < mind2 || (lasmitzwei && ptFPLR.Distance(ptHFVDstRr) < mind2))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceSL30, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, "HFV-SL30", mind2.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_DS_SL30_DIST, string.Format(CalcResource.OBDETIA_DS_SL30_DIST, "HFV-SL30", mind2.ToString("F1")));
                         this.Position.Results.InvalidPt_FPAR = true;
                     }
 
                     if (ptHFVDstR.Distance(ptSTL) < mind4 || (lasmitzwei && (ptSTL.Distance(ptHFVDstRl) < mind4 || ptSTL.Distance(ptHFVDstRr) < mind4)))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstr, mind3.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstr, mind3.ToString("F1")));
                         this.Position.Results.InvalidPt_DSTL = true;
                     }
 
                     if (ptHFVDstR.Distance(ptSTR) < mind4 || (lasmitzwei && (ptSTR.Distance(ptHFVDstRl) < mind4 || ptSTR.Distance(ptHFVDstRr) < mind4)))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstr, mind3.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstr, mind3.ToString("F1")));
                         this.Position.Results.InvalidPt_DSTR = true;
                     }
 
                     if (ptHFVDstR.Distance(ptSBL) < mind4 || (lasmitzwei && (ptSBL.Distance(ptHFVDstRl) < mind4 || ptSBL.Distance(ptHFVDstRr) < mind4)))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstr, mind3.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstr, mind3.ToString("F1")));
                         this.Position.Results.InvalidPt_DSBL = true;
                     }
 
                     if (ptHFVDstR.Distance(ptSBR) < mind4 || (lasmitzwei && (ptSBR.Distance(ptHFVDstRl) < mind4 || ptSBR.Distance(ptHFVDstRr) < mind4)))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceDsSL30, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstr, mind3.ToString("F1")));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_DS_SL30_DIST, string.Format(CalcResource.DS_DS_SL30_DIST, "HFV-SL30", stypstr, mind3.ToString("F1")));
                         this.Position.Results.InvalidPt_DSBR = true;
                     }
 
                     if (this.IsHFVSL30TooCloseToOpening(ptHFVDstR) || (lasmitzwei && (this.IsHFVSL30TooCloseToOpening(ptHFVDstRl) || this.IsHFVSL30TooCloseToOpening(ptHFVDstRr))))
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltTR.Type.ToString() + CalcResource.ResourceManager.GetString(this.Position.SpacerBoltTR.refPt.ToString(), CalcResource.Culture)));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltTR.Type.ToString() + CalcResource.ResourceManager.GetString(this.Position.SpacerBoltTR.refPt.ToString(), CalcResource.Culture)));
                 }
             }
             else // HFV-DS
@@ -617,7 +617,7 @@ namespace OBDETIA.Calculation
                 // OBDETIA - DS TL
 
                 this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_CrMin_TL, CalcResource.OBDETIA_CrMin_TL);
-                if (this.Position.SpacerBoltTL.Kat == ESuportArt.CASTIN)
+                if (this.Position.SpacerBoltTL.Kat == ESuportArt.SpacerBolt)
                 {
                     // A cast-in bolt is reported near an anchor when it lies horizontally within
                     // crmin / 1.5 of it. Vertically it must lie in the band from 5 cm below to 15
@@ -632,7 +632,7 @@ namespace OBDETIA.Calculation
                 // OBDETIA - DS TR
 
                 this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_CrMin_TR, CalcResource.OBDETIA_CrMin_TR);
-                if (this.Position.SpacerBoltTR.Kat == ESuportArt.CASTIN)
+                if (this.Position.SpacerBoltTR.Kat == ESuportArt.SpacerBolt)
                 {
                     if (Math.Abs(this.Position.FPAnchorR.x[Linear.cm] - this.Position.SpacerBoltTR.x[Linear.cm]) < this.Position.FPAnchorR.crmin[Linear.cm] / 1.5)
                     {
@@ -644,7 +644,7 @@ namespace OBDETIA.Calculation
                 // OBDETIA - DS BL
 
                 this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_CrMin_BL, CalcResource.OBDETIA_CrMin_BL);
-                if (this.Position.SpacerBoltBL.Kat == ESuportArt.CASTIN)
+                if (this.Position.SpacerBoltBL.Kat == ESuportArt.SpacerBolt)
                 {
                     if (Math.Abs(this.Position.FPAnchorL.x[Linear.cm] - this.Position.SpacerBoltBL.x[Linear.cm]) < this.Position.FPAnchorL.crmin[Linear.cm] / 1.5)
                     {
@@ -659,7 +659,7 @@ namespace OBDETIA.Calculation
                 // OBDETIA - DS BR
 
                 this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_CrMin_BR, CalcResource.OBDETIA_CrMin_BR);
-                if (this.Position.SpacerBoltBR.Kat == ESuportArt.CASTIN)
+                if (this.Position.SpacerBoltBR.Kat == ESuportArt.SpacerBolt)
                 {
                     if (Math.Abs(this.Position.FPAnchorR.x[Linear.cm] - this.Position.SpacerBoltBR.x[Linear.cm]) < this.Position.FPAnchorR.crmin[Linear.cm] / 1.5)
                     {
@@ -698,27 +698,27 @@ namespace OBDETIA.Calculation
 
             #region TL2
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.LBD_DS_TL, CalcResource.OBDETIA_LBDSTL);
+            this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_LBDSTL, CalcResource.OBDETIA_LBDSTL);
             // A warning is issued when a cast-in bolt lies vertically inside the anchor's height
             // band (y - hx, y) and horizontally within half the footprint width of the anchor.
-            if (this.Position.SpacerBoltTL.Kat == ESuportArt.CASTIN &&
+            if (this.Position.SpacerBoltTL.Kat == ESuportArt.SpacerBolt &&
                 this.Position.FPAnchorL.y[Linear.cm] > this.Position.SpacerBoltTL.y[Linear.cm] &&
                 this.Position.FPAnchorL.y[Linear.cm] - this.Position.FPAnchorL.hx[Linear.cm] < this.Position.SpacerBoltTL.y[Linear.cm] &&
                 Math.Abs(this.Position.FPAnchorL.x[Linear.cm] - this.Position.SpacerBoltTL.x[Linear.cm]) < edist / 2)
             {
-                this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.LBD_DS_TL, CalcResource.OBDETIA_LBDSTL);
+                this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_LBDSTL, CalcResource.OBDETIA_LBDSTL);
             }
             #endregion
 
             #region TR2
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.LBD_DS_TR, CalcResource.OBDETIA_LBDSTR);
-            if (this.Position.SpacerBoltTR.Kat == ESuportArt.CASTIN &&
+            this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_LBDSTR, CalcResource.OBDETIA_LBDSTR);
+            if (this.Position.SpacerBoltTR.Kat == ESuportArt.SpacerBolt &&
                 this.Position.FPAnchorR.y[Linear.cm] > this.Position.SpacerBoltTR.y[Linear.cm] &&
                 this.Position.FPAnchorR.y[Linear.cm] - this.Position.FPAnchorR.hx[Linear.cm] < this.Position.SpacerBoltTR.y[Linear.cm] &&
                 Math.Abs(this.Position.FPAnchorR.x[Linear.cm] - this.Position.SpacerBoltTR.x[Linear.cm]) < edist / 2)
             {
-                this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.LBD_DS_TR, CalcResource.OBDETIA_LBDSTR);
+                this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_LBDSTR, CalcResource.OBDETIA_LBDSTR);
             }
             #endregion
 
@@ -727,15 +727,15 @@ namespace OBDETIA.Calculation
 
             #region BL2
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.LBD_DS_BL, CalcResource.OBDETIA_LBDSBL);
+            this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_LBDSBL, CalcResource.OBDETIA_LBDSBL);
 
             // Bottom bolts are mirrored with sb_h in cm, as in the checks above.
-            if (this.Position.SpacerBoltBL.Kat == ESuportArt.CASTIN &&
+            if (this.Position.SpacerBoltBL.Kat == ESuportArt.SpacerBolt &&
                 this.Position.FPAnchorL.y[Linear.cm] > this.Position.Geometry.sb_h[Linear.cm] - this.Position.SpacerBoltBL.y[Linear.cm] &&
                 this.Position.FPAnchorL.y[Linear.cm] - this.Position.FPAnchorL.hx[Linear.cm] < this.Position.Geometry.sb_h[Linear.cm] - this.Position.SpacerBoltBL.y[Linear.cm] &&
                 Math.Abs(this.Position.FPAnchorL.x[Linear.cm] - this.Position.SpacerBoltBL.x[Linear.cm]) < edist / 2)
             {
-                this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.LBD_DS_BL, CalcResource.OBDETIA_LBDSBL);
+                this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_LBDSBL, CalcResource.OBDETIA_LBDSBL);
             }
             #endregion
 
@@ -743,23 +743,23 @@ namespace OBDETIA.Calculation
 
             #region BR2
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.LBD_DS_BR, CalcResource.OBDETIA_LBDSBR);
-            if (this.Position.SpacerBoltBR.Kat == ESuportArt.CASTIN &&
+            this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_LBDSBR, CalcResource.OBDETIA_LBDSBR);
+            if (this.Position.SpacerBoltBR.Kat == ESuportArt.SpacerBolt &&
                 this.Position.FPAnchorR.y[Linear.cm] > this.Position.Geometry.sb_h[Linear.cm] - this.Position.SpacerBoltBR.y[Linear.cm] &&
                 this.Position.FPAnchorR.y[Linear.cm] - this.Position.FPAnchorR.hx[Linear.cm] < this.Position.Geometry.sb_h[Linear.cm] - this.Position.SpacerBoltBR.y[Linear.cm] &&
                 Math.Abs(this.Position.FPAnchorR.x[Linear.cm] - this.Position.SpacerBoltBR.x[Linear.cm]) < edist / 2)
             {
-                this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.LBD_DS_BR, CalcResource.OBDETIA_LBDSBR);
+                this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_LBDSBR, CalcResource.OBDETIA_LBDSBR);
             }
             #endregion
             #endregion
             #region "Prüfung Abstände Druckschrauben (DS) in x,y-Richtung"
             // Counts the cast-in bolts so the table lookup below can stop early.
             int _iCount = 0;
-            if (this.Position.SpacerBoltTL.Kat == ESuportArt.CASTIN) _iCount++;
-            if (this.Position.SpacerBoltTR.Kat == ESuportArt.CASTIN) _iCount++;
-            if (this.Position.SpacerBoltBL.Kat == ESuportArt.CASTIN) _iCount++;
-            if (this.Position.SpacerBoltBR.Kat == ESuportArt.CASTIN) _iCount++;
+            if (this.Position.SpacerBoltTL.Kat == ESuportArt.SpacerBolt) _iCount++;
+            if (this.Position.SpacerBoltTR.Kat == ESuportArt.SpacerBolt) _iCount++;
+            if (this.Position.SpacerBoltBL.Kat == ESuportArt.SpacerBolt) _iCount++;
+            if (this.Position.SpacerBoltBR.Kat == ESuportArt.SpacerBolt) _iCount++;
 
             // -1 marks a bolt whose thread matched no entry in availableDS. Every check that uses
             // c or h first requires a value > 0, so unmatched bolts are skipped there.
@@ -864,17 +864,17 @@ namespace OBDETIA.Calculation
                     // Error09
                     if ((ctl > 0 && ctl > this.Position.SpacerBoltTL.x[Linear.mm]) || (ctl > 0 && ctl > this.Position.SpacerBoltTL.y[Linear.mm]))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceToEdgeTooSmall, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypTL, ctl.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypTL, ctl.ToString()));
                         this.Position.Results.InvalidPt_DSTL = true;
                     }
 
                     // Error07
                     if (htl > 0 && htl > this.Position.Geometry.sb_f[Linear.mm])
-                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinThick, string.Format(CalcResource.DS_MinThick, htl.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinF, string.Format(CalcResource.DS_MinThick, htl.ToString()));
 
                     if (ctl > 0 && this.IsDSSL30TooCloseToOpening(this.Position.SpacerBoltTL, ctl))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltTL.Type.ToString() + EdgeBehTypTL));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltTL.Type.ToString() + EdgeBehTypTL));
                         this.Position.Results.InvalidPt_DSTL = true;
                     }
                 }
@@ -885,17 +885,17 @@ namespace OBDETIA.Calculation
                     // Error09
                     if ((ctr > 0 && ctr > this.Position.SpacerBoltTR.x[Linear.mm]) || (ctr > 0 && ctr > this.Position.SpacerBoltTR.y[Linear.mm]))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceToEdgeTooSmall, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypTR, ctr.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypTR, ctr.ToString()));
                         this.Position.Results.InvalidPt_DSTR = true;
                     }
 
                     // Error07
                     if (htr > 0 && htr > this.Position.Geometry.sb_f[Linear.mm])
-                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinThick, string.Format(CalcResource.DS_MinThick, htr.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinF, string.Format(CalcResource.DS_MinThick, htr.ToString()));
 
                     if (ctr > 0 && this.IsDSSL30TooCloseToOpening(this.Position.SpacerBoltTR, ctr))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltTR.Type.ToString() + EdgeBehTypTR));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltTR.Type.ToString() + EdgeBehTypTR));
                         this.Position.Results.InvalidPt_DSTR = true;
                     }
                 }
@@ -906,17 +906,17 @@ namespace OBDETIA.Calculation
                     // Error09
                     if ((cbl > 0 && cbl > this.Position.SpacerBoltBL.x[Linear.mm]) || (cbl > 0 && cbl > this.Position.SpacerBoltBL.y[Linear.mm]))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceToEdgeTooSmall, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypBL, cbl.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypBL, cbl.ToString()));
                         this.Position.Results.InvalidPt_DSBL = true;
                     }
 
                     // Error07
                     if (hbl > 0 && hbl > this.Position.Geometry.sb_f[Linear.mm])
-                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinThick, string.Format(CalcResource.DS_MinThick, hbl.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinF, string.Format(CalcResource.DS_MinThick, hbl.ToString()));
 
                     if (cbl > 0 && this.IsDSSL30TooCloseToOpening(this.Position.SpacerBoltBL, cbl))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltBL.Type.ToString() + EdgeBehTypBL));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltBL.Type.ToString() + EdgeBehTypBL));
                         this.Position.Results.InvalidPt_DSBL = true;
                     }
                 }
@@ -927,17 +927,17 @@ namespace OBDETIA.Calculation
                     // Error09
                     if ((cbr > 0 && cbr > this.Position.SpacerBoltBR.x[Linear.mm]) || (cbr > 0 && cbr > this.Position.SpacerBoltBR.y[Linear.mm]))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceToEdgeTooSmall, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypBR, cbr.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypBR, cbr.ToString()));
                         this.Position.Results.InvalidPt_DSBR = true;
                     }
 
                     // Error07
                     if (hbr > 0 && hbr > this.Position.Geometry.sb_f[Linear.mm])
-                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinThick, string.Format(CalcResource.DS_MinThick, hbr.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinF, string.Format(CalcResource.DS_MinThick, hbr.ToString()));
 
                     if (cbr > 0 && this.IsDSSL30TooCloseToOpening(this.Position.SpacerBoltBR, cbr))
                     {
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OpeningTooClose, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltBR.Type.ToString() + EdgeBehTypBR));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.OBDETIA_OPEN_DIST, string.Format(CalcResource.OBDETIAOpeningDist, this.Position.SpacerBoltBR.Type.ToString() + EdgeBehTypBR));
                         this.Position.Results.InvalidPt_DSBR = true;
                     }
                 }
@@ -949,7 +949,7 @@ namespace OBDETIA.Calculation
                 // checks below use indices 0 to 3 in that order.
                 IsDSTooCloseToDS(out blnCRasterPossible);
                 // Abstand Stahlteile und Außenkante, wichtig für CRaster
-                this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinThick);
+                this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinF);
                 string EdgeBehTypTL = "", EdgeBehTypTR = "", EdgeBehTypBL = "", EdgeBehTypBR = "";
                 // Only anchor types whose enum value is at most 3 take part in the edge, thickness
                 // and spacing checks of the HFV-DS system.
@@ -957,62 +957,62 @@ namespace OBDETIA.Calculation
                 {
                     EdgeBehTypTL = CalcResource.ResourceManager.GetString(this.Position.SpacerBoltTL.refPt.ToString(), CalcResource.Culture);
                     if ((ctl > 0 && ctl > this.Position.SpacerBoltTL.x[Linear.mm]) || (ctl > 0 && ctl > this.Position.SpacerBoltTL.y[Linear.mm]))
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceToEdgeTooSmall, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypTL, ctl.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypTL, ctl.ToString()));
 
                     if (htl > 0 && htl > this.Position.Geometry.sb_f[Linear.mm])
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinThick, string.Format(CalcResource.DS_MinThick, htl.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinF, string.Format(CalcResource.DS_MinThick, htl.ToString()));
 
                     // The required spacing shown is the larger of e + 4·(dvergleich - t) for the
                     // two bolts. Example: e = 12.2, dvergleich = 10, t = 2 gives 12.2 + 32 = 44.2
                     // cm. A message is only added when the raster check found neither bolt of the
                     // pair possible.
                     if (!blnCRasterPossible[0] && !blnCRasterPossible[1])
-                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist, string.Format(CalcResource.DS_MinDist_LR, Math.Max((etl + 4 * (dvergleich - tl)), (etr + 4 * (dvergleich - tr))), Math.Max(stl, str)));
+                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist_LR, string.Format(CalcResource.DS_MinDist_LR, Math.Max((etl + 4 * (dvergleich - tl)), (etr + 4 * (dvergleich - tr))), Math.Max(stl, str)));
 
                     if (!blnCRasterPossible[0] && !blnCRasterPossible[2])
-                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist, string.Format(CalcResource.DS_MinDist_LR, Math.Max((etl + 4 * (dvergleich - tl)), (ebl + 4 * (dvergleich - bl))), Math.Max(stl, sbl)));
+                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist_LR, string.Format(CalcResource.DS_MinDist_LR, Math.Max((etl + 4 * (dvergleich - tl)), (ebl + 4 * (dvergleich - bl))), Math.Max(stl, sbl)));
 
                     if (!blnCRasterPossible[0] && !blnCRasterPossible[3])
-                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist, string.Format(CalcResource.DS_MinDist_LR, Math.Max((etl + 4 * (dvergleich - tl)), (ebr + 4 * (dvergleich - br))), Math.Max(stl, sbr)));
+                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist_LR, string.Format(CalcResource.DS_MinDist_LR, Math.Max((etl + 4 * (dvergleich - tl)), (ebr + 4 * (dvergleich - br))), Math.Max(stl, sbr)));
                 }
 
                 if (((int)this.Position.SpacerBoltTR.Type) <= 3)
                 {
                     EdgeBehTypTR = CalcResource.ResourceManager.GetString(this.Position.SpacerBoltTR.refPt.ToString(), CalcResource.Culture);
                     if ((ctr > 0 && ctr > this.Position.SpacerBoltTR.x[Linear.mm]) || (ctr > 0 && ctr > this.Position.SpacerBoltTR.y[Linear.mm]))
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceToEdgeTooSmall, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypTR, ctr.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypTR, ctr.ToString()));
 
                     if (htr > 0 && htr > this.Position.Geometry.sb_f[Linear.mm])
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinThick, string.Format(CalcResource.DS_MinThick, htr.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinF, string.Format(CalcResource.DS_MinThick, htr.ToString()));
 
                     if (!blnCRasterPossible[1] && !blnCRasterPossible[2])
-                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist, string.Format(CalcResource.DS_MinDist_LR, Math.Max((etr + 4 * (dvergleich - tr)), (ebl + 4 * (dvergleich - bl))), Math.Max(str, sbl)));
+                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist_LR, string.Format(CalcResource.DS_MinDist_LR, Math.Max((etr + 4 * (dvergleich - tr)), (ebl + 4 * (dvergleich - bl))), Math.Max(str, sbl)));
 
                     if (!blnCRasterPossible[1] && !blnCRasterPossible[3])
-                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist, string.Format(CalcResource.DS_MinDist_LR, Math.Max((etr + 4 * (dvergleich - tr)), (ebr + 4 * (dvergleich - br))), Math.Max(str, sbr)));
+                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist_LR, string.Format(CalcResource.DS_MinDist_LR, Math.Max((etr + 4 * (dvergleich - tr)), (ebr + 4 * (dvergleich - br))), Math.Max(str, sbr)));
                 }
 
                 if (((int)this.Position.SpacerBoltBL.Type) <= 3)
                 {
                     EdgeBehTypBL = CalcResource.ResourceManager.GetString(this.Position.SpacerBoltBL.refPt.ToString(), CalcResource.Culture);
                     if ((cbl > 0 && cbl > this.Position.SpacerBoltBL.x[Linear.mm]) || (cbl > 0 && cbl > this.Position.SpacerBoltBL.y[Linear.mm]))
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceToEdgeTooSmall, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypBL, cbl.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypBL, cbl.ToString()));
 
                     if (hbl > 0 && hbl > this.Position.Geometry.sb_f[Linear.mm])
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinThick, string.Format(CalcResource.DS_MinThick, hbl.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinF, string.Format(CalcResource.DS_MinThick, hbl.ToString()));
 
                     if (!blnCRasterPossible[2] && !blnCRasterPossible[3])
-                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist, string.Format(CalcResource.DS_MinDist_LR, Math.Max((ebl + 4 * (dvergleich - bl)), (ebr + 4 * (dvergleich - br))), Math.Max(sbl, sbr)));
+                        this.Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist_LR, string.Format(CalcResource.DS_MinDist_LR, Math.Max((ebl + 4 * (dvergleich - bl)), (ebr + 4 * (dvergleich - br))), Math.Max(sbl, sbr)));
                 }
 
                 if (((int)this.Position.SpacerBoltBR.Type) <= 3)
                 {
                     EdgeBehTypBR = CalcResource.ResourceManager.GetString(this.Position.SpacerBoltBR.refPt.ToString(), CalcResource.Culture);
                     if ((cbr > 0 && cbr > this.Position.SpacerBoltBR.x[Linear.mm]) || (cbr > 0 && cbr > this.Position.SpacerBoltBR.y[Linear.mm]))
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DistanceToEdgeTooSmall, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypBR, cbr.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0, string.Format(CalcResource.DistanceToEdgeTooSmall, EdgeBehTypBR, cbr.ToString()));
 
                     if (hbr > 0 && hbr > this.Position.Geometry.sb_f[Linear.mm])
-                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinThick, string.Format(CalcResource.DS_MinThick, hbr.ToString()));
+                        this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinF, string.Format(CalcResource.DS_MinThick, hbr.ToString()));
                 }
             }
             #endregion
@@ -1045,7 +1045,7 @@ namespace OBDETIA.Calculation
 
             foreach (IStrenthening strenth in this.Position.StrentheningList)
             {
-                if (strenth.refSide == EBaseSide.ESLAB)
+                if (strenth.refSide == EBaseSide.FrontSide)
                     continue;
 
                 // The strengthening occupies the rectangle from (x, y) to (x + b, y + h) in cm.
@@ -1161,7 +1161,7 @@ namespace OBDETIA.Calculation
             double concreteStrength1 = double.Parse(this.Position.Material.Concrete.Substring(1, maxIndex - 1));     // zB "20" bei "B20/25"
             double concreteStrength2 = double.Parse(this.Position.Material.Concrete.Substring(maxIndex + 1));       // zB "25" bei "B20/25"
 
-            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DS_CONCRETE_OVERLOAD);
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.CONCRET_OVERLOAD);
 
             // From load group 22 kN at either anchor the concrete must reach at least 30/37,
             // otherwise 25/30. Both parts of the class are checked separately.
@@ -1169,14 +1169,14 @@ namespace OBDETIA.Calculation
             {
                 if (concreteStrength1 < 30 || concreteStrength2 < 37)    // zB C30/37
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_CONCRETE_OVERLOAD, CalcResource.CONCRET_OVERLOAD_C37);
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.CONCRET_OVERLOAD, CalcResource.CONCRET_OVERLOAD_C37);
                 }
             }
             else
             {
                 if (concreteStrength1 < 25 || concreteStrength2 < 30)    // zB "C25/30"
                 {
-                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_CONCRETE_OVERLOAD, CalcResource.CONCRET_OVERLOAD_C30);
+                    this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.CONCRET_OVERLOAD, CalcResource.CONCRET_OVERLOAD_C30);
                 }
             }
 
@@ -1184,7 +1184,7 @@ namespace OBDETIA.Calculation
             if ((this.Position.FPAnchorL.IsTypeSL30 || this.Position.FPAnchorR.IsTypeSL30)
                 && (concreteStrength1 < 50 || concreteStrength2 < 60)) // "B50/60" und "B55/67"
             {
-                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_CONCRETE_OVERLOAD, CalcResource.CONCRET_OVERLOAD_C60);
+                this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.CONCRET_OVERLOAD, CalcResource.CONCRET_OVERLOAD_C60);
             }
 
             #endregion
@@ -1227,10 +1227,10 @@ namespace OBDETIA.Calculation
             // The factors are compared for exact equality with 1.35 and 1.5. Any other value only
             // adds an information message and is not treated as a rule failure.
             if (this.Position.Loads.DeadLoadFactor != 1.35)
-                this.Position.Results.AddMsg(EValidationMessageType.Information, EValidationMessageID.DEADFactor, string.Format(CalcResource.DEADSAFTYFACTOR, this.Position.Loads.DeadLoadFactor));
+                this.Position.Results.AddMsg(EValidationMessageType.Note, EValidationMessageID.DEADSAFTYFACTOR, string.Format(CalcResource.DEADSAFTYFACTOR, this.Position.Loads.DeadLoadFactor));
 
             if (this.Position.Loads.LiveLoadFactor != 1.5)
-                this.Position.Results.AddMsg(EValidationMessageType.Information, EValidationMessageID.LIVEFactor, string.Format(CalcResource.LIVESAFTYFACTOR, this.Position.Loads.LiveLoadFactor));
+                this.Position.Results.AddMsg(EValidationMessageType.Note, EValidationMessageID.LIVESAFTYFACTOR, string.Format(CalcResource.LIVESAFTYFACTOR, this.Position.Loads.LiveLoadFactor));
             #endregion
         }
     }

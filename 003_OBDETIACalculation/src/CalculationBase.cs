@@ -108,7 +108,7 @@ namespace OBDETIA.Calculation
                 // The exception is logged and recorded as a warning, then rethrown, so the caller
                 // still sees the failure.
                 Trace.WriteLine(string.Format("Unexpected Exception in InitServices: {0}", ex.Message, "Calculation"));
-                Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.UNEXPECTED_EXCEPTION, string.Format("Unexpected Exception in InitServices: {0}", ex.Message));
+                Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.UNEXPETED, string.Format("Unexpected Exception in InitServices: {0}", ex.Message));
                 throw;
             }
         }
@@ -429,7 +429,7 @@ namespace OBDETIA.Calculation
                 // With SL30, the cavity width sb_b is checked instead of the thickness rule for
                 // HFV_tsch.
                 if (Position.Geometry.sb_b[Linear.cm] < 8)
-                    Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.SL30_CAVITYMIN, Resources.CalcResource.SL30_CavityMin);
+                    Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.SL30_CavityMin, Resources.CalcResource.SL30_CavityMin);
             }
             else
             {
@@ -448,16 +448,16 @@ namespace OBDETIA.Calculation
 
             // A result of -1 is reported as the anchor lying inside an opening.
             if ((idx = IsOBDETIATooCloseToOpening(Position.FPAnchorL)) == -1)
-                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.GENERAL_INSIDE_OPENING, string.Format(Resources.CalcResource.InsideOpening, Resources.CalcResource.LeftAnchor, ""));
+                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.OBDETIA_OPEN_INSIDE, string.Format(Resources.CalcResource.InsideOpening, Resources.CalcResource.LeftAnchor, ""));
 
             if (!IsOBDETIAInPanel(Position.FPAnchorL))
-                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.GENERAL_OUTSIDE_PANEL, string.Format(Resources.CalcResource.OutsidePanel, Resources.CalcResource.LeftAnchor, ""));
+                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.OBDETIA_OUTSIDEPANEL, string.Format(Resources.CalcResource.OutsidePanel, Resources.CalcResource.LeftAnchor, ""));
 
             if ((idx = IsOBDETIATooCloseToOpening(Position.FPAnchorR)) == -1)
-                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.GENERAL_INSIDE_OPENING, string.Format(Resources.CalcResource.InsideOpening, Resources.CalcResource.RightAnchor, ""));
+                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.OBDETIA_OPEN_INSIDE, string.Format(Resources.CalcResource.InsideOpening, Resources.CalcResource.RightAnchor, ""));
 
             if (!IsOBDETIAInPanel(Position.FPAnchorR))
-                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.GENERAL_OUTSIDE_PANEL, string.Format(Resources.CalcResource.OutsidePanel, Resources.CalcResource.RightAnchor, ""));
+                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.OBDETIA_OUTSIDEPANEL, string.Format(Resources.CalcResource.OutsidePanel, Resources.CalcResource.RightAnchor, ""));
 
 
 
@@ -472,7 +472,7 @@ namespace OBDETIA.Calculation
                 Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.GENERICDS, string.Format(Resources.CalcResource.InsideOpening, Position.SpacerBoltTL.Type, refpt));
 
             if (!IsDSInPanel(Position.SpacerBoltTL))
-                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_OUTSIDE_PANEL, string.Format(Resources.CalcResource.OutsidePanel, Position.SpacerBoltTL.Type, refpt));
+                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_OUTSIDEPANEL, string.Format(Resources.CalcResource.OutsidePanel, Position.SpacerBoltTL.Type, refpt));
 
             refpt = Resources.CalcResource.ResourceManager.GetString(this.Position.SpacerBoltTR.refPt.ToString(), Resources.CalcResource.Culture);
 
@@ -480,7 +480,7 @@ namespace OBDETIA.Calculation
                 Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.GENERICDS, string.Format(Resources.CalcResource.InsideOpening, Position.SpacerBoltTR.Type, refpt));
 
             if (!IsDSInPanel(Position.SpacerBoltTR))
-                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_OUTSIDE_PANEL, string.Format(Resources.CalcResource.OutsidePanel, Position.SpacerBoltTR.Type, refpt));
+                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_OUTSIDEPANEL, string.Format(Resources.CalcResource.OutsidePanel, Position.SpacerBoltTR.Type, refpt));
 
             refpt = Resources.CalcResource.ResourceManager.GetString(this.Position.SpacerBoltBL.refPt.ToString(), Resources.CalcResource.Culture);
 
@@ -488,7 +488,7 @@ namespace OBDETIA.Calculation
                 Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.GENERICDS, string.Format(Resources.CalcResource.InsideOpening, Position.SpacerBoltBL.Type, refpt));
 
             if (!IsDSInPanel(Position.SpacerBoltBL))
-                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_OUTSIDE_PANEL, string.Format(Resources.CalcResource.OutsidePanel, Position.SpacerBoltBL.Type, refpt));
+                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_OUTSIDEPANEL, string.Format(Resources.CalcResource.OutsidePanel, Position.SpacerBoltBL.Type, refpt));
 
             refpt = Resources.CalcResource.ResourceManager.GetString(this.Position.SpacerBoltBR.refPt.ToString(), Resources.CalcResource.Culture);
 
@@ -496,7 +496,7 @@ namespace OBDETIA.Calculation
                 Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.GENERICDS, string.Format(Resources.CalcResource.InsideOpening, Position.SpacerBoltBR.Type, refpt));
 
             if (!IsDSInPanel(Position.SpacerBoltBR))
-                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_OUTSIDE_PANEL, string.Format(Resources.CalcResource.OutsidePanel, Position.SpacerBoltBR.Type, refpt));
+                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_OUTSIDEPANEL, string.Format(Resources.CalcResource.OutsidePanel, Position.SpacerBoltBR.Type, refpt));
 
             // Every message counts here, including the thickness and cavity warnings added above,
             // so any message at all stops the run before Start. Clear at the top of Calculate
@@ -515,24 +515,24 @@ namespace OBDETIA.Calculation
                 // The edge-distance warnings are added only after the count check above, so they
                 // never block Start.
                 if (GetMinEdgeDistanceToPanel(Position.SpacerBoltTL) < edgeDist)
-                    Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DRUCKSCHRAUBE_VON_BAND_DISTANZ, string.Format(Resources.CalcResource.DistanceToEdgeTooSmall, refpt, edgeDist.ToString()));
+                    Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinR0, string.Format(Resources.CalcResource.DistanceToEdgeTooSmall, refpt, edgeDist.ToString()));
 
                 refpt = Resources.CalcResource.ResourceManager.GetString(this.Position.SpacerBoltTR.refPt.ToString(), Resources.CalcResource.Culture);
 
                 if (GetMinEdgeDistanceToPanel(Position.SpacerBoltTR) < edgeDist)
-                    Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DRUCKSCHRAUBE_VON_BAND_DISTANZ, string.Format(Resources.CalcResource.DistanceToEdgeTooSmall, refpt, edgeDist.ToString()));
+                    Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinR0, string.Format(Resources.CalcResource.DistanceToEdgeTooSmall, refpt, edgeDist.ToString()));
 
                 refpt = Resources.CalcResource.ResourceManager.GetString(this.Position.SpacerBoltBL.refPt.ToString(), Resources.CalcResource.Culture);
 
                 // Bottom bolts of type Ankerschellt are exempt from the edge-distance warning; the
                 // top bolts have no such exemption.
                 if (GetMinEdgeDistanceToPanel(Position.SpacerBoltBL) < edgeDist && Position.SpacerBoltBL.Type != EHorizontalAnchorType.Ankerschellt)
-                    Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DRUCKSCHRAUBE_VON_BAND_DISTANZ, string.Format(Resources.CalcResource.DistanceToEdgeTooSmall, refpt, edgeDist.ToString()));
+                    Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinR0, string.Format(Resources.CalcResource.DistanceToEdgeTooSmall, refpt, edgeDist.ToString()));
 
                 refpt = Resources.CalcResource.ResourceManager.GetString(this.Position.SpacerBoltBR.refPt.ToString(), Resources.CalcResource.Culture);
 
                 if (GetMinEdgeDistanceToPanel(Position.SpacerBoltBR) < edgeDist && Position.SpacerBoltBR.Type != EHorizontalAnchorType.Ankerschellt)
-                    Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DRUCKSCHRAUBE_VON_BAND_DISTANZ, string.Format(Resources.CalcResource.DistanceToEdgeTooSmall, refpt, edgeDist.ToString()));
+                    Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinR0, string.Format(Resources.CalcResource.DistanceToEdgeTooSmall, refpt, edgeDist.ToString()));
 
 
 

@@ -8,6 +8,7 @@ using SellaVia.Services;
 using SellaVia.Measurement;
 using SellaVia.Z88;
 using SellaVia.Data;
+using IViewController = OBDETIA.Contracts.IViewController;
 
 namespace OBDETIA.Calculation
 {

@@ -45,6 +45,20 @@ namespace OBDETIA.Contracts
         OBDETIA_ST,
         [Description("Chemical anchor")]
         Chemisch,
+        [Description("FP3S")]
+        FP3S,
+        [Description("FPB-SL30-M")]
+        FPB_SL30_M,
+        [Description("FPL")]
+        FPL,
+        [Description("FPL (SL30)")]
+        FPL_SL30,
+        [Description("HiLoad 420")]
+        HiLoad420,
+        [Description("HiLoad 600")]
+        HiLoad600,
+        [Description("OBDETIA (SL30)")]
+        OBDETIA_SL30,
         Max
     }
 
@@ -199,6 +213,18 @@ namespace OBDETIA.Contracts
         DS30,
         [Description("DS")]
         DS35,
+        [Description("Anchor clamp")]
+        Ankerschellt,
+        [Description("DS")]
+        TypeDS,
+        [Description("DS long")]
+        TypeDSLong,
+        [Description("Hook")]
+        TypeHook,
+        [Description("T-bolt")]
+        TypeTBolt,
+        [Description("HFV-SL30")]
+        TypeHfvSL30,
 
         Max
     }
@@ -215,6 +241,8 @@ namespace OBDETIA.Contracts
         Halterfrei,
         [Description("Standard element")]
         StandartElement,
+        [Description("HFV")]
+        HFV_tsch,
 
         Max
     }
@@ -236,7 +264,11 @@ namespace OBDETIA.Contracts
         [Description("Warning")]
         Warning = 16,
         [Description("Error")]
-        Error = 17
+        Error = 17,
+        [Description("Rule")]
+        Rule,
+        [Description("Checked information")]
+        CheckedInformation
     }
 
     /// <summary>
@@ -331,6 +363,9 @@ namespace OBDETIA.Contracts
         OBDETIA_SL30_BOTTOMDIST,
         HFV_THICKINVALID,
         HFV_RERQD,
+        GENERIC,
+        GENERICDS,
+        NotPossible_SL30,
         UNEXPETED
 
     }

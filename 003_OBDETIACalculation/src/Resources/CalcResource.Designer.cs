@@ -100,6 +100,15 @@ namespace OBDETIA.Calculation.Resources {
             }
         }
         
+        /// <summary>
+        ///   The factor from degrees to radians (pi / 180), kept invariantly as text.
+        /// </summary>
+        public static double DegToRad {
+            get {
+                return double.Parse(ResourceManager.GetString("DegToRad", global::System.Globalization.CultureInfo.InvariantCulture), global::System.Globalization.CultureInfo.InvariantCulture);
+            }
+        }
+        
         public static string DistanceToEdgeTooSmall {
             get {
                 return ResourceManager.GetString("DistanceToEdgeTooSmall", resourceCulture);
