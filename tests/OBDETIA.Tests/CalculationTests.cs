@@ -1,0 +1,236 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using OBDETIA.Calculation;
+using OBDETIA.Contracts;
+using OBDETIA.Project;
+using OBDETIA.Services;
+using SellaVia.Common;
+using SellaVia.Measurement;
+using Xunit;
+
+namespace OBDETIA.Tests
+{
+    /// <summary>
+    /// The Classic core as the calculation service starts it (InitServices on the registry with the database,
+    /// factory and design-code services, attach of a listener, Calculate), on a Position of 009.
+    /// The view controller's contract names the WPF DrawingCanvas, so no class implementing it loads under
+    /// Mono; the core reads only IController.Model from it, so it gets a model holder through that base
+    /// contract (Unsafe.As, no member of OBDETIA.Contracts.IViewController is called).
+    /// </summary>
+    public class CalculationTests
+    {
+        private class ModelHolder : SellaVia.Common.IViewController
+        {
+            public IModel Model { get; set; }
+            public bool Enabled { get; set; }
+            public void Attach(IView view) { }
+            public void Detach(IView view) { }
+            public void Refresh() { }
+            public void ModelPropertyChanged(object sender, PropertyChangedEventArgs e) { }
+            public event IWorkPlace.WorkPlaceChangedEventHandler WorkPlaceChanged;
+            public string WorkPlace { get; set; }
+            public string Name => "ModelHolder";
+            public void Dispose() { }
+            public event PropertyChangedEventHandler PropertyChanged;
+        }
+
+        private class Core : CalculationClassic
+        {
+            public void Hold(IPosition position)
+            {
+                viewController = Unsafe.As<OBDETIA.Contracts.IViewController>(new ModelHolder { Model = position });
+            }
+        }
+
+        private class Listener : ICalculationCalculatedListener, ICalculationClearedListener, ICalculationStartedListener
+        {
+            public readonly ManualResetEventSlim Done = new ManualResetEventSlim();
+            public Action Started = () => { };
+            public void OnCalculated(object sender, IResults result) { Done.Set(); }
+            public void OnCleared(object sender, EventArgs e) { }
+            public void OnStarted(object sender, EventArgs e) { Started(); }
+        }
+
+        // Panel 3.00 x 2.00 m, 14 cm thick, 12 cm cavity; anchors 50 cm from the sides, 20 cm below the top;
+        // DS-18 bolts at the top and HFV bolts at the bottom, 40 cm from the sides and 30 cm from their edges.
+        private const double L = 3000, H = 2000, G = 21, V1 = 2, XV1 = 1000, H1 = 1.5, XH1 = 1200, YH1 = 900, Wd = 0.8, Ws = 0.88;
+
+        private static Position NewPosition(string concrete)
+        {
+            Position position = new Position();
+            position.Geometry.sb_l[Linear.mm] = L;
+            position.Geometry.sb_h[Linear.mm] = H;
+            position.Geometry.sb_f[Linear.mm] = 140;
+            position.Geometry.sb_b[Linear.mm] = 120;
+            position.Geometry.sb_c[Linear.mm] = 30;
+            position.Geometry.gravityX[Linear.mm] = L / 2;
+            position.Material.Concrete = concrete;
+            position.Material.ReinforcementD = 10;
+            position.Material.Reinforcement = 5;
+            foreach (IFPAnchor anchor in new[] { position.FPAnchorL, position.FPAnchorR })
+            {
+                anchor.OBDETIA_type = EAnchorType.OBDETIA_5;
+                anchor.x[Linear.mm] = 500;
+                anchor.y[Linear.mm] = 200;
+            }
+            foreach (ISpacerBolt bolt in new[] { position.SpacerBoltTL, position.SpacerBoltTR, position.SpacerBoltBL, position.SpacerBoltBR })
+            {
+                bolt.x[Linear.mm] = 400;
+                bolt.y[Linear.mm] = 300;
+                bolt.Kat = ESuportArt.SpacerBolt;
+                bolt.Type = EHorizontalAnchorType.DS18;
+                bolt.Cavity = 120;
+            }
+            foreach (ISpacerBolt bolt in new[] { position.SpacerBoltBL, position.SpacerBoltBR })
+            {
+                bolt.Type = EHorizontalAnchorType.HFV;
+                bolt.FavHFV = "5/3/9";
+            }
+            position.SpacerBoltBL.refPt = EBasePt.Left;
+            position.SpacerBoltBR.refPt = EBasePt.Right;
+            position.Loads.DeadLoadFactor = 1.35;
+            position.Loads.LiveLoadFactor = 1.5;
+            position.Loads.Weight.Fd[Pointload.kN] = G;
+            position.Loads.Windload.Wd[Distributedload.kN_m2] = Wd;
+            position.Loads.Windload.Ws[Distributedload.kN_m2] = Ws;
+            IPointload v = new VerticalLoad();
+            v.Fd[Pointload.kN] = V1;
+            v.x[Linear.mm] = XV1;
+            v.Gamma = 1.5;
+            position.Loads.VerticalLoads.Add(v);
+            IPointload h = new HorizontalLoad();
+            h.Fd[Pointload.kN] = H1;
+            h.x[Linear.mm] = XH1;
+            h.y[Linear.mm] = YH1;
+            h.Gamma = 1.5;
+            position.Loads.HorizontalLoads.Add(h);
+            return position;
+        }
+
+        private static Core Calculate(IPosition position, Listener listener)
+        {
+            IApplicationServices statics = (IApplicationServices)ApplicationServices.getService<IApplicationService>();
+            if (ApplicationServices.getService<IPlusService>() == null)
+                statics.AddService(new PlusService());
+            Core core = new Core();
+            core.InitServices(DataBaseTests.Registry());
+            core.Hold(position);
+            core.attach(listener);
+            core.Calculate(position);
+            Assert.True(listener.Done.Wait(30000));
+            return core;
+        }
+
+        private static double Sum(IPosition p, int i) => new[] { p.Results.SpacerBoltForcesTL, p.Results.SpacerBoltForcesTR, p.Results.SpacerBoltForcesBL, p.Results.SpacerBoltForcesBR }.Sum(f => f[i][Pointload.kN]);
+
+        // Moment about the panel's left edge (x) and bottom edge (y) of the four bolt forces of case i.
+        private static double[] Moments(IPosition p, int i)
+        {
+            double[] x = { 400, L - 400, 400, L - 400 }, y = { H - 300, H - 300, 300, 300 };
+            var f = new[] { p.Results.SpacerBoltForcesTL, p.Results.SpacerBoltForcesTR, p.Results.SpacerBoltForcesBL, p.Results.SpacerBoltForcesBR };
+            return new[] { Enumerable.Range(0, 4).Sum(b => f[b][i][Pointload.kN] * x[b]), Enumerable.Range(0, 4).Sum(b => f[b][i][Pointload.kN] * y[b]) };
+        }
+
+        [Fact]
+        public void ClassicCalculationBalancesTheLoadsAndSelectsTheBolts()
+        {
+            Position position = NewPosition("C30/37");
+            Listener listener = new Listener();
+            Core core = Calculate(position, listener);
+            IResults results = position.Results;
+
+            Assert.True(core.IsSuccessful);
+            // Anchors: self weight and v1 by the lever rule between the anchors (500 mm from each side).
+            double span = L - 1000;
+            Assert.Equal(G * 1.35 * (L - 500 - L / 2) / span, results.FPAnchorForcesL[0][Pointload.kN], 6);
+            Assert.Equal(G * 1.35, results.FPAnchorForcesL[0][Pointload.kN] + results.FPAnchorForcesR[0][Pointload.kN], 6);
+            Assert.Equal(V1 * 1.5 * (L - 500 - XV1) / span, results.FPAnchorForcesL[1][Pointload.kN], 6);
+            Assert.Equal(V1 * 1.5, results.FPAnchorForcesL[1][Pointload.kN] + results.FPAnchorForcesR[1][Pointload.kN], 6);
+
+            // Spacer bolts, cases G, G+Wd, G+Ws, v1, h1, G: the pulls of the anchor rods (Fv tan α, anchors at
+            // 500 mm from the sides, 200 mm below the top), the wind on the panel centre, h1 at its point.
+            Assert.Equal(new[] { "G", "G+Wd", "G+Ws", "v1", "h1", "G,d" }, results.SpacerBoltLoadCombiList.Select(c => c.Name));
+            double tanL = Math.Tan(position.FPAnchorL.Alpha * Math.PI / 180), tanR = Math.Tan(position.FPAnchorR.Alpha * Math.PI / 180);
+            for (int i = 0; i < 2; i++)
+            {
+                int c = i == 0 ? 0 : 3;
+                double pl = results.FPAnchorForcesL[i][Pointload.kN] * tanL, pr = results.FPAnchorForcesR[i][Pointload.kN] * tanR;
+                Assert.Equal(pl + pr, Sum(position, c), 6);
+                Assert.Equal(pl * 500 + pr * (L - 500), Moments(position, c)[0], 4);
+                Assert.Equal((pl + pr) * (H - 200), Moments(position, c)[1], 4);
+            }
+            double wind = Wd * L * H / 1e6 * 1.5, suction = -Ws * L * H / 1e6 * 1.5, h1 = H1 * 1.5;
+            Assert.Equal(wind, Sum(position, 1) - Sum(position, 0), 6);
+            Assert.Equal(wind * L / 2, Moments(position, 1)[0] - Moments(position, 0)[0], 4);
+            Assert.Equal(suction * H / 2, Moments(position, 2)[1] - Moments(position, 0)[1], 4);
+            Assert.Equal(h1, Sum(position, 4), 6);
+            Assert.Equal(h1 * XH1, Moments(position, 4)[0], 4);
+            Assert.Equal(h1 * YH1, Moments(position, 4)[1], 4);
+
+            // Do/Du of the bottom left bolt from its cases: G by γG, the worse wind, then v1 and h1 by sign.
+            var bl = results.SpacerBoltForcesBL.Select(f => f[Pointload.kN]).ToArray();
+            double g = bl[5], w1 = bl[1] - bl[0], w2 = bl[2] - bl[0];
+            double expectedDo = (g >= 0 ? g : g / 1.35) + Math.Max(0, Math.Max(w1, w2)) + new[] { bl[3], bl[4] }.Where(f => f >= 0).Sum();
+            double expectedDu = (g < 0 ? g : g / 1.35) + Math.Min(0, Math.Min(w1, w2)) + new[] { bl[3], bl[4] }.Where(f => f < 0).Sum();
+            Assert.Equal(expectedDo, position.SpacerBoltBL.LoadDwd[Pointload.kN], 6);
+            Assert.Equal(expectedDu, position.SpacerBoltBL.LoadDws[Pointload.kN], 6);
+
+            // The favourite HFV carries the larger of Do and Du; the DS-18 bolts get a thread of their series.
+            Assert.Equal("5/3/9", position.SpacerBoltBL.Thread);
+            Assert.True(position.SpacerBoltBL.Frd[Pointload.kN] >= Math.Max(Math.Abs(expectedDo), Math.Abs(expectedDu)));
+            double tl = Math.Max(Math.Abs(position.SpacerBoltTL.LoadDwd[Pointload.kN]), Math.Abs(position.SpacerBoltTL.LoadDws[Pointload.kN]));
+            var ds18 = DataBaseTests.Registry().GetService<IDataBaseService>().readDataTable("select Thread, Nrd_g from TAB_DS where Enabled and DS18 order by Thread", "TAB_DS").Rows.Cast<System.Data.DataRow>();
+            Assert.Equal(ds18.First(r => (double)r["Nrd_g"] >= tl)["Thread"].ToString(), position.SpacerBoltTL.Thread);
+        }
+
+        [Fact]
+        public void InputChecksAndRulesRaiseTheirMessages()
+        {
+            // A bottom bolt inside an opening (x 300..600 mm, y 200..500 mm) stops the run before the statics.
+            Position inside = NewPosition("C30/37");
+            IOpening opening = new Opening();
+            opening.x[Linear.mm] = 300; opening.y[Linear.mm] = 200; opening.b[Linear.mm] = 300; opening.h[Linear.mm] = 300;
+            inside.OpeningList.Add(opening);
+            Calculate(inside, new Listener());
+            Assert.Contains(inside.Results.MessageList, m => m.ID == (int)EValidationMessageID.GENERICDS && m.Type == EValidationMessageType.Error);
+            Assert.Empty(inside.Results.SpacerBoltForcesBL);
+
+            // Concrete below C25/30 for the load classes under 22 kN.
+            Position weak = NewPosition("C20/25");
+            Calculate(weak, new Listener());
+            Assert.Contains(weak.Results.MessageList, m => m.ID == (int)EValidationMessageID.CONCRET_OVERLOAD && m.Type == EValidationMessageType.Rule);
+        }
+
+        [Fact]
+        public void CancelAndClearResetTheResults()
+        {
+            Position position = NewPosition("C30/37");
+            Listener listener = new Listener();
+            Core core = null;
+            listener.Started = () => core.Cancel();
+            IApplicationServices statics = (IApplicationServices)ApplicationServices.getService<IApplicationService>();
+            if (ApplicationServices.getService<IPlusService>() == null)
+                statics.AddService(new PlusService());
+            core = new Core();
+            core.InitServices(DataBaseTests.Registry());
+            core.Hold(position);
+            core.attach(listener);
+            core.Calculate(position);
+            Assert.True(listener.Done.Wait(30000));
+            Assert.False(core.IsSuccessful);
+            Assert.Empty(position.Results.FPAnchorForcesL);
+
+            listener.Started = () => { };
+            listener.Done.Reset();
+            core.Calculate(position);
+            Assert.True(listener.Done.Wait(30000));
+            Assert.True(core.IsSuccessful);
+            core.Clear();
+            Assert.False(core.IsSuccessful);
+            Assert.Empty(position.Results.SpacerBoltForcesTL);
+        }
+    }
+}
