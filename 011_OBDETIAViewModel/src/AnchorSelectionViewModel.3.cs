@@ -9,25 +9,14 @@ using OBDETIA.Services;
 using OBDETIA.Windows.Commands;
 using SellaVia.Common;
 using SellaVia.Measurement;
-using SellaVia.Project;
 using SellaVia.SoftReg;
-using SellaVia.Utility;
-using SellaVia.WPF.Controlls;
-using SellaVia.Control.PieChart;
 using OBDETIA.ViewModel.Resources;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Data;
-using Telerik.Windows.Controls.GridView;
 using System.Linq;
-using OBDETIA.ViewModel.Productiondocumentatation;
 using GeoLib;
-using SellaVia.Measurement.Base;
-using HD_Softwarekatalog.DataAccess;
-using OBDETIA.ViewModel.AnchorPlateCalculation;
-using OBDETIA.ViewModel.AnchorPlateCalculation.Tools;
 
 namespace OBDETIA.ViewModel
 {

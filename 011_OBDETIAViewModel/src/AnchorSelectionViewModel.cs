@@ -1,8 +1,5 @@
 using OBDETIA.Calculation;
-using OBDETIA.Common.Commands;
 using OBDETIA.Contracts;
-using OBDETIA.DataModel;
-using OBDETIA.DataModel.Result;
 using OBDETIA.ViewModel.Resources;
 using SellaVia.Common;
 using SellaVia.Measurement;

@@ -12,16 +12,10 @@ using System.Windows.Xps;
 using System.Xml;
 using OBDETIA.Contracts;
 using SellaVia.Common;
-using SellaVia.Common.Geometry;
-using SellaVia.Common.Mathematics;
-using SellaVia.Common.WPF;
-using SellaVia.Measurement.Measures;
 using SellaVia.Measurement;
 using OBDETIA.ViewModel.Resources;
 using System.Drawing.Printing;
-using GeoPolygons;
 using OBDETIA.Project;
-using SellaVia.Common.Utilities;
 
 namespace OBDETIA.ViewModel
 {

@@ -15,7 +15,6 @@ using System.Windows.Xps;
 using System.Windows;
 using System.Windows.Markup;
 using System.Globalization;
-using OBDETIA.Services.Globalization;
 using System.Threading;
 using System.Windows.Threading;
 using System.Text;

@@ -4,7 +4,6 @@ using System.Linq;
 
 using SellaVia.Measurement;
 using OBDETIA.Contracts;
-using SellaVia.ViewModel;
 using System.Windows;
 using Microsoft.Win32;
 using OBDETIA.ViewModel.Resources;

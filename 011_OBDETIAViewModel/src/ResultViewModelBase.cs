@@ -147,7 +147,7 @@ namespace OBDETIA.ViewModel
         /// </summary>
         /// <param name="header">string</param>
         /// <param name="lines">List string</param>
-        protected void WriteFTextBlock(string header, List<string> lines, bool keeptogether = false)
+        protected void WriteFTextBlock(string header, List<string> lines = null, bool keeptogether = false)
         {
 
             sb.Append(string.Format("<Paragraph KeepTogether=\"{0}\">",keeptogether));
@@ -234,7 +234,7 @@ namespace OBDETIA.ViewModel
         /// <param name="showBorder">bool</param>
         protected void WriteTableBlock(int nCols, String title, List<string> headers,
         List<List<string>> lines, string titleBG, string headerBG,
-        string titlecolor, string headercolor, bool showBorder)
+        string titlecolor, string headercolor, bool showBorder = false)
         {
             if (showBorder)
             {

@@ -23,7 +23,6 @@ using SellaVia.Globalization;
 using SellaVia;
 using System.Windows.Interop;
 using System.Collections;
-using OBDETIA.ViewModel.Windows;
 
 namespace OBDETIA.ViewModel
 {
