@@ -45,6 +45,20 @@ namespace OBDETIA.Contracts
         OBDETIA_ST,
         [Description("Chemical anchor")]
         Chemisch,
+        // Named by the view models (011).
+        OBDETIA3A,
+        SL30,
+        OBDETIA_Z86,
+        OBDETIA_Z86_SL30,
+        OBDETIA_US10_12,
+        OBDETIA_EU10,
+        OBDETIA_EU10_SL36,
+        OBDETIA_EU15,
+        OBDETIA_TM15_SL32,
+        XT_ET_1,
+        T_ET_1,
+        Culan,
+        CampaCulan,
         Max
     }
 
@@ -200,6 +214,38 @@ namespace OBDETIA.Contracts
         [Description("DS")]
         DS35,
 
+        // Named by the view models (011).
+        MUnten,
+        DS40,
+        DS60,
+        DSDeep,
+        DS120,
+        DS_D,
+        DS_L,
+        DS_ET,
+        DSVH,
+        DX,
+        TSDS70,
+        HorizontalPlugAndSocket,
+        SLSAX,
+        AMC,
+        HFVK,
+        HFVorner,
+        HZVK,
+        HZVL,
+        HZVM,
+        HRD,
+        Halfenkeil,
+        DBT,
+        GWS,
+        Beam,
+        Clamp,
+        BigClamp,
+        HA_KQZ,
+        HB2_12x60,
+        HS_21mm,
+        HS_45mm,
+        HVW_M20,
         Max
     }
 
@@ -216,6 +262,9 @@ namespace OBDETIA.Contracts
         [Description("Standard element")]
         StandartElement,
 
+        // Named by the view models (011).
+        Beton,
+        WDVollstein,
         Max
     }
 

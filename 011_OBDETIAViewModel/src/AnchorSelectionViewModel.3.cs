@@ -16,6 +16,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Telerik.Windows.Controls;
 using System.Linq;
+using JetBrains.Annotations;
 using GeoLib;
 
 namespace OBDETIA.ViewModel
@@ -36,19 +37,19 @@ namespace OBDETIA.ViewModel
             {
                 strList.Add("12");
             }
-            if (Spacerbolt.Type == EHorizontalAnchorType.M16)
+            if (Spacerbolt.Type == EHorizontalAnchorType.DS13)
             {
                 strList.AddRange(m_availabeDSThread);
             }
-            else if (Spacerbolt.Type == EHorizontalAnchorType.M18)
+            else if (Spacerbolt.Type == EHorizontalAnchorType.DS18)
             {
                 strList.AddRange(m_availabeDSThread18);
             }
-            else if (Spacerbolt.Type == EHorizontalAnchorType.M25)
+            else if (Spacerbolt.Type == EHorizontalAnchorType.DS25)
             {
                 strList.AddRange(m_availabeDSThread25);
             }
-            else if (Spacerbolt.Type == EHorizontalAnchorType.HFVKombi)
+            else if (Spacerbolt.Type == EHorizontalAnchorType.HFV)
             {
                 // When SL30 is to be used, the two fixed SL30 entries replace the whole
                 // m_availabeHFVKombi list instead of adding to it.
@@ -70,11 +71,11 @@ namespace OBDETIA.ViewModel
             {
                 strList.AddRange(InitSPVList(Spacerbolt));
             }
-            else if (Spacerbolt.Type == EHorizontalAnchorType.WDKom)
+            else if (Spacerbolt.Type == EHorizontalAnchorType.WDK)
             {
                 strList.AddRange(m_availabeWDK);
             }
-            else if (Spacerbolt.Type == EHorizontalAnchorType.WDIn)
+            else if (Spacerbolt.Type == EHorizontalAnchorType.WDI)
             {
                 strList.AddRange(m_availabeWDI);
             }
@@ -259,7 +260,7 @@ namespace OBDETIA.ViewModel
         /// </summary>
         private List<string> InitLDHKZList(ISpacerBolt Spacerbolt)
         {
-            if (Spacerbolt == null || Spacerbolt.Type > EHorizontalAnchorType.M25 && !(Spacerbolt.Type == EHorizontalAnchorType.MUnten))
+            if (Spacerbolt == null || Spacerbolt.Type > EHorizontalAnchorType.DS25 && !(Spacerbolt.Type == EHorizontalAnchorType.MUnten))
                 return null;
             List<string> ldList = new List<string>();
 
@@ -272,7 +273,7 @@ namespace OBDETIA.ViewModel
             // thread limit below then passes.
             double.TryParse(Spacerbolt.Thread, out thread);
 
-            if (Spacerbolt.Type == EHorizontalAnchorType.M16 ||
+            if (Spacerbolt.Type == EHorizontalAnchorType.DS13 ||
                 Spacerbolt.Type == EHorizontalAnchorType.MUnten)
             {
                 // An MUnten bolt in a cavity narrower than 10 cm gets only the on-site option.
@@ -365,16 +366,16 @@ namespace OBDETIA.ViewModel
         {
             List<string> fixType1List = new List<string>();
 
-            if (Spacerbolt.Type != EHorizontalAnchorType.M16 &&
-                Spacerbolt.Type != EHorizontalAnchorType.M18 &&
-                Spacerbolt.Type != EHorizontalAnchorType.M25 &&
+            if (Spacerbolt.Type != EHorizontalAnchorType.DS13 &&
+                Spacerbolt.Type != EHorizontalAnchorType.DS18 &&
+                Spacerbolt.Type != EHorizontalAnchorType.DS25 &&
                 Spacerbolt.Type != EHorizontalAnchorType.HKZ &&
                 Spacerbolt.Type != EHorizontalAnchorType.SPV)
                 return fixType1List;
 
             // For the thread types, the choice follows the HKZ series picked as load distributor.
             // HKZ-50/30 maps to the 49/30 fixing.
-            if (Spacerbolt.Type <= EHorizontalAnchorType.M25 && (Spacerbolt.LD.Length > 3) && Spacerbolt.LD.Substring(0, 3) == "HKZ")
+            if (Spacerbolt.Type <= EHorizontalAnchorType.DS25 && (Spacerbolt.LD.Length > 3) && Spacerbolt.LD.Substring(0, 3) == "HKZ")
             {
                 if (Spacerbolt.LD.Substring(0, 9) == "HKZ-28/15")
                 {
@@ -488,15 +489,15 @@ namespace OBDETIA.ViewModel
         {
             List<string> fixType1List = new List<string>();
 
-            if (Spacerbolt.Type != EHorizontalAnchorType.M16 &&
+            if (Spacerbolt.Type != EHorizontalAnchorType.DS13 &&
                 Spacerbolt.Type != EHorizontalAnchorType.MUnten &&
-                Spacerbolt.Type != EHorizontalAnchorType.M18 &&
-                Spacerbolt.Type != EHorizontalAnchorType.M25 &&
+                Spacerbolt.Type != EHorizontalAnchorType.DS18 &&
+                Spacerbolt.Type != EHorizontalAnchorType.DS25 &&
                 Spacerbolt.Type != EHorizontalAnchorType.HKZ &&
                 Spacerbolt.Type != EHorizontalAnchorType.SPV)
                 return fixType1List;
 
-            if (Spacerbolt.Type <= EHorizontalAnchorType.M25 && (Spacerbolt.LD.Length > 3) && (Spacerbolt.LD.Substring(0, 3)) == "HKZ")
+            if (Spacerbolt.Type <= EHorizontalAnchorType.DS25 && (Spacerbolt.LD.Length > 3) && (Spacerbolt.LD.Substring(0, 3)) == "HKZ")
             {
                 if (Spacerbolt.LD.Substring(0, 9) == "HKZ-28/15")
                 {
@@ -575,7 +576,7 @@ namespace OBDETIA.ViewModel
                     fixType1List.Add("HB-VMZ-A 125 M16-30/180-A4");
                 }
             }
-            else if ((Spacerbolt.Type == EHorizontalAnchorType.M16 || Spacerbolt.Type == EHorizontalAnchorType.MUnten) && Spacerbolt.LD != "")
+            else if ((Spacerbolt.Type == EHorizontalAnchorType.DS13 || Spacerbolt.Type == EHorizontalAnchorType.MUnten) && Spacerbolt.LD != "")
             {
                 // LD values are matched exactly. The on-site option and the HKZ entries from
                 // InitLDHKZList match none of these, so they add nothing in this branch.
@@ -711,7 +712,7 @@ namespace OBDETIA.ViewModel
                 fixTypIndex = (int)Position.FPAnchorR.fixingType;
             else
                 fixTypIndex = (int)Position.FPAnchorL.fixingType;
-            if (((Spacerbolt.Type > EHorizontalAnchorType.M25 &&
+            if (((Spacerbolt.Type > EHorizontalAnchorType.DS25 &&
                 Spacerbolt.Type != EHorizontalAnchorType.MUnten) ||
                Spacerbolt.LD == "") && Spacerbolt.Type != EHorizontalAnchorType.HKZ)
             {

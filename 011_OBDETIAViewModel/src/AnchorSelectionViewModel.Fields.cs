@@ -26,10 +26,10 @@ namespace OBDETIA.ViewModel
         // Anchor types offered at the top on concrete (the bottom lists are built on each read).
         private List<EHorizontalAnchorType> m_availabeDSTypeTL = new List<EHorizontalAnchorType>() {
             EHorizontalAnchorType.DS40, EHorizontalAnchorType.DS60, EHorizontalAnchorType.DSDeep,
-            EHorizontalAnchorType.TSDS70, EHorizontalAnchorType.WDIV, EHorizontalAnchorType.HorizontalPlugAndSocket };
+            EHorizontalAnchorType.TSDS70, EHorizontalAnchorType.WDI, EHorizontalAnchorType.HorizontalPlugAndSocket };
         private List<EHorizontalAnchorType> m_availabeDSTypeTR = new List<EHorizontalAnchorType>() {
             EHorizontalAnchorType.DS40, EHorizontalAnchorType.DS60, EHorizontalAnchorType.DSDeep,
-            EHorizontalAnchorType.TSDS70, EHorizontalAnchorType.WDIV, EHorizontalAnchorType.HorizontalPlugAndSocket };
+            EHorizontalAnchorType.TSDS70, EHorizontalAnchorType.WDI, EHorizontalAnchorType.HorizontalPlugAndSocket };
         private List<EHorizontalAnchorType> m_availabeDSTypeBL = new List<EHorizontalAnchorType>();
         private List<EHorizontalAnchorType> m_availabeDSTypeBR = new List<EHorizontalAnchorType>();
 
@@ -219,7 +219,7 @@ namespace OBDETIA.ViewModel
 
         private static bool isThreadType(ISpacerBolt bolt)
         {
-            return bolt.Type <= EHorizontalAnchorType.DSDeep || bolt.Type == EHorizontalAnchorType.DSSL30;
+            return bolt.Type <= EHorizontalAnchorType.DSDeep || bolt.Type == EHorizontalAnchorType.DS13_SL30;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace OBDETIA.ViewModel
                 // back into the view, so those updates do not re-select anchors or reset fixings.
                 if (isChanged && !callfromcalculated)
                 {
-                    if (Position.SpacerBoltBL.Type != EHorizontalAnchorType.KEINE)
+                    if (Position.SpacerBoltBL.Type != EHorizontalAnchorType.None)
                     {
                         firePropertyChangedEvent("BottomLeftM_List");
                         if (CalculationService != null && !callfromcalculated)
@@ -60,7 +60,7 @@ namespace OBDETIA.ViewModel
                             // Types ordered before SLSAX, and DSSL30, appear in the size list by
                             // thread; every other type appears by name. BottomMLeft_Index receives
                             // -1 when the value is not in the list.
-                            if (Position.SpacerBoltBL.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBL.Type == EHorizontalAnchorType.DSSL30)
+                            if (Position.SpacerBoltBL.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30)
                                 BottomMLeft_Index = m_bottomleftMList.IndexOf(Position.SpacerBoltBL.Thread);
                             else
                                 BottomMLeft_Index = m_bottomleftMList.IndexOf(Position.SpacerBoltBL.Name);
@@ -69,7 +69,7 @@ namespace OBDETIA.ViewModel
                             // The load distribution list is only rebuilt for thread-based types
                             // that already have an LD. Otherwise the previous m_availabeLDBL is
                             // kept, and IndexOf on it may give -1.
-                            if ((Position.SpacerBoltBL.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBL.Type == EHorizontalAnchorType.DSSL30) && Position.SpacerBoltBL.LD != "")
+                            if ((Position.SpacerBoltBL.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltBL.LD != "")
                                 m_availabeLDBL = InitLDHKZList(Position.SpacerBoltBL);
                             firePropertyChangedEvent("LDBL_List");
                             BottomLDLeft_Index = m_availabeLDBL.IndexOf(lastsellddin);
@@ -174,7 +174,7 @@ namespace OBDETIA.ViewModel
                 }
                 if (isChanged && !callfromcalculated)
                 {
-                    if (Position.SpacerBoltBR.Type != EHorizontalAnchorType.KEINE)
+                    if (Position.SpacerBoltBR.Type != EHorizontalAnchorType.None)
                     {
                         firePropertyChangedEvent("BottomRightM_List");
                         if (CalculationService != null && !callfromcalculated)
@@ -189,7 +189,7 @@ namespace OBDETIA.ViewModel
 
                             // Thread-based types are looked up by Thread, all others by Name, as
                             // on the left.
-                            if (Position.SpacerBoltBR.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBR.Type == EHorizontalAnchorType.DSSL30)
+                            if (Position.SpacerBoltBR.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30)
                                 BottomMRight_Index = m_bottomrightMList.IndexOf(Position.SpacerBoltBR.Thread);
                             else
                                 BottomMRight_Index = m_bottomrightMList.IndexOf(Position.SpacerBoltBR.Name);
@@ -197,7 +197,7 @@ namespace OBDETIA.ViewModel
 
                             // The list is only rebuilt when an LD exists; otherwise the old
                             // m_availabeLDBR is searched.
-                            if ((Position.SpacerBoltBR.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBR.Type == EHorizontalAnchorType.DSSL30) && Position.SpacerBoltBR.LD != "")
+                            if ((Position.SpacerBoltBR.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltBR.LD != "")
                                 m_availabeLDBR = InitLDHKZList(Position.SpacerBoltBR);
                             firePropertyChangedEvent("LDBR_List");
                             BottomLDRight_Index = m_availabeLDBR.IndexOf(lastsellddin);
@@ -318,7 +318,7 @@ namespace OBDETIA.ViewModel
                 m_bottomleftM_Index = value;
                 if (!callfromcalculated)
                 {
-                    if (Position.SpacerBoltBL.Type == EHorizontalAnchorType.HFVKombi)
+                    if (Position.SpacerBoltBL.Type == EHorizontalAnchorType.HFV)
                     {
                         if (isValidIndex(value, m_availabeHFVKombi))
                         {
@@ -399,7 +399,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("BottomMLeft_Index");
                         }
                     }
-                    else if (Position.SpacerBoltBL.Type == EHorizontalAnchorType.WDKlauenplatte)
+                    else if (Position.SpacerBoltBL.Type == EHorizontalAnchorType.WDK)
                     {
                         if (isValidIndex(value, m_availabeWDK))
                         {
@@ -413,7 +413,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("BottomMLeft_Index");
                         }
                     }
-                    else if (Position.SpacerBoltBL.Type == EHorizontalAnchorType.WDInjektionsanker)
+                    else if (Position.SpacerBoltBL.Type == EHorizontalAnchorType.WDI)
                     {
                         if (isValidIndex(value, m_availabeWDI))
                         {
@@ -426,7 +426,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("BottomMLeft_Index");
                         }
                     }
-                    else if (Position.SpacerBoltBL.Type == EHorizontalAnchorType.DSSL30)
+                    else if (Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30)
                     {
                         if (isValidIndex(value, m_availabeDSThreadSL30))
                         {
@@ -463,7 +463,7 @@ namespace OBDETIA.ViewModel
                 // Fixings are refreshed for thread-based anchors with an LD and for HRD and
                 // Halfenkeil. This runs even when the index is unchanged, but never during a
                 // calculation callback.
-                if (((Position.SpacerBoltBL.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBL.Type == EHorizontalAnchorType.DSSL30) && Position.SpacerBoltBL.LD != "") || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HRD || Position.SpacerBoltBL.Type == EHorizontalAnchorType.Halfenkeil)
+                if (((Position.SpacerBoltBL.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltBL.LD != "") || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HRD || Position.SpacerBoltBL.Type == EHorizontalAnchorType.Halfenkeil)
                 {
                     if (!callfromcalculated)
                     {
@@ -527,7 +527,7 @@ namespace OBDETIA.ViewModel
                 m_bottomrightM_Index = value;
                 if (!callfromcalculated)
                 {
-                    if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.HFVKombi)
+                    if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.HFV)
                     {
                         if (isValidIndex(value, m_availabeHFVKombi))
                         {
@@ -603,7 +603,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("BottomMRight_Index");
                         }
                     }
-                    else if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.WDKlauenplatte)
+                    else if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.WDK)
                     {
                         if (isValidIndex(value, m_availabeWDK))
                         {
@@ -616,7 +616,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("BottomMRight_Index");
                         }
                     }
-                    else if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.WDInjektionsanker)
+                    else if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.WDI)
                     {
                         if (isValidIndex(value, m_availabeWDI))
                         {
@@ -628,7 +628,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("BottomMRight_Index");
                         }
                     }
-                    else if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.DSSL30)
+                    else if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30)
                     {
                         if (isValidIndex(value, m_availabeDSThreadSL30))
                         {
@@ -659,7 +659,7 @@ namespace OBDETIA.ViewModel
                     }
                 }
                 // The same fixing refresh as on the left, using the right-side default.
-                if (((Position.SpacerBoltBR.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBR.Type == EHorizontalAnchorType.DSSL30) && Position.SpacerBoltBR.LD != "") || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HRD || Position.SpacerBoltBR.Type == EHorizontalAnchorType.Halfenkeil)
+                if (((Position.SpacerBoltBR.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltBR.LD != "") || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HRD || Position.SpacerBoltBR.Type == EHorizontalAnchorType.Halfenkeil)
                 {
                     if (!callfromcalculated)
                     {

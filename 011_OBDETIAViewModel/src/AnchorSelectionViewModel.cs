@@ -67,7 +67,7 @@ namespace OBDETIA.ViewModel
                             // so IndexOf can find it.
                             var ld = Position.SpacerBoltTL.LD == "LDOnSite" ? GeneralResource.LDOnSite : Position.SpacerBoltTL.LD;
                             //update thread select
-                            if (Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTL.Type == EHorizontalAnchorType.DSSL30)
+                            if (Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30)
                                 TopMLeft_Index = TopLeftM_List.IndexOf(Position.SpacerBoltTL.Thread);
                             else
                                 TopMLeft_Index = TopLeftM_List.IndexOf(Position.SpacerBoltTL.Name);
@@ -80,7 +80,7 @@ namespace OBDETIA.ViewModel
                             // The LD list is rebuilt only for DS anchors that have an LD. The LD
                             // index is set in either case, and it is -1 when ld is not in
                             // m_availabeLDTL.
-                            if ((Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTL.Type == EHorizontalAnchorType.DSSL30) && Position.SpacerBoltTL.LD != "")
+                            if ((Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltTL.LD != "")
                                 LDTL_List = InitLDHKZList(Position.SpacerBoltTL); 
                                 //update LD
                             TopLDLeft_Index = m_availabeLDTL.IndexOf(ld);
@@ -223,7 +223,7 @@ namespace OBDETIA.ViewModel
                             var ld = Position.SpacerBoltTR.LD == "LDOnSite" ? GeneralResource.LDOnSite : Position.SpacerBoltTR.LD;
                             //update thread select
 
-                            if (Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTR.Type == EHorizontalAnchorType.DSSL30)
+                            if (Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30)
                                 TopMRight_Index = TopRightM_List.IndexOf(Position.SpacerBoltTR.Thread);
                             else
                                 TopMRight_Index = TopRightM_List.IndexOf(Position.SpacerBoltTR.Name);
@@ -232,7 +232,7 @@ namespace OBDETIA.ViewModel
                             // by name. -1 means no match.
                             firePropertyChangedEvent("TopMRight_Index");
 
-                            if ((Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTR.Type == EHorizontalAnchorType.DSSL30) && Position.SpacerBoltTR.LD != "")
+                            if ((Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltTR.LD != "")
                                 LDTR_List = InitLDHKZList(Position.SpacerBoltTR);
                                 //update LD
                             TopLDRight_Index = m_availabeLDTR.IndexOf(ld);
@@ -344,7 +344,7 @@ namespace OBDETIA.ViewModel
 
                 if (!callfromcalculated)
                 {
-                    if (Position.SpacerBoltTL.Type == EHorizontalAnchorType.HFVKombi)
+                    if (Position.SpacerBoltTL.Type == EHorizontalAnchorType.HFV)
                     {
                         if (isValidIndex(value, m_availabeHFVKombi))
                         {
@@ -395,7 +395,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("TopMLeft_Index");
                         }
                     }
-                    else if (Position.SpacerBoltTL.Type == EHorizontalAnchorType.WDKV)
+                    else if (Position.SpacerBoltTL.Type == EHorizontalAnchorType.WDK)
                     {
                         if (isValidIndex(value, m_availabeWDK))
                         {
@@ -410,7 +410,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("TopMLeft_Index");
                         }
                     }
-                    else if (Position.SpacerBoltTL.Type == EHorizontalAnchorType.WDIV)
+                    else if (Position.SpacerBoltTL.Type == EHorizontalAnchorType.WDI)
                     {
                         if (isValidIndex(value, m_availabeWDI))
                         {
@@ -424,7 +424,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("TopMLeft_Index");
                         }
                     }
-                    else if (Position.SpacerBoltTL.Type == EHorizontalAnchorType.DSSL30)
+                    else if (Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30)
                     {
                         if (isValidIndex(value, m_availabeDSThreadSL30))
                         {
@@ -462,7 +462,7 @@ namespace OBDETIA.ViewModel
 
                 // This block runs even when the index has not changed. It keeps the fixing lists
                 // aligned with the current type and LD.
-                if(((Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTL.Type == EHorizontalAnchorType.DSSL30) && Position.SpacerBoltTL.LD != "") 
+                if(((Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltTL.LD != "") 
                     || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HorizontalPlugAndSocket
                     || Position.SpacerBoltTL.Type == EHorizontalAnchorType.TSDS70)
                 {
@@ -552,7 +552,7 @@ namespace OBDETIA.ViewModel
 
                 if (!callfromcalculated)
                 {
-                    if (Position.SpacerBoltTR.Type == EHorizontalAnchorType.HFVKombi)
+                    if (Position.SpacerBoltTR.Type == EHorizontalAnchorType.HFV)
                     {
                         if (isValidIndex(value, m_availabeHFVKombi))
                         {
@@ -598,7 +598,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("TopMRight_Index");
                         }
                     }
-                    else if (Position.SpacerBoltTR.Type == EHorizontalAnchorType.WDKV)
+                    else if (Position.SpacerBoltTR.Type == EHorizontalAnchorType.WDK)
                     {
                         if (isValidIndex(value, m_availabeWDK))
                         {
@@ -613,7 +613,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("TopMRight_Index");
                         }
                     }
-                    else if (Position.SpacerBoltTR.Type == EHorizontalAnchorType.WDIV)
+                    else if (Position.SpacerBoltTR.Type == EHorizontalAnchorType.WDI)
                     {
                         if (isValidIndex(value, m_availabeWDI))
                         {
@@ -626,7 +626,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("TopMRight_Index");
                         }
                     }
-                    else if (Position.SpacerBoltTR.Type == EHorizontalAnchorType.DSSL30)
+                    else if (Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30)
                     {
                         if (isValidIndex(value, m_availabeDSThreadSL30))
                         {
@@ -662,7 +662,7 @@ namespace OBDETIA.ViewModel
 
                 // This block runs even when the index has not changed, so the fixing lists stay
                 // aligned with the current type and LD.
-                if (((Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTR.Type == EHorizontalAnchorType.DSSL30) && Position.SpacerBoltTR.LD != "") || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HorizontalPlugAndSocket || Position.SpacerBoltTR.Type == EHorizontalAnchorType.TSDS70)
+                if (((Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltTR.LD != "") || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HorizontalPlugAndSocket || Position.SpacerBoltTR.Type == EHorizontalAnchorType.TSDS70)
                 {
                     if (!callfromcalculated)
                     {
@@ -738,7 +738,7 @@ namespace OBDETIA.ViewModel
 
                     if (Position.IsSL30ToUse == true)
                     {
-                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.DSSL30);
+                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.DS13_SL30);
                     }
                     else
                     {
@@ -746,7 +746,7 @@ namespace OBDETIA.ViewModel
                         m_availabeDSTypeBL.Add(EHorizontalAnchorType.DS60);
                         m_availabeDSTypeBL.Add(EHorizontalAnchorType.DSDeep);
                         m_availabeDSTypeBL.Add(EHorizontalAnchorType.TSDS70);
-                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.WDIV);
+                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.WDI);
                         m_availabeDSTypeBL.Add(EHorizontalAnchorType.HorizontalPlugAndSocket);
                         if (plusService.Enabled)
                             m_availabeDSTypeBL.Add(EHorizontalAnchorType.None);
@@ -757,7 +757,7 @@ namespace OBDETIA.ViewModel
                 else //ESuportArt.Mauerwerk
                 {
                     m_availabeDSTypeBL = new List<EHorizontalAnchorType>();
-                    m_availabeDSTypeBL.Add(EHorizontalAnchorType.HFVKombi);
+                    m_availabeDSTypeBL.Add(EHorizontalAnchorType.HFV);
 
                     return m_availabeDSTypeBL;
                 }
@@ -778,7 +778,7 @@ namespace OBDETIA.ViewModel
 
                     if(Position.IsSL30ToUse == true)
                     {
-                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.DSSL30);
+                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.DS13_SL30);
                     }
                     else
                     {
@@ -786,7 +786,7 @@ namespace OBDETIA.ViewModel
                         m_availabeDSTypeBR.Add(EHorizontalAnchorType.DS60);
                         m_availabeDSTypeBR.Add(EHorizontalAnchorType.DSDeep);
                         m_availabeDSTypeBR.Add(EHorizontalAnchorType.TSDS70);
-                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.WDIV);
+                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.WDI);
                         m_availabeDSTypeBR.Add(EHorizontalAnchorType.HorizontalPlugAndSocket);
                         if (plusService.Enabled)
                             m_availabeDSTypeBR.Add(EHorizontalAnchorType.None);
@@ -797,7 +797,7 @@ namespace OBDETIA.ViewModel
                 else  //ESuportArt.Mauerwerk
                 {
                     m_availabeDSTypeBR = new List<EHorizontalAnchorType>();
-                    m_availabeDSTypeBR.Add(EHorizontalAnchorType.HFVKombi);
+                    m_availabeDSTypeBR.Add(EHorizontalAnchorType.HFV);
 
                     return m_availabeDSTypeBR;
                 }

@@ -365,14 +365,14 @@ namespace OBDETIA.ViewModel
                             // Each message is removed before its check is made, so running the
                             // report again never duplicates a message and clears any that no
                             // longer apply.
-                            pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.DS_SOCKET, string.Format(CalcResource.DS_SOCKET, strLoc));
+                            pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.DS_SOCKET, string.Format(CalcResource.DS_SOCKET, strLoc));
                             if (!calcService.SelectedCalculationCore.CheckResistanceValueOfSocket(sb))
-                                pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.DS_SOCKET, string.Format(CalcResource.DS_SOCKET, strLoc));
+                                pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_SOCKET, string.Format(CalcResource.DS_SOCKET, strLoc));
 
                             // Nachweisart Punching shear ec1992
                             string msg = string.Format(CalcResource.PunchingShearCheckFailed, strLoc);
-                            pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.Pullout_FAILED, msg);
-                            pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.TooCloseToOpening, string.Format(CalcResource.TooCloseToOpening, strLoc));
+                            pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.DS_DURCHSTANZ, msg);
+                            pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.DS_CLOSETOOPENING, string.Format(CalcResource.TooCloseToOpening, strLoc));
 
                             if (calcService.SelectedCalculationCore.DruckschraubeDurchstanzNachweisEC(sb, out double elteza_Nrdp_tot, out double lff_Nrd_tot))
                             {
@@ -419,7 +419,7 @@ namespace OBDETIA.ViewModel
                                             rkFpAn = elteza_Nrdp_tot.ToString("(*)");
                                             reStr = "-";
 
-                                            pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.TooCloseToOpening, string.Format(CalcResource.TooCloseToOpening, strLoc));
+                                            pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_CLOSETOOPENING, string.Format(CalcResource.TooCloseToOpening, strLoc));
                                             rememberDS_TooCloseToOpening = true;
                                         }
                                     }
@@ -432,14 +432,14 @@ namespace OBDETIA.ViewModel
                                 reStr = (lff_Nrd_tot / elteza_Nrdp_tot).ToString("0.00");
 
                                 reStr = string.Format("<Span Foreground=\"Red\">{0}</Span>", reStr);
-                                pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.Pullout_FAILED, msg);
+                                pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_DURCHSTANZ, msg);
                             }
 
                             // Nachweisart Bucklingsnachweis
                             double elteza_Frdb_tot = Math.Max(sb.LoadDwd[Pointload.kN], sb.LoadDws[Pointload.kN]);
                             rbEd = elteza_Frdb_tot.ToString("0.00");
                             msg = string.Format(CalcResource.BucklingAnalysisFailed, strLoc);
-                            pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.Buckling_FAILED, msg);
+                            pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.DS_KNICK, msg);
                             if (calcService.SelectedCalculationCore.DruckschraubeKnickNachweis(sb, out double elteza_Frdb))
                             {
                                 rb = elteza_Frdb.ToString("0.00");
@@ -453,12 +453,12 @@ namespace OBDETIA.ViewModel
                                 rbStr = (elteza_Frdb_tot / elteza_Frdb).ToString("0.00");
 
                                 rbStr = string.Format("<Span Foreground=\"Red\">{0}</Span>", rbStr);
-                                pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.Buckling_FAILED, msg);
+                                pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_KNICK, msg);
                             }
 
                             // Nachweisart Teilflaechenpressung
                             msg = string.Format(CalcResource.TFPAnalysisFailed, strLoc);
-                            pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.TFP_FAILED, msg);
+                            pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.DS_TFP, msg);
                             if (calcService.SelectedCalculationCore.DruckschraubeTeilflaechenpressungNachweis(sb, out double elteza_Frdcc))
                             {
                                 rt = elteza_Frdcc.ToString("0.00");
@@ -472,7 +472,7 @@ namespace OBDETIA.ViewModel
                                 rtStr = (elteza_Frdb_tot / elteza_Frdcc).ToString("0.00");
 
                                 rtStr = string.Format("<Span Foreground=\"Red\">{0}</Span>", rtStr);
-                                pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.TFP_FAILED, msg);
+                                pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_TFP, msg);
                             }
 
                             // Frd uses elteza_Nrdp_tot even when the punching check failed, so a
@@ -500,7 +500,7 @@ namespace OBDETIA.ViewModel
                                 rkStr = (Math.Abs(sb.LoadDws[Pointload.kN]) / sb.Nrdc[Pointload.kN]).ToString("0.00");
 
                                 rkStr = string.Format("<Span Foreground=\"Red\">{0}</Span>", rkStr);
-                                pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.Cone_FAILED, msg);
+                                pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_CCF, msg);
                             }
                         }
 
@@ -514,13 +514,13 @@ namespace OBDETIA.ViewModel
                         // LDOnSite falls to the else branch and shows "Required" in red.
                         if (rkLD_Last < 0)
                         {
-                            pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.LD_FRDOVERLOAD, string.Format(CalcResource.LD_FRDOVERLOAD, strLoc));
+                            pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.LD_OVERLOAD, string.Format(CalcResource.LD_FRDOVERLOAD, strLoc));
                             if (sb.LD != "" && sb.LD != "LDOnSite")
                             {
                                 if (-sb.LDFrd[Pointload.kN] > rkLD_Over)
                                 {
                                     rkLD = string.Format("<Span Foreground=\"Red\">{0}</Span>", rkLD);
-                                    pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.LD_FRDOVERLOAD, string.Format(CalcResource.LD_FRDOVERLOAD, strLoc));
+                                    pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.LD_OVERLOAD, string.Format(CalcResource.LD_FRDOVERLOAD, strLoc));
                                 }
                             }
                             else
@@ -624,7 +624,7 @@ namespace OBDETIA.ViewModel
                             double elteza_Frdb_tot = Math.Max(sb.LoadDwd[Pointload.kN], sb.LoadDws[Pointload.kN]);
                             rbEd = elteza_Frdb_tot.ToString("0.00");
                             string msg = string.Format(CalcResource.BucklingAnalysisFailed, strLoc);
-                            pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.Buckling_FAILED, msg);
+                            pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.DS_KNICK, msg);
                             if (calcService.SelectedCalculationCore.DruckschraubeKnickNachweis(sb, out double elteza_Frdb))
                             {
                                 rb = elteza_Frdb.ToString("0.00");
@@ -638,12 +638,12 @@ namespace OBDETIA.ViewModel
                                 rbStr = (elteza_Frdb_tot / elteza_Frdb).ToString("0.00");
 
                                 rbStr = string.Format("<Span Foreground=\"Red\">{0}</Span>", rbStr);
-                                pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.Buckling_FAILED, msg);
+                                pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_KNICK, msg);
                             }
 
                             // Nachweisart Teilflaechenpressung
                             msg = string.Format(CalcResource.TFPAnalysisFailed, strLoc);
-                            pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.TFP_FAILED, msg);
+                            pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.DS_TFP, msg);
                             if (calcService.SelectedCalculationCore.DruckschraubeTeilflaechenpressungNachweis(sb, out double elteza_Frdcc))
                             {
                                 rt = elteza_Frdcc.ToString("0.00");
@@ -657,13 +657,13 @@ namespace OBDETIA.ViewModel
                                 rtStr = (elteza_Frdb_tot / elteza_Frdcc).ToString("0.00");
 
                                 rtStr = string.Format("<Span Foreground=\"Red\">{0}</Span>", rtStr);
-                                pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.TFP_FAILED, msg);
+                                pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DS_TFP, msg);
                             }
 
                             // Überlastung hinzugefügt und überprüfung vom sb ergebnis
-                            pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.DSSL30_OVERLOAD, string.Format(CalcResource.DSSL30_OVERLOAD, strLoc));
+                            pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.DSSL30_OVERLOAD, string.Format(CalcResource.DSSL30_OVERLOAD, strLoc));
                             if (!calcService.SelectedCalculationCore.CheckResistanceValueOfDSSL30(sb))
-                                pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.DSSL30_OVERLOAD, string.Format(CalcResource.DSSL30_OVERLOAD, strLoc));
+                                pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DSSL30_OVERLOAD, string.Format(CalcResource.DSSL30_OVERLOAD, strLoc));
 
                             // Frd was set to 0 just above, so this minimum always gives 0 for DX
                             // bolts unless the resistance check writes to Frd.
@@ -678,13 +678,13 @@ namespace OBDETIA.ViewModel
                         rt_fpAn = rkLD_Over.ToString("0.00");
                         if (rkLD_Last < 0)
                         {
-                            pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.LD_FRDOVERLOAD, string.Format(CalcResource.LD_FRDOVERLOAD, strLoc));
+                            pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.LD_OVERLOAD, string.Format(CalcResource.LD_FRDOVERLOAD, strLoc));
                             if (sb.LD != "" && sb.LD != "LDOnSite")
                             {
                                 if (-sb.LDFrd[Pointload.kN] > rkLD_Over)
                                 {
                                     rkLD = string.Format("<Span Foreground=\"Red\">{0}</Span>", rkLD);
-                                    pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.LD_FRDOVERLOAD, string.Format(CalcResource.LD_FRDOVERLOAD, strLoc));
+                                    pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.LD_OVERLOAD, string.Format(CalcResource.LD_FRDOVERLOAD, strLoc));
                                 }
                             }
                             else
@@ -736,8 +736,8 @@ namespace OBDETIA.ViewModel
                         string loc = CalcResource.ResourceManager.GetString(sb.refPt.ToString(), CalcResource.Culture);
                         string overLoadHintText = CalcResource.HFV_OVERLOAD + "(" + loc + ")";
 
-                        pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.HFV_FAILED, overLoadHintText);
-                        pos2report.Results.RemoveMsg(EValidationMessageType.HFVPref, EValidationMessageID.HFV_PREFFERED, CalcResource.HFV_PREFERREDFAILED);
+                        pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.HFV_OVERLOAD, overLoadHintText);
+                        pos2report.Results.RemoveMsg(EValidationMessageType.Note, EValidationMessageID.HFV_PREFERREDFAILED, CalcResource.HFV_PREFERREDFAILED);
 
                         double rdb = Math.Max(Math.Abs(sb.LoadDwd[Pointload.kN]), Math.Abs(sb.LoadDws[Pointload.kN]));
                         double Frd = sb.Frd[Pointload.kN];
@@ -775,7 +775,7 @@ namespace OBDETIA.ViewModel
                         {
                             tt_Over = string.Format("<Span Foreground=\"Red\">{0}</Span>", tt_Over);
 
-                            pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.HFV_FAILED, overLoadHintText);
+                            pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.HFV_OVERLOAD, overLoadHintText);
                         }
 
                         double rkLD_Last = sb.LiftOffLoad[Pointload.kN];
@@ -786,14 +786,14 @@ namespace OBDETIA.ViewModel
                         string rkLD_Erf_str = show ? string.Format("{0:F2}{1}", rkLD_Erf, Superscript("*")) : rkLD_Erf.ToString("0.00");
                         string rkLD_Erf_ratio = "";
 
-                        pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.HFV_FAILED, GeneralResource.LIFTOFFFAILD);
+                        pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.HFV_OVERLOAD, GeneralResource.LIFTOFFFAILD);
                         // An Frd of 0 always displays OVERLOAD, but the message is added only when
                         // lift-off occurs.
                         if (rkLD_Erf == 0.0)
                         {
                             rkLD_Erf_ratio = string.Format("<Span Foreground=\"Red\">{0}</Span>", GeneralResource.OVERLOAD);
                             if (rkLD_Last < 0)
-                                pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.HFV_FAILED, GeneralResource.LIFTOFFFAILD);
+                                pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.HFV_OVERLOAD, GeneralResource.LIFTOFFFAILD);
                         }
                         else
                         {
@@ -802,7 +802,7 @@ namespace OBDETIA.ViewModel
                             {
                                 rkLD_Erf_ratio = string.Format("<Span Foreground=\"Red\">{0}</Span>", rkLD_Erf_ratio);
 
-                                pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.HFV_FAILED, GeneralResource.LIFTOFFFAILD);
+                                pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.HFV_OVERLOAD, GeneralResource.LIFTOFFFAILD);
                             }
                         }
 
@@ -830,54 +830,54 @@ namespace OBDETIA.ViewModel
                     else if (sb.Type == EHorizontalAnchorType.GWS)
                     {
                         double maxLoad = Math.Max(sb.LoadDwd[Pointload.kN], Math.Abs(sb.LoadDws[Pointload.kN]));
-                        pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.SPV_OVERLOAD, "");
+                        pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.SPV_OVERLOAD, "");
                         // 15 kN is the load limit applied to GWS. The larger of the pressure and
                         // the absolute service load is checked against it.
                         if (maxLoad > 15.0)
                         {
-                            pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.SPV_OVERLOAD, CalcResource.SPV_OVERLOAD);
+                            pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.SPV_OVERLOAD, CalcResource.SPV_OVERLOAD);
                         }
-                        pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.SPV_CAVITY, "");
+                        pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.SPV_CAVITY, "");
                         // The GWS cavity must be within 100 to 200; values outside this range
                         // raise a message.
                         if (sb.Cavity < 100 || sb.Cavity > 200)
                         {
-                            pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.SPV_CAVITY, CalcResource.SPV_CAVITY);
+                            pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.SPV_CAVITY, CalcResource.SPV_CAVITY);
                         }
                     }
                     // HKZ / WDI
                     else if (sb.Type == EHorizontalAnchorType.HKZ)
                     {
                         double maxLoad = Math.Max(sb.LoadDwd[Pointload.kN], Math.Abs(sb.LoadDws[Pointload.kN]));
-                        pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.HKZ_OVERLOAD, "");
+                        pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.HKZ_OVERLOAD, "");
                         if (maxLoad > 16.8)
                         {
-                            pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.HKZ_OVERLOAD, CalcResource.HKZ_OVERLOAD);
+                            pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.HKZ_OVERLOAD, CalcResource.HKZ_OVERLOAD);
                         }
-                        pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.HKZ_CAVITY, "");
+                        pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.HKZ_CAVITY, "");
                         // The HKZ cavity must be within 25 to 150.
                         if (sb.Cavity < 25 || sb.Cavity > 150)
                         {
-                            pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.HKZ_CAVITY, CalcResource.HKZ_CAVITY);
+                            pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.HKZ_CAVITY, CalcResource.HKZ_CAVITY);
                         }
                     }
                     else if (sb.Type == EHorizontalAnchorType.WDI)
                     {
                         double maxLoad = Math.Max(sb.LoadDwd[Pointload.kN], Math.Abs(sb.LoadDws[Pointload.kN]));
-                        pos2report.Results.RemoveMsg(EValidationMessageType.DS, EValidationMessageID.WDI_OVERLOAD, "");
+                        pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.WDI_OVERLOAD, "");
                         if (maxLoad > 16.8)
-                            pos2report.Results.AddMsg(EValidationMessageType.DS, EValidationMessageID.WDI_OVERLOAD, CalcResource.WDI_OVERLOAD);
-                        pos2report.Results.RemoveMsg(EValidationMessageType.HintInfo, EValidationMessageID.WDIWDK_HINT, "");
+                            pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.WDI_OVERLOAD, CalcResource.WDI_OVERLOAD);
+                        pos2report.Results.RemoveMsg(EValidationMessageType.Note, EValidationMessageID.WDIWDK_HINT, "");
                         // The WDI hint is raised when sb_b plus half of sb_f exceeds 270.
                         if (pos2report.Geometry.sb_b[Linear.mm] + 0.5 * pos2report.Geometry.sb_f[Linear.mm] > 270)
-                            pos2report.Results.AddMsg(EValidationMessageType.HintInfo, EValidationMessageID.WDIWDK_HINT, CalcResource.WDIWDK_HINT);
+                            pos2report.Results.AddMsg(EValidationMessageType.Note, EValidationMessageID.WDIWDK_HINT, CalcResource.WDIWDK_HINT);
                     }
                 }
                 // The preference hint is refreshed once after all four bolts, since the flag
                 // collects over the whole loop.
-                pos2report.Results.RemoveMsg(EValidationMessageType.HFVPref, EValidationMessageID.HINT_DSPREF, GeneralResource.HintHFVReRqd);
+                pos2report.Results.RemoveMsg(EValidationMessageType.Note, EValidationMessageID.HFV_RERQD, GeneralResource.HintHFVReRqd);
                 if (rememberDSP_Required)
-                    pos2report.Results.AddMsg(EValidationMessageType.HFVPref, EValidationMessageID.HINT_DSPREF, GeneralResource.HintHFVReRqd);
+                    pos2report.Results.AddMsg(EValidationMessageType.Note, EValidationMessageID.HFV_RERQD, GeneralResource.HintHFVReRqd);
 
 
                 // Pressures and max tension Forces
@@ -1160,8 +1160,8 @@ namespace OBDETIA.ViewModel
                             tst6_B6ld = "(*)";
                             ldOnSiteUsed = true;
                         }
-                        if ((sb.refPt == EBasePt.DSTL && pos2report.Results.InvalidPt_DSTL) || (sb.refPt == EBasePt.DSTR && pos2report.Results.InvalidPt_DSTR) ||
-                            (sb.refPt == EBasePt.DSBL && pos2report.Results.InvalidPt_DSBL) || (sb.refPt == EBasePt.DSBR && pos2report.Results.InvalidPt_DSBR))
+                        if ((sb.refPt == EBasePt.TopLeft && pos2report.Results.InvalidPt_DSTL) || (sb.refPt == EBasePt.TopRight && pos2report.Results.InvalidPt_DSTR) ||
+                            (sb.refPt == EBasePt.BottomLeft && pos2report.Results.InvalidPt_DSBL) || (sb.refPt == EBasePt.BottomRight && pos2report.Results.InvalidPt_DSBR))
                         {
                             tst6_B6ld = "(*)";
                             invalidDistanceFinal = true;

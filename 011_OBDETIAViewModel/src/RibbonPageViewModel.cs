@@ -790,7 +790,7 @@ namespace OBDETIA.ViewModel
                 case "IsUnlock":
                     firePropertyChangedEvent("PLUSVERSION_Visibility");
                     break;
-                case "IsActive":
+                case "Enabled":
                     firePropertyChangedEvent("PLUSVERSION_IsChecked");
                     break;
             }
