@@ -83,7 +83,8 @@ CREATE TABLE TAB_ORDERNO (KeyName VARCHAR(100) NOT NULL PRIMARY KEY, OrderNo VAR
 INSERT INTO TAB_ORDERNO VALUES
   ('DS-13-12-100', '0250.130.012.100'), ('DS-13-16-100', '0250.130.016.100'), ('DS-18-16-100', '0250.180.016.100'),
   ('DS-18-16-120', '0250.180.016.120'), ('DS-18-20-100', '0250.180.020.100'), ('DS-25-20-100', '0250.250.020.100'),
-  ('HFV', '0260.100.000'), ('HFV-B 1', '0260.110.001'), ('LD 13', '0270.130.000'), ('SPV', '0280.100.000');
+  ('HFV', '0260.100.000'), ('HFV-B 1', '0260.110.001'), ('LD 13', '0270.130.000'), ('SPV', '0280.100.000'),
+  ('OBDETIA-3-E-8.0', '0240.250.00002'), ('OBDETIA-3-M-8.0-LB', '0240.220.008'), ('OBDETIA-3-R-8.0', '0240.110.00002');
 
 -- Variable names: the properties that have a symbol, and the symbol (name and index) per design code;
 -- DesignCodeID 0 is the default entry.
