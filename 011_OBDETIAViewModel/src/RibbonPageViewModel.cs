@@ -23,7 +23,6 @@ using SellaVia.Globalization;
 using SellaVia;
 using System.Windows.Interop;
 using System.Collections;
-using OBDETIA.ViewModel.Windows;
 
 namespace OBDETIA.ViewModel
 {
@@ -791,7 +790,7 @@ namespace OBDETIA.ViewModel
                 case "IsUnlock":
                     firePropertyChangedEvent("PLUSVERSION_Visibility");
                     break;
-                case "IsActive":
+                case "Enabled":
                     firePropertyChangedEvent("PLUSVERSION_IsChecked");
                     break;
             }
