@@ -505,6 +505,7 @@ namespace OBDETIA.Windows
         public void Windows_Loaded(object sender, RoutedEventArgs e) {
 
             ViewController = ApplicationServices.getService<IViewController>();
+            m_measurementService = ApplicationServices.getService<IMeasurementService>();
             ((IController)ViewController).Enabled = false;
 
             MainWindow win = window as MainWindow;
