@@ -13,7 +13,6 @@ using Telerik.Windows.Controls;
 using OBDETIA.Contracts;
 using System.Windows.Documents;
 using OBDETIA.Services;
-using Telerik.Windows.Controls.TreeView;
 
 namespace OBDETIA.MergedReport
 {
