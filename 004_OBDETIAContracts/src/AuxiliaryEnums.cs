@@ -243,6 +243,8 @@ namespace OBDETIA.Contracts
         StandartElement,
         [Description("HFV")]
         HFV_tsch,
+        [Description("Structural")]
+        Konstructiv,
 
         Max
     }

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Telerik.Windows.Controls.GridView;
 using System.ComponentModel;
 using OBDETIA.ViewModel;
 

@@ -23,7 +23,7 @@ using System.Diagnostics;
 using DrawToolsLib;
 using SellaVia.Measurement;
 using System.Windows.Interop;
-using Telerik.Windows.Data;
+using Telerik.Windows;
 using System.Threading;
 using System.Windows.Media.Animation;
 

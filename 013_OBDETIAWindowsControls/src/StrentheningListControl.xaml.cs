@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using Telerik.Windows.Controls.GridView;
 using System.ComponentModel;
 using OBDETIA.ViewModel;
-using SellaVia.Framework;
 
 namespace OBDETIA.Windows.Controls
 {
