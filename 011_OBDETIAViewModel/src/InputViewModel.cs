@@ -1,14 +1,9 @@
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using OBDETIA.Contracts;
 using OBDETIA.Windows.Commands;
 using SellaVia.Common;
 using SellaVia.Measurement;
-
-// The controls' base InputControlBase (OBDETIA.Windows.Controls) hands Loaded and Unloaded on to
-// the view model's OnLoaded and OnUnLoaded.
-[assembly: InternalsVisibleTo("OBDETIA.Windows.Controls")]
 
 namespace OBDETIA.ViewModel
 {
