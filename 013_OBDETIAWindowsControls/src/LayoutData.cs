@@ -33,7 +33,7 @@ namespace OBDETIA.Windows.Controls
             }
         }
 
-        public static string FileName
+        private static string FileName
         {
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "OBDETIA", "Layout.xml"); }
         }
