@@ -285,7 +285,7 @@ namespace OBDETIA.Calculation
             // The config file is looked up in the Z88 folder beside the running assembly, not in
             // the working directory.
             string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            path = path + "\\Z88\\FPAFEM.cfg";
+            path = Path.Combine(path, "Z88", "FPAFEM.cfg");
 
             // When the file is missing, the dead and live load factors keep whatever values
             // Position.Loads already has.

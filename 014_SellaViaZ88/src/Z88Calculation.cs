@@ -3599,6 +3599,9 @@ namespace SellaVia.Z88
                                 s += temp;
                             }
                         }
+                        // The mesher's "###" lines end the run with its own message, as z88r.log's do.
+                        if (s != "")
+                            throw new System.Exception(s);
                     }
 
                     string s1 = this.projectPath + "z88structure.txt";

@@ -37,7 +37,17 @@ namespace OBDETIA.Tests
             public event PropertyChangedEventHandler PropertyChanged;
         }
 
-        private class Core : CalculationClassic
+        private interface IHeld { void Hold(IPosition position); }
+
+        private class Core : CalculationClassic, IHeld
+        {
+            public void Hold(IPosition position)
+            {
+                viewController = Unsafe.As<OBDETIA.Contracts.IViewController>(new ModelHolder { Model = position });
+            }
+        }
+
+        private class FemCore : CalculationFEM, IHeld
         {
             public void Hold(IPosition position)
             {
@@ -58,15 +68,15 @@ namespace OBDETIA.Tests
         // DS-18 bolts at the top and HFV bolts at the bottom, 40 cm from the sides and 30 cm from their edges.
         private const double L = 3000, H = 2000, G = 21, V1 = 2, XV1 = 1000, H1 = 1.5, XH1 = 1200, YH1 = 900, Wd = 0.8, Ws = 0.88;
 
-        private static Position NewPosition(string concrete)
+        private static Position NewPosition(string concrete, double length = L, double height = H)
         {
             Position position = new Position();
-            position.Geometry.sb_l[Linear.mm] = L;
-            position.Geometry.sb_h[Linear.mm] = H;
+            position.Geometry.sb_l[Linear.mm] = length;
+            position.Geometry.sb_h[Linear.mm] = height;
             position.Geometry.sb_f[Linear.mm] = 140;
             position.Geometry.sb_b[Linear.mm] = 120;
             position.Geometry.sb_c[Linear.mm] = 30;
-            position.Geometry.gravityX[Linear.mm] = L / 2;
+            position.Geometry.gravityX[Linear.mm] = length / 2;
             position.Material.Concrete = concrete;
             position.Material.ReinforcementD = 10;
             position.Material.Reinforcement = 5;
@@ -110,17 +120,17 @@ namespace OBDETIA.Tests
             return position;
         }
 
-        private static Core Calculate(IPosition position, Listener listener)
+        private static T Calculate<T>(IPosition position, Listener listener) where T : CalculationBase, IHeld, new()
         {
             IApplicationServices statics = (IApplicationServices)ApplicationServices.getService<IApplicationService>();
             if (ApplicationServices.getService<IPlusService>() == null)
                 statics.AddService(new PlusService());
-            Core core = new Core();
+            T core = new T();
             core.InitServices(DataBaseTests.Registry());
             core.Hold(position);
             core.attach(listener);
             core.Calculate(position);
-            Assert.True(listener.Done.Wait(30000));
+            Assert.True(listener.Done.Wait(60000));
             return core;
         }
 
@@ -139,7 +149,7 @@ namespace OBDETIA.Tests
         {
             Position position = NewPosition("C30/37");
             Listener listener = new Listener();
-            Core core = Calculate(position, listener);
+            Core core = Calculate<Core>(position, listener);
             IResults results = position.Results;
 
             Assert.True(core.IsSuccessful);
@@ -194,14 +204,64 @@ namespace OBDETIA.Tests
             IOpening opening = new Opening();
             opening.x[Linear.mm] = 300; opening.y[Linear.mm] = 200; opening.b[Linear.mm] = 300; opening.h[Linear.mm] = 300;
             inside.OpeningList.Add(opening);
-            Calculate(inside, new Listener());
+            Calculate<Core>(inside, new Listener());
             Assert.Contains(inside.Results.MessageList, m => m.ID == (int)EValidationMessageID.GENERICDS && m.Type == EValidationMessageType.Error);
             Assert.Empty(inside.Results.SpacerBoltForcesBL);
 
             // Concrete below C25/30 for the load classes under 22 kN.
             Position weak = NewPosition("C20/25");
-            Calculate(weak, new Listener());
+            Calculate<Core>(weak, new Listener());
             Assert.Contains(weak.Results.MessageList, m => m.ID == (int)EValidationMessageID.CONCRET_OVERLOAD && m.Type == EValidationMessageType.Rule);
+        }
+
+        // FEM (Z88): a 1.20 x 0.80 m panel under its dead weight and v1 on its top edge, without wind and horizontal loads.
+        private static Position FemPosition(double l, double h)
+        {
+            Position position = NewPosition("C30/37", l, h);
+            position.Loads.Windload.Wd[Distributedload.kN_m2] = 0;
+            position.Loads.Windload.Ws[Distributedload.kN_m2] = 0;
+            position.Loads.HorizontalLoads.Clear();
+            return position;
+        }
+
+        [Fact]
+        public void FemCalculationReactionsBalanceTheLoadsPerCombination()
+        {
+            const double l = 1200, h = 800;
+            Position position = FemPosition(l, h);
+            FemCore core = Calculate<FemCore>(position, new Listener());
+            IResults results = position.Results;
+
+            Assert.True(core.IsSuccessful, string.Join("; ", results.MessageList.Select(m => m.Message)));
+            Assert.Contains("<FemModel", results.Input);
+            Assert.NotEmpty(results.Output);
+            Assert.Equal(new[] { "G", "G+Wd", "G+Ws", "v1", "G,d" }, results.SpacerBoltLoadCombiList.Select(c => c.Name));
+            // The anchors (500 mm from the sides) carry G and v1; their rods pull the panel onto the bolts with Fv tan α.
+            double tanL = Math.Tan(position.FPAnchorL.Alpha * Math.PI / 180), tanR = Math.Tan(position.FPAnchorR.Alpha * Math.PI / 180);
+            double span = l - 1000, g = G * 1.35, v = V1 * 1.5;
+            double[] loads = { g, g, g, v, g };
+            double[] pulls = { g / 2 * (tanL + tanR), g / 2 * (tanL + tanR), g / 2 * (tanL + tanR),
+                               v * ((l - 500 - XV1) / span * tanL + (XV1 - 500) / span * tanR), g / 2 * (tanL + tanR) };
+            for (int c = 0; c < 5; c++)
+            {
+                int a = c == 3 ? 1 : 0;
+                // Loads on the anchors' own nodes go straight into the supports, so the sums miss a mesh-sized share.
+                Assert.Equal(loads[c], results.FPAnchorForcesL[a][Pointload.kN] + results.FPAnchorForcesR[a][Pointload.kN], 0.01 * loads[c]);
+                Assert.Equal(pulls[c], Sum(position, c), 0.001 * pulls[c]);
+            }
+        }
+
+        [Fact]
+        public void FemRunTheSolverRefusesEndsUnsuccessfulWithItsMessage()
+        {
+            // 12 x 4 m meshed at 50 mm exceeds the mesher's memory (z88.dyn).
+            Position position = FemPosition(12000, 4000);
+            FemCore core = Calculate<FemCore>(position, new Listener());
+
+            Assert.False(core.IsSuccessful);
+            Assert.Contains(position.Results.MessageList, m => m.ID == (int)EValidationMessageID.OBDETIA_Z88_FAILED && m.Message.Contains("dynamic memory exhausted"));
+            Assert.Empty(position.Results.Output);
+            Assert.Empty(position.Results.SpacerBoltForcesTL);
         }
 
         [Fact]
