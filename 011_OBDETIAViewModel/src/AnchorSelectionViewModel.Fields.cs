@@ -170,6 +170,13 @@ namespace OBDETIA.ViewModel
                 readSelection();
                 firePropertyChangedEvent(string.Empty);
             }
+            // The ribbon's page numbering, which it passes on to every view of the controller.
+            else if (e is PropertyChangedEventArgs<int> && e.PropertyName == "PageStartNr")
+                PageStartNr = ((PropertyChangedEventArgs<int>)e).NewValue;
+            else if (e is PropertyChangedEventArgs<string> && e.PropertyName == "PageNrPrefix")
+                PageNrPrefix = ((PropertyChangedEventArgs<string>)e).NewValue;
+            else if (e is PropertyChangedEventArgs<string> && e.PropertyName == "PageNrSuffix")
+                PageNrSuffix = ((PropertyChangedEventArgs<string>)e).NewValue;
         }
 
         public void OnStarted(object sender, EventArgs e)
