@@ -293,6 +293,8 @@ namespace OBDETIA.Contracts
         // Named by the view models (011).
         Beton,
         WDVollstein,
+        // Named by the ribbon (013).
+        Konstructiv,
         Max
     }
 
