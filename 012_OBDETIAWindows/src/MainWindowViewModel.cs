@@ -26,6 +26,7 @@ using SellaVia.Data;
 using SellaVia.Data.WPF.Restoration;
 using SellaVia.WPF;
 using Microsoft.Win32;
+using IViewController = OBDETIA.Contracts.IViewController;
 
 namespace OBDETIA.Windows
 {
