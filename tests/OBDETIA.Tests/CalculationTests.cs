@@ -2,11 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using OBDETIA.Calculation;
 using OBDETIA.Contracts;
 using OBDETIA.Project;
 using OBDETIA.Services;
+using OBDETIA.ViewModel;
 using SellaVia.Common;
 using SellaVia.Measurement;
 using Xunit;
@@ -39,6 +42,18 @@ namespace OBDETIA.Tests
         }
 
         private interface IHeld { void Hold(IPosition position); }
+
+        /// <summary>The calculation service as the proof texts use it: it answers the core that calculated.</summary>
+        private class CoreService : RealProxy
+        {
+            private readonly ICalculationBase m_core;
+            public CoreService(ICalculationBase core) : base(typeof(ICalculationService)) { m_core = core; }
+            public override IMessage Invoke(IMessage msg)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)msg;
+                return new ReturnMessage(call.MethodName == "get_SelectedCalculationCore" ? m_core : null, null, 0, call.LogicalCallContext, call);
+            }
+        }
 
         private class Core : CalculationClassic, IHeld
         {
@@ -195,6 +210,26 @@ namespace OBDETIA.Tests
             double tl = Math.Max(Math.Abs(position.SpacerBoltTL.LoadDwd[Pointload.kN]), Math.Abs(position.SpacerBoltTL.LoadDws[Pointload.kN]));
             var ds18 = DataBaseTests.Registry().GetService<IDataBaseService>().readDataTable("select Thread, Nrd_g from TAB_DS where Enabled and DS18 order by Thread", "TAB_DS").Rows.Cast<System.Data.DataRow>();
             Assert.Equal(ds18.First(r => (double)r["Nrd_g"] >= tl)["Thread"].ToString(), position.SpacerBoltTL.Thread);
+        }
+
+        [Fact]
+        public void ProofTextsSetTheAnchorsAgainstTheirResistance()
+        {
+            Position position = NewPosition("C30/37");
+            Core core = Calculate<Core>(position, new Listener());
+            string text = new ProofDetailsViewModel(position, (ICalculationService)new CoreService(core).GetTransparentProxy()).getProofText();
+
+            foreach (IFPAnchor anchor in new[] { position.FPAnchorL, position.FPAnchorR })
+            {
+                // OBDETIA-5: V'Rd = load class x γG, reduced by κ = tan(limit angle) / tan α when that is below 1.
+                double group = anchor.LoadGroup[Pointload.kN];
+                double limit = group == 22 || group == 34 ? 22.5 : group == 46 || group == 56 ? 20 : 25;
+                double k = Math.Min(1, Math.Tan(limit * Math.PI / 180) / Math.Tan(anchor.Alpha * Math.PI / 180));
+                double vrd = group * 1.35 * k;
+                Assert.Equal(vrd, anchor.Fvrd[Pointload.kN], 9);
+                foreach (double value in new[] { anchor.LoadFv[Pointload.kN], k, vrd, anchor.LoadFv[Pointload.kN] / vrd })
+                    Assert.Contains(value.ToString("0.00"), text);
+            }
         }
 
         [Fact]
