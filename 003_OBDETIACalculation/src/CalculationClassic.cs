@@ -16,58 +16,20 @@ namespace OBDETIA.Calculation
     /// F = a + b·x + c·y (compression positive) that balance the loads in force and in both moments.
     /// The run goes on the background worker; Cancel ends it and clears the results.
     /// </summary>
-    internal class CalculationClassic : CalculationBase, ICalculationClassic
+    internal class CalculationClassic : CalculationCore, ICalculationClassic
     {
-        public CalculationClassic()
-        {
-            backgroundWorker.DoWork += DoWork;
-            backgroundWorker.RunWorkerCompleted += RunWorkerCompleted;
-        }
-
         public override bool IsSuccessful
         {
             get { return Position != null && Position.FPAnchorL.Alpha != 0 && Position.FPAnchorR.Alpha != 0; }
         }
 
-        public override void Start()
+        /// <summary>
+        /// The spacer-bolt forces by the statics of the rigid panel.
+        /// </summary>
+        protected override bool CalculateSpacerBolts()
         {
-            if (backgroundWorker.IsBusy)
-                return;
-            isBusy = true;
-            isCanceled = false;
-            isCleared = false;
-            backgroundWorker.RunWorkerAsync();
-        }
-
-        private void DoWork(object sender, DoWorkEventArgs e)
-        {
-            fireStarted();
-            InitGammaParameter();
-            CalculatePanelGravity();
-            bool anchors = CalculateAnchorForces();
-            if (backgroundWorker.CancellationPending) { e.Cancel = true; return; }
-            if (anchors)
-            {
-                CalculateSpacerBoltForces();
-                CalculateMinMaxDoDuandSuctionload();
-                selectHorizontalAnchor(Position.SpacerBoltTL);
-                selectHorizontalAnchor(Position.SpacerBoltTR);
-                selectHorizontalAnchor(Position.SpacerBoltBL);
-                selectHorizontalAnchor(Position.SpacerBoltBR);
-            }
-            CheckSelection();
-            e.Cancel = backgroundWorker.CancellationPending;
-        }
-
-        private void RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            isBusy = false;
-            if (e.Error != null)
-                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.UNEXPETED, string.Format("Unexpected Exception in Start: {0}", e.Error.Message));
-            if (e.Cancelled)
-                Clear();
-            isCanceled = false;
-            fireCalculated();
+            CalculateSpacerBoltForces();
+            return true;
         }
 
         /// <summary>

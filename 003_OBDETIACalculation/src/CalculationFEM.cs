@@ -27,16 +27,10 @@ namespace OBDETIA.Calculation
     /// the support reactions per combination become the anchor and spacer-bolt forces.
     /// The run goes on the background worker; a failed Z88 run ends with its message and no forces.
     /// </summary>
-    internal class CalculationFEM : CalculationBase, ICalculationFEM
+    internal class CalculationFEM : CalculationCore, ICalculationFEM
     {
         // Reactions of one homogeneous material on rigid supports do not depend on its modulus.
         private const double EConcrete = 30000, NuConcrete = 0.2;
-
-        public CalculationFEM()
-        {
-            backgroundWorker.DoWork += DoWork;
-            backgroundWorker.RunWorkerCompleted += RunWorkerCompleted;
-        }
 
         /// <summary>As CalculationService.IsSuccessful for FEM: both anchors selected, input and output written.</summary>
         public override bool IsSuccessful
@@ -58,44 +52,12 @@ namespace OBDETIA.Calculation
             }
         }
 
-        public override void Start()
+        /// <summary>
+        /// The spacer-bolt (and anchor) forces from the Z88 run.
+        /// </summary>
+        protected override bool CalculateSpacerBolts()
         {
-            if (backgroundWorker.IsBusy)
-                return;
-            isBusy = true;
-            isCanceled = false;
-            isCleared = false;
-            backgroundWorker.RunWorkerAsync();
-        }
-
-        private void DoWork(object sender, DoWorkEventArgs e)
-        {
-            fireStarted();
-            InitGammaParameter();
-            CalculatePanelGravity();
-            bool anchors = CalculateAnchorForces();
-            if (backgroundWorker.CancellationPending) { e.Cancel = true; return; }
-            if (anchors && CalculateFEM())
-            {
-                CalculateMinMaxDoDuandSuctionload();
-                selectHorizontalAnchor(Position.SpacerBoltTL);
-                selectHorizontalAnchor(Position.SpacerBoltTR);
-                selectHorizontalAnchor(Position.SpacerBoltBL);
-                selectHorizontalAnchor(Position.SpacerBoltBR);
-            }
-            CheckSelection();
-            e.Cancel = backgroundWorker.CancellationPending;
-        }
-
-        private void RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            isBusy = false;
-            if (e.Error != null)
-                Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.UNEXPETED, string.Format("Unexpected Exception in Start: {0}", e.Error.Message));
-            if (e.Cancelled)
-                Clear();
-            isCanceled = false;
-            fireCalculated();
+            return CalculateFEM();
         }
 
         /// <summary>
