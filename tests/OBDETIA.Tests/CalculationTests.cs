@@ -26,21 +26,6 @@ namespace OBDETIA.Tests
     /// </summary>
     public class CalculationTests
     {
-        private class ModelHolder : SellaVia.Common.IViewController
-        {
-            public IModel Model { get; set; }
-            public bool Enabled { get; set; }
-            public void Attach(IView view) { }
-            public void Detach(IView view) { }
-            public void Refresh() { }
-            public void ModelPropertyChanged(object sender, PropertyChangedEventArgs e) { }
-            public event IWorkPlace.WorkPlaceChangedEventHandler WorkPlaceChanged;
-            public string WorkPlace { get; set; }
-            public string Name => "ModelHolder";
-            public void Dispose() { }
-            public event PropertyChangedEventHandler PropertyChanged;
-        }
-
         private interface IHeld { void Hold(IPosition position); }
 
         /// <summary>The calculation service as the proof texts use it: it answers the core that calculated.</summary>
@@ -59,7 +44,7 @@ namespace OBDETIA.Tests
         {
             public void Hold(IPosition position)
             {
-                viewController = Unsafe.As<OBDETIA.Contracts.IViewController>(new ModelHolder { Model = position });
+                viewController = new ModelHolder(position).AsViewController();
             }
         }
 
@@ -67,7 +52,7 @@ namespace OBDETIA.Tests
         {
             public void Hold(IPosition position)
             {
-                viewController = Unsafe.As<OBDETIA.Contracts.IViewController>(new ModelHolder { Model = position });
+                viewController = new ModelHolder(position).AsViewController();
             }
         }
 

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using MySqlConnector;
 using OBDETIA.Contracts;
 using OBDETIA.Data;
@@ -13,6 +15,65 @@ using Xunit;
 
 namespace OBDETIA.Tests
 {
+    /// <summary>
+    /// The view controller of a test. Its contract (OBDETIA.Contracts.IViewController) names the WPF DrawingCanvas,
+    /// so no class implementing it loads under Mono. The holder implements the framework's base contract and is
+    /// handed on as the contract through Unsafe.As: only the base members (Model, Attach, Detach, PropertyChanged)
+    /// may be called on it. As the controller does, it tells its views every change of its model.
+    /// </summary>
+    internal class ModelHolder : SellaVia.Common.IViewController
+    {
+        private readonly List<IView> m_views = new List<IView>();
+
+        public ModelHolder(IModel model)
+        {
+            Model = model;
+            model.PropertyChanged += (sender, e) => m_views.ToList().ForEach(view => view.ModelPropertyChanged(sender, e));
+        }
+
+        public OBDETIA.Contracts.IViewController AsViewController() => Unsafe.As<OBDETIA.Contracts.IViewController>(this);
+
+        public IModel Model { get; set; }
+        public bool Enabled { get; set; }
+        public void Attach(IView view) { m_views.Add(view); }
+        public void Detach(IView view) { m_views.Remove(view); }
+        public void Refresh() { }
+        public void ModelPropertyChanged(object sender, PropertyChangedEventArgs e) { }
+        public event IWorkPlace.WorkPlaceChangedEventHandler WorkPlaceChanged;
+        public string WorkPlace { get; set; }
+        public string Name => "ModelHolder";
+        public void Dispose() { }
+        public event PropertyChangedEventHandler PropertyChanged;
+    }
+
+    /// <summary>
+    /// The registry as a service's load handler sees it, with the test's view controller.
+    /// </summary>
+    internal class TestRegistry : IApplicationService
+    {
+        private readonly IApplicationService m_registry;
+        private readonly ModelHolder m_viewController;
+
+        public TestRegistry(IApplicationService registry, ModelHolder viewController)
+        {
+            m_registry = registry;
+            m_viewController = viewController;
+        }
+
+        public T GetService<T>() where T : class, OBDETIA.Contracts.IService
+            => typeof(T) == typeof(OBDETIA.Contracts.IViewController) ? Unsafe.As<T>(m_viewController) : m_registry.GetService<T>();
+        public R GetService<T, R>() where T : class, OBDETIA.Contracts.IService, R where R : class => GetService<T>() as R;
+        public IApplicationService CreateNewRuntime() => m_registry.CreateNewRuntime();
+        public int CurrentRuntime => m_registry.CurrentRuntime;
+        public void AddService(SellaVia.Common.IService service) { m_registry.AddService(service); }
+        public void AddService(Type serviceType) { m_registry.AddService(serviceType); }
+        public SellaVia.Common.IService GetService(Type serviceType) => m_registry.GetService(serviceType);
+        public void RemoveService(Type serviceType) { m_registry.RemoveService(serviceType); }
+        public string Name => m_registry.Name;
+        public void Dispose() { }
+        public void OnApplicationServiceLoadFinished(IApplicationService sender) { }
+    }
+
     /// <summary>
     /// The database services as the program registers them (005 DataBaseService, 009 FactoryService, 010
     /// DesignCodeService), against the MariaDB server loaded from 005_OBDETIAData/sql/OBDETIA.DB.sql.
@@ -30,12 +91,6 @@ namespace OBDETIA.Tests
             foreach (var type in new[] { typeof(IDataBaseService), typeof(IFactoryService), typeof(IDesignCodeService) })
                 ((OBDETIA.Contracts.IService)services.GetService(type)).OnApplicationServiceLoadFinished(runtime);
             return runtime;
-        }
-
-        /// <summary>VarNameService's start needs the view controller (WPF); its queries are its own.</summary>
-        private class VarNameQueries : VarNameService
-        {
-            public MySqlCommand Query(string propertyName, EDesignCode designCode) => createVarNameQuery(propertyName, designCode);
         }
 
         [Fact]
@@ -62,21 +117,37 @@ namespace OBDETIA.Tests
             Assert.Empty(registry.GetService<IFactoryService>().createConcretes(EDesignCode.ADC));
         }
 
-        [Fact]
-        public void VariableNamesFallBackToTheDefaultEntry()
+        private class NameListener : IVarNameServiceListener
         {
-            IDataBaseService db = Registry().GetService<IDataBaseService>();
-            VarNameQueries queries = new VarNameQueries();
+            public readonly List<string> Changed = new List<string>();
+            public void OnVarNameChanged(object sender, string propertyName) { Changed.Add(propertyName); }
+        }
 
-            MySqlCommand enums = new MySqlCommand("QueryVarEnums") { CommandType = CommandType.StoredProcedure };
-            Assert.Equal(new[] { "Fh", "Fv", "Wd" }, db.readDataTable(enums, "TAB_VALUEVARENUM").Rows.Cast<DataRow>().Select(r => r["ID"].ToString()));
+        [Fact]
+        public void VariableNamesFollowTheDesignCodeWithTheDefaultEntryAsFallBack()
+        {
+            IApplicationService registry = Registry();
+            // The position's design code is checked against the program's design-code service.
+            IApplicationServices statics = ApplicationServices.getService<IApplicationService>();
+            if (ApplicationServices.getService<IDesignCodeService>() == null)
+                statics.AddService(registry.GetService<IDesignCodeService>());
+            Position position = new Position();
+            VarNameService names = (VarNameService)new VarNameServiceFactory().CreateService();
+            names.OnApplicationServiceLoadFinished(new TestRegistry(registry, new ModelHolder(position)));
+            NameListener listener = new NameListener();
+            Assert.True(names.attach(listener));
 
-            DataTable etad = db.readDataTable(queries.Query("Fv", EDesignCode.ETAD), "TAB_VARNAMES");
-            Assert.Equal("TAB_VARNAMES", etad.TableName);
-            Assert.Equal(new object[] { "Fv", "N", "Ed" }, etad.Rows[0].ItemArray);
-            // NDS has no entry of its own: empty, so the service reads the default (design code 0).
-            Assert.Equal(0, db.readDataTable(queries.Query("Wd", EDesignCode.NDS), "TAB_VARNAMES").Rows.Count);
-            Assert.Equal(new object[] { "Wd", "w", "d" }, db.readDataTable(queries.Query("Wd", default(EDesignCode)), "TAB_VARNAMES").Rows[0].ItemArray);
+            // NDS, the default design code, has no names of its own: every variable of the enum list takes the default entry.
+            Assert.Equal(EDesignCode.NDS, position.Common.DesignCode);
+            Assert.Equal(new[] { "Fh", "Fv", "wd" }, new[] { "Fh", "Fv", "Wd" }.Select(n => names[n].ToString()));
+            Assert.Null(names["Mz"]);
+
+            // ETAD names Fv and Fh itself: both change and are told; Wd keeps the default.
+            position.Common.DesignCode = EDesignCode.ETAD;
+            Assert.Equal("NEd", names["Fv"].ToString());
+            Assert.Equal("VEd", names["Fh"].ToString());
+            Assert.Equal("wd", names["Wd"].ToString());
+            Assert.Equal(new[] { "Fh", "Fv" }, listener.Changed.OrderBy(n => n));
         }
 
         [Fact]
