@@ -106,6 +106,19 @@ namespace OBDETIA.ViewModel
         /// </summary>
         public string Text { get; set; } = "";
 
+        /// <summary>
+        /// The top anchor types offered, in the order TopDSLeft_Index and TopDSRight_Index count.
+        /// </summary>
+        public List<EHorizontalAnchorType> DSTopLeft_List
+        {
+            get { return m_availabeDSTypeTL; }
+        }
+
+        public List<EHorizontalAnchorType> DSTopRight_List
+        {
+            get { return m_availabeDSTypeTR; }
+        }
+
         public override string HeaderText
         {
             get { return GeneralResource.AnchorselectHeader; }

@@ -24,6 +24,15 @@ namespace OBDETIA.Windows.Controls
             InitializeComponent();
         }
 
+        /// <summary>
+        /// The view model's Text is the result as FlowDocument XAML; the pane shows it as a document.
+        /// </summary>
+        protected override void OnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "Text" || e.PropertyName == string.Empty)
+                Document.Document = string.IsNullOrEmpty(ViewModel.Text) ? null : (FlowDocument)XamlReader.Parse(ViewModel.Text);
+        }
+
         #region Browsefunctions
 
         private void bnPrint_Click(object sender, RoutedEventArgs e)

@@ -26,6 +26,9 @@ public partial class ClientPage : InputControlBase<ClientPageViewModel>
         this.DataContext = new ClientPageViewModel();
         DrawPane.SizeChanged += DrawPane_SizeChanged;
         AnchorSelectPane.IsVisibleChanged += AnchorSelectPane_VisibleChanged;
+        // The message list is no observable collection: it is read again whenever the anchor
+        // selection changes (a selection, a calculation started, ended or cleared, another position).
+        anchorsel.ViewModel.PropertyChanged += (s, e) => ListBox.Items.Refresh();
 
         // Hands this page's canvas to the shared view controller, so other code draws on it.
         IViewController view = ApplicationServices.getService<IViewController>();

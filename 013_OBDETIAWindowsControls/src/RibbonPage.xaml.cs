@@ -216,6 +216,10 @@ namespace OBDETIA.Windows.Controls
                                 {
                                     ClientPage clientPage = obj2 as ClientPage;
                                     diagram = clientPage.diagram;
+                                    // ResetLayout is bound on the client page, not on the window, and
+                                    // both Calculate buttons run the general input pane's command.
+                                    LayoutButton.CommandTarget = clientPage;
+                                    btCalculate.Command = RibCalculate.Command = clientPage.generalInput.ViewModel.CalculationCommand;
                                     break;
                                 }
                             }
@@ -997,8 +1001,31 @@ namespace OBDETIA.Windows.Controls
 
         #region Tab Result
 
+        /// <summary>
+        /// Runs before the button's command: the long report carries the proof details, the short
+        /// one leaves them out.
+        /// </summary>
         private void ReportButton_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
+            ViewModel.ShowProofDetail = sender == LongReportButton;
+        }
+
+        /// <summary>
+        /// As the bill of materials does: the edited position is written back silently first, so
+        /// the report and the catalogue read it from the project.
+        /// </summary>
+        private void MergedReport_Click(object sender, RoutedEventArgs e)
+        {
+            ((Commands.PositionApplyCommand)Commands.CommandProvider.cmdApply).setSilence(true);
+            Commands.CommandProvider.cmdApply.Execute(ViewModel.Position);
+            ApplicationServices.getService<IMergedReportService>().Show(true);
+        }
+
+        private void DTKatalog_Click(object sender, RoutedEventArgs e)
+        {
+            ((Commands.PositionApplyCommand)Commands.CommandProvider.cmdApply).setSilence(true);
+            Commands.CommandProvider.cmdApply.Execute(ViewModel.Position);
+            ApplicationServices.getService<IDetailKatalogService>().ShowStartDialog();
         }
         #endregion
 

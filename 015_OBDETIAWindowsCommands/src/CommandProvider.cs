@@ -3,8 +3,9 @@ using System.Windows.Input;
 namespace OBDETIA.Windows.Commands
 {
     /// <summary>
-    /// The program's shared commands. The routed ones are bound to their handlers by the main window;
-    /// cmdApply writes the edited position back into the project, cmdCultureChange switches the language.
+    /// The program's shared commands. The routed ones are bound to their handlers by the main window,
+    /// cmdWindWizard by the loads pane (LoadInputControl); cmdApply writes the edited position back into
+    /// the project, cmdCultureChange switches the language.
     /// </summary>
     public static class CommandProvider
     {
@@ -18,6 +19,7 @@ namespace OBDETIA.Windows.Commands
         public static readonly RoutedUICommand cmdTenderText = new RoutedUICommand("Tender text", "cmdTenderText", typeof(CommandProvider));
         public static readonly RoutedUICommand cmdOBDETIAApproval = new RoutedUICommand("Approval", "cmdOBDETIAApproval", typeof(CommandProvider));
         public static readonly RoutedUICommand cmdProductInfo = new RoutedUICommand("Product information", "cmdProductInfo", typeof(CommandProvider));
+        public static readonly RoutedUICommand cmdWindWizard = new RoutedUICommand("Wind load DIN 1055-4", "cmdWindWizard", typeof(CommandProvider));
 
         /// <summary>
         /// A <see cref="PositionApplyCommand"/>; its parameter is the edited IPosition.
