@@ -6,28 +6,13 @@ using SellaVia.Measurement;
 namespace OBDETIA.ViewModel
 {
     /// <summary>
-    /// The extra horizontal loads of the position (Position.Loads.HorizontalLoads) in a grid.
+    /// A list of point loads in a grid: their rows and columns; the subclasses name the list.
     /// </summary>
-    public class HLoadListControlViewModel : ListInputViewModel<IPointload, PointloadViewModel>
+    public abstract class PointloadListViewModel : ListInputViewModel<IPointload, PointloadViewModel>
     {
-        protected override INotifyPropertyChangedList<IPointload> List
-        {
-            get { return Position != null ? Position.Loads.HorizontalLoads : null; }
-        }
-
-        protected override IPointload createItem(IFactoryService factory)
-        {
-            return factory.createHorizontalLoad();
-        }
-
         protected override PointloadViewModel createRow(IPointload item)
         {
             return new PointloadViewModel(item, this);
-        }
-
-        protected override bool isListChange(string propertyName)
-        {
-            return propertyName == "Loads.HorizontalLoads" || propertyName == "Loads.ListSource";
         }
 
         protected override string[] DeclaredColumns
@@ -47,9 +32,30 @@ namespace OBDETIA.ViewModel
     }
 
     /// <summary>
+    /// The extra horizontal loads of the position (Position.Loads.HorizontalLoads) in a grid.
+    /// </summary>
+    public class HLoadListControlViewModel : PointloadListViewModel
+    {
+        protected override INotifyPropertyChangedList<IPointload> List
+        {
+            get { return Position != null ? Position.Loads.HorizontalLoads : null; }
+        }
+
+        protected override IPointload createItem(IFactoryService factory)
+        {
+            return factory.createHorizontalLoad();
+        }
+
+        protected override bool isListChange(string propertyName)
+        {
+            return propertyName == "Loads.HorizontalLoads" || propertyName == "Loads.ListSource";
+        }
+    }
+
+    /// <summary>
     /// The extra vertical loads of the position (Position.Loads.VerticalLoads) in a grid.
     /// </summary>
-    public class VLoadListControlViewModel : ListInputViewModel<IPointload, PointloadViewModel>
+    public class VLoadListControlViewModel : PointloadListViewModel
     {
         protected override INotifyPropertyChangedList<IPointload> List
         {
@@ -61,29 +67,9 @@ namespace OBDETIA.ViewModel
             return factory.createVerticalLoad();
         }
 
-        protected override PointloadViewModel createRow(IPointload item)
-        {
-            return new PointloadViewModel(item, this);
-        }
-
         protected override bool isListChange(string propertyName)
         {
             return propertyName == "Loads.VerticalLoads";
-        }
-
-        protected override string[] DeclaredColumns
-        {
-            get { return new string[0]; }
-        }
-
-        protected override string[] AddedColumns
-        {
-            get { return new[] { "X", "Y", "Z", "RefPt", "Fd", "LoadGrp", "Gamma" }; }
-        }
-
-        protected override string columnHeader(string property)
-        {
-            return PointloadViewModel.header(this, property);
         }
     }
 
