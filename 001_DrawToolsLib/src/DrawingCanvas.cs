@@ -331,7 +331,29 @@ namespace DrawToolsLib
                 if (t.X > 0 && t.Y > 0 && t.X < rc.Width && t.Y < rc.Height)
                     return new Point(rc.Left + t.X, rc.Bottom - t.Y);
             }
-            double area = 0, sx = 0, sy = 0;
+            double sx, sy;
+            double area = PanelMoments(out sx, out sy);
+            return area > 0 ? new Point(sx / area, sy / area) : new Point(rc.Left + rc.Width / 2, rc.Top + rc.Height / 2);
+        }
+
+        /// <summary>
+        /// Area of the panel outline less its openings, in the square of the canvas unit.
+        /// </summary>
+        public double GetArea()
+        {
+            double sx, sy;
+            return PanelMoments(out sx, out sy);
+        }
+
+        /// <summary>
+        /// Area of the panel outline less its openings, and its first moments sx, sy (area times the
+        /// centroid's canvas coordinates).
+        /// </summary>
+        private double PanelMoments(out double sx, out double sy)
+        {
+            double area = 0;
+            sx = 0;
+            sy = 0;
             foreach (GraphicsPolyLine g in Graphics.OfType<GraphicsPolyLine>().Where(g => g.GetGraphicCat() == 1 || g.GetGraphicCat() == 2))
             {
                 Point[] p = g.Points;
@@ -352,7 +374,7 @@ namespace DrawToolsLib
                 sx += weight * cx / (6 * a);
                 sy += weight * cy / (6 * a);
             }
-            return area > 0 ? new Point(sx / area, sy / area) : new Point(rc.Left + rc.Width / 2, rc.Top + rc.Height / 2);
+            return area;
         }
 
         /// <summary>

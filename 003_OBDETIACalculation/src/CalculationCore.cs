@@ -28,12 +28,13 @@ namespace OBDETIA.Calculation
             isBusy = true;
             isCanceled = false;
             isCleared = false;
+            // Raised on the caller's (UI) thread before the worker starts, so listeners may touch the UI.
+            fireStarted();
             backgroundWorker.RunWorkerAsync();
         }
 
         private void DoWork(object sender, DoWorkEventArgs e)
         {
-            fireStarted();
             InitGammaParameter();
             CalculatePanelGravity();
             bool anchors = CalculateAnchorForces();

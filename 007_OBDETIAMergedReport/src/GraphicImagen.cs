@@ -85,8 +85,8 @@ namespace OBDETIA.MergedReport
                             canvas2export.Hx2 = pos2draw.FPAnchorR.hx[MeasurementService.MainLinearUnit];
 
                             //anchors
-                            canvas2export.AnchorVL = pos2draw.FPAnchorL.OBDETIA_type.ToString().Substring(4);
-                            canvas2export.AnchorVR = pos2draw.FPAnchorR.OBDETIA_type.ToString().Substring(4);
+                            canvas2export.AnchorVL = pos2draw.FPAnchorL.OBDETIA_type.ToString().Substring(8);
+                            canvas2export.AnchorVR = pos2draw.FPAnchorR.OBDETIA_type.ToString().Substring(8);
                             // The horizontal labels come only from the bottom spacer bolts.
                             canvas2export.AnchorHL =pos2draw.SpacerBoltBL.Kat.ToString();
                             canvas2export.AnchorHR = pos2draw.SpacerBoltBR.Kat.ToString();

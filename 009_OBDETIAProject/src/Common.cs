@@ -17,7 +17,7 @@ namespace OBDETIA.Project
     {
         #region Fields
 
-        private EDesignCode   designCode = EDesignCode.NDS;
+        private EDesignCode   designCode = EDesignCode.Classic;
         private string        remark     = string.Empty;
         private int           count      = 1;
 

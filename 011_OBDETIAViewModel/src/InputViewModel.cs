@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows.Input;
 using OBDETIA.Contracts;
 using OBDETIA.Windows.Commands;
@@ -38,7 +40,7 @@ namespace OBDETIA.ViewModel
             }
         }
 
-        internal MeasurementUnit<Linear> LinearUnit
+        public MeasurementUnit<Linear> LinearUnit
         {
             get { return MeasurementService != null ? MeasurementService.MainLinearUnit : Linear.cm; }
         }
@@ -51,6 +53,21 @@ namespace OBDETIA.ViewModel
         internal MeasurementUnit<Distributedload> DistributedloadUnit
         {
             get { return MeasurementService != null ? MeasurementService.MainDistributedloadUnit : Distributedload.kN_m2; }
+        }
+
+        protected static string text<T>(IMeasurementProperty<T> property, MeasurementUnit<T> unit) where T : MeasurementBase, new()
+        {
+            return property[unit].ToString(CultureInfo.CurrentCulture);
+        }
+
+        protected void parse<T>(IMeasurementProperty<T> property, MeasurementUnit<T> unit, string value, string name) where T : MeasurementBase, new()
+        {
+            double d;
+            if (double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out d))
+            {
+                property[unit] = d;
+                firePropertyChangedEvent(name);
+            }
         }
 
         protected internal override void OnLoaded()
@@ -82,10 +99,65 @@ namespace OBDETIA.ViewModel
     }
 
     /// <summary>
-    /// The general input pane: its Apply and Calculation buttons.
+    /// The general input pane: the design code (one of the design-code service's codes), the panel's
+    /// length, height, thickness and cavity (Position.Geometry.sb_l/sb_h/sb_f/sb_b) as text in the main
+    /// linear unit, the concrete (Position.Material.Concrete) of the design code's concretes, and its
+    /// Apply and Calculation buttons.
     /// </summary>
     public class GeneralInputControlViewModel : InputViewModel
     {
+        public IEnumerable<IDesignCode> DesignCodes
+        {
+            get { return DesignCodeService; }
+        }
+
+        public IDesignCode DesignCode
+        {
+            get { return Position != null && DesignCodeService != null ? DesignCodeService[Position.Common.DesignCode] : null; }
+            set { if (Position != null && value != null) Position.Common.DesignCode = value.ID; }
+        }
+
+        public IEnumerable<IConcrete> Concretes
+        {
+            get { return DesignCode != null ? DesignCode.Concretes : null; }
+        }
+
+        public string Concrete
+        {
+            get { return Position != null ? Position.Material.Concrete : null; }
+            set { if (Position != null) Position.Material.Concrete = value; }
+        }
+
+        public string Length
+        {
+            get { return Position != null ? text(Position.Geometry.sb_l, LinearUnit) : null; }
+            set { if (Position != null) parse(Position.Geometry.sb_l, LinearUnit, value, "Length"); }
+        }
+
+        public string Height
+        {
+            get { return Position != null ? text(Position.Geometry.sb_h, LinearUnit) : null; }
+            set { if (Position != null) parse(Position.Geometry.sb_h, LinearUnit, value, "Height"); }
+        }
+
+        public string Thickness
+        {
+            get { return Position != null ? text(Position.Geometry.sb_f, LinearUnit) : null; }
+            set { if (Position != null) parse(Position.Geometry.sb_f, LinearUnit, value, "Thickness"); }
+        }
+
+        public string Cavity
+        {
+            get { return Position != null ? text(Position.Geometry.sb_b, LinearUnit) : null; }
+            set { if (Position != null) parse(Position.Geometry.sb_b, LinearUnit, value, "Cavity"); }
+        }
+
+        public override void ModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            base.ModelPropertyChanged(sender, e);
+            if (e.PropertyName == "IModel" || e.PropertyName.StartsWith("Common.") || e.PropertyName.StartsWith("Geometry.") || e.PropertyName.StartsWith("Material."))
+                firePropertyChangedEvent(string.Empty);
+        }
     }
 
     /// <summary>

@@ -7,12 +7,40 @@ using SellaVia.Measurement;
 namespace OBDETIA.ViewModel
 {
     /// <summary>
-    /// The loads pane: wind pressure and suction (Position.Loads.Windload) and the dowel loads of
+    /// The loads pane: the dead weight, wind pressure and suction (Position.Loads.Windload) and the dowel loads of
     /// slot 1 and 2 (Position.Loads.DowelFixing_1/_2: item 0 dead load, 1 wind pressure, 2 wind
     /// suction; Dist is the distance x of all three), as text in the main units.
     /// </summary>
     public class LoadInputViewModel : InputViewModel
     {
+        private bool m_autoWeight;
+
+        /// <summary>
+        /// The dead weight (Position.Loads.Weight.Fd) in kN, as the user enters it.
+        /// </summary>
+        public string Weight
+        {
+            get { return Position != null ? text(Position.Loads.Weight.Fd, Pointload.kN) : null; }
+            set { if (Position != null) parse(Position.Loads.Weight.Fd, Pointload.kN, value, "Weight"); }
+        }
+
+        /// <summary>
+        /// The dead weight computed from the geometry as a new position computes it (volume in m³
+        /// times the specific weight), and again on each change of the geometry or material while
+        /// chosen; a replaced position starts with the user's value.
+        /// </summary>
+        public bool AutoWeight
+        {
+            get { return m_autoWeight; }
+            set
+            {
+                m_autoWeight = value;
+                if (value && Position != null)
+                    Position.Loads.Weight.Fd[Pointload.kN] = Position.Geometry.sb_l[Linear.m] * Position.Geometry.sb_h[Linear.m] * Position.Geometry.sb_f[Linear.m] * Position.Material.SpecWeight;
+                firePropertyChangedEvent("AutoWeight");
+            }
+        }
+
         public string Wd
         {
             get { return Position != null ? text(Position.Loads.Windload.Wd, DistributedloadUnit) : null; }
@@ -53,9 +81,13 @@ namespace OBDETIA.ViewModel
 
         public override void ModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (e.PropertyName == "IModel")
+                m_autoWeight = false;
             base.ModelPropertyChanged(sender, e);
-            if (e.PropertyName.StartsWith("Loads."))
+            if (e.PropertyName.StartsWith("Loads.") || e.PropertyName == "IModel")
                 firePropertyChangedEvent(string.Empty);
+            else if (m_autoWeight && (e.PropertyName.StartsWith("Geometry.") || e.PropertyName.StartsWith("Material.")))
+                AutoWeight = true;
         }
 
         private INotifyPropertyChangedList<IPointload> Dowels(int slot)
@@ -84,21 +116,6 @@ namespace OBDETIA.ViewModel
             if (dowels != null)
                 foreach (IPointload load in dowels)
                     parse(load.x, LinearUnit, value, name);
-        }
-
-        private static string text<T>(IMeasurementProperty<T> property, MeasurementUnit<T> unit) where T : MeasurementBase, new()
-        {
-            return property[unit].ToString(CultureInfo.CurrentCulture);
-        }
-
-        private void parse<T>(IMeasurementProperty<T> property, MeasurementUnit<T> unit, string value, string name) where T : MeasurementBase, new()
-        {
-            double d;
-            if (double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out d))
-            {
-                property[unit] = d;
-                firePropertyChangedEvent(name);
-            }
         }
     }
 

@@ -555,17 +555,14 @@ namespace OBDETIA.Windows
 
                             // All canvas values are taken in the current main linear unit, so
                             // lengths and points stay in one unit with each other.
-                            ViewController.drawingCanvas.SlabWidth = this.Position.Geometry.sb_l[MeasurementService.MainLinearUnit];
-                            ViewController.drawingCanvas.SlabHeight = this.Position.Geometry.sb_h[MeasurementService.MainLinearUnit];
-                            ViewController.drawingCanvas.SlabThick = this.Position.Geometry.sb_f[MeasurementService.MainLinearUnit];
-                            ViewController.drawingCanvas.Cavity = this.Position.Geometry.sb_b[MeasurementService.MainLinearUnit];
+                            SetSlabSize();
                             ViewController.drawingCanvas.Hx1 = this.Position.FPAnchorL.hx[MeasurementService.MainLinearUnit];
                             ViewController.drawingCanvas.Hx2 = this.Position.FPAnchorR.hx[MeasurementService.MainLinearUnit];
-                            // The first four characters of the anchor type name are cut off for
-                            // the label, so every type name must be at least four characters long
-                            // or Substring throws.
-                            ViewController.drawingCanvas.AnchorVL = this.Position.FPAnchorL.OBDETIA_type.ToString().Substring(4);
-                            ViewController.drawingCanvas.AnchorVR = this.Position.FPAnchorR.OBDETIA_type.ToString().Substring(4);
+                            // The first eight characters of the anchor type name ("OBDETIA_") are cut
+                            // off for the label, so every type name must be at least eight characters
+                            // long or Substring throws.
+                            ViewController.drawingCanvas.AnchorVL = this.Position.FPAnchorL.OBDETIA_type.ToString().Substring(8);
+                            ViewController.drawingCanvas.AnchorVR = this.Position.FPAnchorR.OBDETIA_type.ToString().Substring(8);
                             ViewController.drawingCanvas.AnchorHL = this.Position.SpacerBoltBL.Kat.ToString();
                             ViewController.drawingCanvas.AnchorHR = this.Position.SpacerBoltBR.Kat.ToString();
 
@@ -616,6 +613,17 @@ namespace OBDETIA.Windows
                     }
                     break;
 
+                case "Geometry.sb_l":
+                case "Geometry.sb_h":
+                case "Geometry.sb_f":
+                case "Geometry.sb_b":
+                    // The canvas follows a changed panel size.
+                    if (ViewController != null && ViewController.drawingCanvas != null) {
+                        SetSlabSize();
+                        ViewController.drawingCanvas.RefreshLoadedGraphics();
+                    }
+                    break;
+
                 case "Common.DesignCode":
                     //getMeasurementService - DesignCode-Service hat mit UOM korespondiert - Wird vom DesignCodeService bereichted
                     if (m_measurementService != null && ViewController != null) {
@@ -629,6 +637,13 @@ namespace OBDETIA.Windows
                 default:
                     return;
             }
+        }
+
+        private void SetSlabSize() {
+            ViewController.drawingCanvas.SlabWidth = this.Position.Geometry.sb_l[MeasurementService.MainLinearUnit];
+            ViewController.drawingCanvas.SlabHeight = this.Position.Geometry.sb_h[MeasurementService.MainLinearUnit];
+            ViewController.drawingCanvas.SlabThick = this.Position.Geometry.sb_f[MeasurementService.MainLinearUnit];
+            ViewController.drawingCanvas.Cavity = this.Position.Geometry.sb_b[MeasurementService.MainLinearUnit];
         }
 
         #region Beim Window schliessen
@@ -682,7 +697,8 @@ namespace OBDETIA.Windows
 
         #region Setting
         private void saveSettings(IPosition position) {
-
+            if (position != null)
+                SellaVia.Setting.SetValue<string>("Position", "Common", "DesignCode", position.Common.DesignCode.ToString());
         }
 
         private void loadSettings(IPosition position) {

@@ -5,13 +5,15 @@ using System.Windows.Input;
 using OBDETIA.Contracts;
 using OBDETIA.Services;
 using SellaVia.Data;
+using SellaVia.Measurement;
 
 namespace OBDETIA.Windows.Commands
 {
     /// <summary>
     /// Writes the edited position (the parameter) back into the project: the canvas drawing and the XML
-    /// values go to the canvas, and the position replaces the stored one of the same name in the current
-    /// component. Afterwards the user is told, unless setSilence(true) was called before this run.
+    /// values go to the canvas, the canvas's export, centre of gravity and area to the position, and the
+    /// position replaces the stored one of the same name in the current component, or is added to it.
+    /// Afterwards the user is told, unless setSilence(true) was called before this run.
     /// </summary>
     public class PositionApplyCommand : ICommand
     {
@@ -48,7 +50,26 @@ namespace OBDETIA.Windows.Commands
             if (viewController.drawingCanvas.GetPanelGraphic() != null)
                 viewController.drawingCanvas.GetPanelGraphic().RefreshDrawing();
 
-            dataService.ReplaceDataElement(dataService.GetCurrentComponentElement(current as DataElement), current as StructureElement);
+            // The drawn panel's export, centre of gravity and area go into the position: canvas
+            // lengths are in the main linear unit, the centre is taken from the panel's bottom-left
+            // corner upwards (canvas y runs down), the centre in the thickness is half of it.
+            MeasurementUnit<Linear> unit = ApplicationServices.getService<IMeasurementService>().MainLinearUnit;
+            current.Geometry.XCanvas = viewController.drawingCanvas.ExportCanvas().ToString();
+            if (viewController.drawingCanvas.GetPanelGraphic() != null)
+            {
+                Rect panel = viewController.drawingCanvas.GetPanelGraphic().GetBoundingRectangle();
+                Point gravity = viewController.drawingCanvas.GetGravityPoint();
+                current.Geometry.gravityX[unit] = gravity.X - panel.Left;
+                current.Geometry.gravityY[unit] = panel.Bottom - gravity.Y;
+                current.Geometry.area[Surface.m2] = viewController.drawingCanvas.GetArea() / (unit.Factor * unit.Factor);
+            }
+            current.Geometry.gravityZ[unit] = current.Geometry.sb_f[unit] / 2;
+
+            // A position the current component does not hold yet is added to it.
+            if (dataService.Constains(current as DataElement))
+                dataService.ReplaceDataElement(dataService.GetCurrentComponentElement(current as DataElement), current as StructureElement);
+            else
+                dataService.Add(current as StructureElement);
 
             if (!m_silent)
                 MessageBox.Show(string.Format("Position {0} has been applied.", current.Name), "OBDETIA Position", MessageBoxButton.OK, MessageBoxImage.Information);

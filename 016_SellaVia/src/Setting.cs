@@ -75,11 +75,18 @@ namespace SellaVia
 
         public static void SetValue<T>(string section, string key, T value)
         {
+            Set(value, section, key);
+        }
+
+        public static void SetValue<T>(string section, string subSection, string key, T value)
+        {
+            Set(value, section, subSection, key);
+        }
+
+        private static void Set<T>(T value, params string[] path)
+        {
             lock (m_lock)
-            {
-                XmlElement element = Node(true, section, key);
-                element.SetAttribute("value", value == null ? string.Empty : value.ToString());
-            }
+                Node(true, path).SetAttribute("value", value == null ? string.Empty : value.ToString());
         }
 
         private static T Get<T>(T defaultValue, params string[] path)

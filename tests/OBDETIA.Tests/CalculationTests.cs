@@ -198,6 +198,42 @@ namespace OBDETIA.Tests
         }
 
         [Fact]
+        public void PositionEnteredInThePanesIsAddedToTheProjectAndCalculated()
+        {
+            // The panes edit the view controller's position with the program's design-code service.
+            IApplicationServices statics = (IApplicationServices)ApplicationServices.getService<IApplicationService>();
+            if (ApplicationServices.getService<IDesignCodeService>() == null)
+                statics.AddService(DataBaseTests.Registry().GetService<IDesignCodeService>());
+            Position position = NewPosition("C30/37");
+            OBDETIA.Contracts.IViewController viewController = new ModelHolder(position).AsViewController();
+
+            // General pane: design code, a 2.40 x 1.50 m panel 100 mm thick, C35/45; loads pane: the computed dead weight.
+            GeneralInputControlViewModel general = new GeneralInputControlViewModel { ViewController = viewController };
+            general.DesignCode = general.DesignCodes.Single(code => code.ID == EDesignCode.Classic);
+            Func<double, string> text = mm => (mm / 1000 * general.LinearUnit.Factor).ToString(System.Globalization.CultureInfo.CurrentCulture);
+            const double l = 2400;
+            general.Length = text(l);
+            general.Height = text(1500);
+            general.Thickness = text(100);
+            general.Concrete = general.Concretes.Single(concrete => concrete.Name == "C35/45").Name;
+            new LoadInputViewModel { ViewController = viewController }.AutoWeight = true;
+            double g = 2.4 * 1.5 * 0.1 * position.Material.SpecWeight;
+            Assert.Equal(g, position.Loads.Weight.Fd[Pointload.kN], 9);
+            Assert.Equal("C35/45", position.Material.Concrete);
+
+            // Apply: the rectangle's centre of gravity, and the position the new project does not hold is added.
+            position.Geometry.gravityX[Linear.mm] = l / 2;
+            OBDETIAData project = new OBDETIAData();
+            Assert.Null(project.CurrentComponentContains(position.Text));
+            project.AddElement(position, true);
+            Assert.Same(position, project.CurrentComponentContains(position.Text));
+
+            Core core = Calculate<Core>(position, new Listener());
+            Assert.True(core.IsSuccessful);
+            Assert.Equal(g * 1.35 * (l - 500 - l / 2) / (l - 1000), position.Results.FPAnchorForcesL[0][Pointload.kN], 6);
+        }
+
+        [Fact]
         public void ProofTextsSetTheAnchorsAgainstTheirResistance()
         {
             Position position = NewPosition("C30/37");
@@ -291,7 +327,9 @@ namespace OBDETIA.Tests
             Position position = NewPosition("C30/37");
             Listener listener = new Listener();
             Core core = null;
-            listener.Started = () => core.Cancel();
+            // Started is raised on the caller's thread before the worker runs; the run is cancelled while it runs.
+            Thread started = null;
+            listener.Started = () => started = Thread.CurrentThread;
             IApplicationServices statics = (IApplicationServices)ApplicationServices.getService<IApplicationService>();
             if (ApplicationServices.getService<IPlusService>() == null)
                 statics.AddService(new PlusService());
@@ -300,11 +338,12 @@ namespace OBDETIA.Tests
             core.Hold(position);
             core.attach(listener);
             core.Calculate(position);
+            Assert.Same(Thread.CurrentThread, started);
+            core.Cancel();
             Assert.True(listener.Done.Wait(30000));
             Assert.False(core.IsSuccessful);
             Assert.Empty(position.Results.FPAnchorForcesL);
 
-            listener.Started = () => { };
             listener.Done.Reset();
             core.Calculate(position);
             Assert.True(listener.Done.Wait(30000));

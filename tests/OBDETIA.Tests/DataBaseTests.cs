@@ -137,8 +137,8 @@ namespace OBDETIA.Tests
             NameListener listener = new NameListener();
             Assert.True(names.attach(listener));
 
-            // NDS, the default design code, has no names of its own: every variable of the enum list takes the default entry.
-            Assert.Equal(EDesignCode.NDS, position.Common.DesignCode);
+            // Classic, the default design code, has no names of its own: every variable of the enum list takes the default entry.
+            Assert.Equal(EDesignCode.Classic, position.Common.DesignCode);
             Assert.Equal(new[] { "Fh", "Fv", "wd" }, new[] { "Fh", "Fv", "Wd" }.Select(n => names[n].ToString()));
             Assert.Null(names["Mz"]);
 
