@@ -307,8 +307,8 @@ namespace OBDETIA.Calculation
                 double mind = 220, mind2 = 240;
                 // A bottom bolt of type HFV-SL30 needs 240 mm to an anchor, any other bottom bolt
                 // 220 mm. Top bolts always use 220 mm.
-                double mind2BL = (this.Position.SpacerBoltBL.Type == EHorizontalAnchorType.TypeHfvSL30) ? mind2 : mind;
-                double mind2BR = (this.Position.SpacerBoltBR.Type == EHorizontalAnchorType.TypeHfvSL30) ? mind2 : mind;
+                double mind2BL = (this.Position.SpacerBoltBL.Type == EHorizontalAnchorType.HFV) ? mind2 : mind;
+                double mind2BR = (this.Position.SpacerBoltBR.Type == EHorizontalAnchorType.HFV) ? mind2 : mind;
 
                 double mind3 = 200;
                 double mind4 = 200;
@@ -782,9 +782,9 @@ namespace OBDETIA.Calculation
                     stl = item.Smin / 10;
                     htl = item.Hmin;
                     tl = item.t / 10;
-                    // T-bolts replace the table values with fixed ones: edge distance 150 mm,
+                    // DS13_SL30 bolts replace the table values with fixed ones: edge distance 150 mm,
                     // spacing 200 and minimum thickness 30 mm.
-                    if (this.Position.SpacerBoltTL.Type == EHorizontalAnchorType.TypeTBolt)
+                    if (this.Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30)
                     {
                         ctl = 150;
                         stl = 200;
@@ -800,7 +800,7 @@ namespace OBDETIA.Calculation
                     str = item.Smin / 10;
                     htr = item.Hmin;
                     tr = item.t / 10;
-                    if (this.Position.SpacerBoltTR.Type == EHorizontalAnchorType.TypeTBolt)
+                    if (this.Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30)
                     {
                         ctr = 150;
                         str = 200;
@@ -816,7 +816,7 @@ namespace OBDETIA.Calculation
                     sbl = item.Smin / 10;
                     hbl = item.Hmin;
                     bl = item.t / 10;
-                    if (this.Position.SpacerBoltBL.Type == EHorizontalAnchorType.TypeTBolt)
+                    if (this.Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30)
                     {
                         cbl = 150;
                         sbl = 200;
@@ -832,7 +832,7 @@ namespace OBDETIA.Calculation
                     sbr = item.Smin / 10;
                     hbr = item.Hmin;
                     br = item.t / 10;
-                    if (this.Position.SpacerBoltBR.Type == EHorizontalAnchorType.TypeTBolt)
+                    if (this.Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30)
                     {
                         cbr = 150;
                         sbr = 200;
@@ -856,9 +856,9 @@ namespace OBDETIA.Calculation
 
             if (this.Position.IsSL30ToUse)
             {
-                if (this.Position.SpacerBoltTL.Type == EHorizontalAnchorType.TypeTBolt)
+                if (this.Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30)
                 {
-                    // Edge, thickness and opening checks for SL30 apply only to T-bolts. Edge and
+                    // Edge, thickness and opening checks for SL30 apply only to DS13_SL30 bolts. Edge and
                     // opening failures mark the bolt as not placeable, while thickness only warns.
                     string EdgeBehTypTL = CalcResource.ResourceManager.GetString(this.Position.SpacerBoltTL.refPt.ToString(), CalcResource.Culture);
                     // Error09
@@ -879,7 +879,7 @@ namespace OBDETIA.Calculation
                     }
                 }
 
-                if (this.Position.SpacerBoltTR.Type == EHorizontalAnchorType.TypeTBolt)
+                if (this.Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30)
                 {
                     string EdgeBehTypTR = CalcResource.ResourceManager.GetString(this.Position.SpacerBoltTR.refPt.ToString(), CalcResource.Culture);
                     // Error09
@@ -900,7 +900,7 @@ namespace OBDETIA.Calculation
                     }
                 }
 
-                if (this.Position.SpacerBoltBL.Type == EHorizontalAnchorType.TypeTBolt)
+                if (this.Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30)
                 {
                     string EdgeBehTypBL = CalcResource.ResourceManager.GetString(this.Position.SpacerBoltBL.refPt.ToString(), CalcResource.Culture);
                     // Error09
@@ -921,7 +921,7 @@ namespace OBDETIA.Calculation
                     }
                 }
 
-                if (this.Position.SpacerBoltBR.Type == EHorizontalAnchorType.TypeTBolt)
+                if (this.Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30)
                 {
                     string EdgeBehTypBR = CalcResource.ResourceManager.GetString(this.Position.SpacerBoltBR.refPt.ToString(), CalcResource.Culture);
                     // Error09
@@ -1060,9 +1060,9 @@ namespace OBDETIA.Calculation
 
                 #region TL
 
-                if (this.Position.SpacerBoltTL.Type == EHorizontalAnchorType.TypeDS ||
-                    this.Position.SpacerBoltTL.Type == EHorizontalAnchorType.TypeDSLong ||
-                    this.Position.SpacerBoltTL.Type == EHorizontalAnchorType.TypeHook)
+                if (this.Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13 ||
+                    this.Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS18 ||
+                    this.Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS25)
                 {
                     double xpt1 = this.Position.SpacerBoltTL.x[Linear.cm];
                     // In the strengthening check the top bolts are mirrored and the bottom bolts
@@ -1076,9 +1076,9 @@ namespace OBDETIA.Calculation
 
                 #endregion
                 #region TR
-                if (this.Position.SpacerBoltTR.Type == EHorizontalAnchorType.TypeDS ||
-                    this.Position.SpacerBoltTR.Type == EHorizontalAnchorType.TypeDSLong ||
-                    this.Position.SpacerBoltTR.Type == EHorizontalAnchorType.TypeHook)
+                if (this.Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13 ||
+                    this.Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS18 ||
+                    this.Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS25)
                 {
                     double xpt1 = plW - this.Position.SpacerBoltTR.x[Linear.cm];
                     double ypt1 = plH - this.Position.SpacerBoltTR.y[Linear.cm];
@@ -1090,9 +1090,9 @@ namespace OBDETIA.Calculation
                 #endregion
 
                 #region BL
-                if (this.Position.SpacerBoltBL.Type == EHorizontalAnchorType.TypeDS ||
-                    this.Position.SpacerBoltBL.Type == EHorizontalAnchorType.TypeDSLong ||
-                    this.Position.SpacerBoltBL.Type == EHorizontalAnchorType.TypeHook)
+                if (this.Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13 ||
+                    this.Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS18 ||
+                    this.Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS25)
                 {
                     double xpt1 = this.Position.SpacerBoltBL.x[Linear.cm];
                     double ypt1 = this.Position.SpacerBoltBL.y[Linear.cm];
@@ -1104,9 +1104,9 @@ namespace OBDETIA.Calculation
 
                 #region BR
 
-                if (this.Position.SpacerBoltBR.Type == EHorizontalAnchorType.TypeDS ||
-                    this.Position.SpacerBoltBR.Type == EHorizontalAnchorType.TypeDSLong ||
-                    this.Position.SpacerBoltBR.Type == EHorizontalAnchorType.TypeHook)
+                if (this.Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13 ||
+                    this.Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS18 ||
+                    this.Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS25)
                 {
                     double xpt1 = plW - this.Position.SpacerBoltBR.x[Linear.cm];
                     double ypt1 = this.Position.SpacerBoltBR.y[Linear.cm];

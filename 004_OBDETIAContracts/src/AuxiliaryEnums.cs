@@ -229,49 +229,19 @@ namespace OBDETIA.Contracts
         DS35,
         [Description("Anchor clamp")]
         Ankerschellt,
-        [Description("DS")]
-        TypeDS,
-        [Description("DS long")]
-        TypeDSLong,
-        [Description("Hook")]
-        TypeHook,
-        [Description("T-bolt")]
-        TypeTBolt,
-        [Description("HFV-SL30")]
-        TypeHfvSL30,
 
         // Named by the view models (011).
         MUnten,
-        DS40,
-        DS60,
-        DSDeep,
-        DS120,
-        DS_D,
-        DS_L,
-        DS_ET,
-        DSVH,
-        DX,
-        TSDS70,
-        HorizontalPlugAndSocket,
-        SLSAX,
-        AMC,
         HFVK,
         HFVorner,
         HZVK,
         HZVL,
         HZVM,
-        HRD,
-        Halfenkeil,
         DBT,
-        GWS,
-        Beam,
         Clamp,
         BigClamp,
         HA_KQZ,
         HB2_12x60,
-        HS_21mm,
-        HS_45mm,
-        HVW_M20,
         Max
     }
 

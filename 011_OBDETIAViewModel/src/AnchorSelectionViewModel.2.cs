@@ -67,10 +67,10 @@ namespace OBDETIA.ViewModel {
                 // index is out of range. In that case the model's LD stays as it was.
                 m_topldleftindex = value;
 
-                // Comparing the anchor type with "<= AMC" relies on the declared order of
-                // EHorizontalAnchorType, so every type declared up to AMC, plus HFVorner, gets a
+                // Comparing the anchor type with "<= DS25" relies on the declared order of
+                // EHorizontalAnchorType, so every type declared up to DS25, plus HFVorner, gets a
                 // load distribution choice. Reordering the enum changes which anchors land here.
-                if (Position.SpacerBoltTL.Type <= EHorizontalAnchorType.AMC || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HFVorner) {
+                if (Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HFVorner) {
 
                     if (isValidIndex(value, m_availabeLDTL) && !callfromcalculated) {
 
@@ -164,7 +164,7 @@ namespace OBDETIA.ViewModel {
 
                 m_topldrightindex = value;
 
-                if (Position.SpacerBoltTR.Type <= EHorizontalAnchorType.AMC || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HFVorner) {
+                if (Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HFVorner) {
 
                     if (isValidIndex(value, m_availabeLDTR) && !callfromcalculated) {
 
@@ -249,7 +249,7 @@ namespace OBDETIA.ViewModel {
 
                 m_bottomldleftindex = value;
 
-                if (Position.SpacerBoltBL.Type <= EHorizontalAnchorType.AMC || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HFVorner) {
+                if (Position.SpacerBoltBL.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HFVorner) {
 
                     if (isValidIndex(value, m_availabeLDBL) && !callfromcalculated) {
 
@@ -329,7 +329,7 @@ namespace OBDETIA.ViewModel {
 
                 m_bottomldrightindex = value;
 
-                if (Position.SpacerBoltBR.Type <= EHorizontalAnchorType.AMC || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HFVorner) {
+                if (Position.SpacerBoltBR.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HFVorner) {
 
                     if (isValidIndex(value, m_availabeLDBR) && !callfromcalculated) {
 
@@ -464,7 +464,7 @@ namespace OBDETIA.ViewModel {
         /// </summary>
         public Visibility TopLeftLDVis {
             get {
-                if (Position.SpacerBoltTL.Type <= EHorizontalAnchorType.AMC || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HFVorner) {
+                if (Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HFVorner) {
                     if (Position.SpacerBoltTL.LD != "") {
                         return Visibility.Visible;
                     }
@@ -475,7 +475,7 @@ namespace OBDETIA.ViewModel {
 
         public Visibility TopRightLDVis {
             get {
-                if (Position.SpacerBoltTR.Type <= EHorizontalAnchorType.AMC || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HFVorner) {
+                if (Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HFVorner) {
                     if (Position.SpacerBoltTR.LD != "") {
                         return Visibility.Visible;
                     }
@@ -486,7 +486,7 @@ namespace OBDETIA.ViewModel {
 
         public Visibility BottomLeftLDVis {
             get {
-                if (Position.SpacerBoltBL.Type <= EHorizontalAnchorType.AMC || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HFVorner) {
+                if (Position.SpacerBoltBL.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HFVorner) {
                     if (Position.SpacerBoltBL.LD != "") {
                         return Visibility.Visible;
                     }
@@ -497,7 +497,7 @@ namespace OBDETIA.ViewModel {
 
         public Visibility BottomRightLDVis {
             get {
-                if (Position.SpacerBoltBR.Type <= EHorizontalAnchorType.AMC || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HFVorner) {
+                if (Position.SpacerBoltBR.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HFVorner) {
                     if (Position.SpacerBoltBR.LD != "") {
                         return Visibility.Visible;
                     }
@@ -550,7 +550,7 @@ namespace OBDETIA.ViewModel {
         }
 
         /// <summary>
-        /// Fix1 appears for "HKZ" load distributions on types up to AMC, and always for HFV and
+        /// Fix1 appears for "HKZ" load distributions on types up to DS25, and always for HFV and
         /// HZVM. HFVorner never gets a Fix1, even with an HKZ distribution.
         /// </summary>
         public Visibility TopLeftFix1Vis {
@@ -559,7 +559,7 @@ namespace OBDETIA.ViewModel {
                 if (Position.SpacerBoltTL.LD == "LDOnSite")
                     return Visibility.Collapsed;
 
-                if ((Position.SpacerBoltTL.Type <= EHorizontalAnchorType.AMC && Position.SpacerBoltTL.LD.Length > 3 && Position.SpacerBoltTL.LD.Substring(0, 3) == "HKZ")
+                if ((Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DS25 && Position.SpacerBoltTL.LD.Length > 3 && Position.SpacerBoltTL.LD.Substring(0, 3) == "HKZ")
                     || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HFV
                     || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HZVM)
                     return Visibility.Visible;
@@ -568,7 +568,7 @@ namespace OBDETIA.ViewModel {
         }
 
         /// <summary>
-        /// Fix2 appears for any non-empty load distribution on types up to AMC or HFVorner, and
+        /// Fix2 appears for any non-empty load distribution on types up to DS25 or HFVorner, and
         /// always for HFV and HZVM.
         /// </summary>
         public Visibility TopLeftFix2Vis {
@@ -576,7 +576,7 @@ namespace OBDETIA.ViewModel {
                 if (Position.SpacerBoltTL.LD == "LDOnSite")
                     return Visibility.Collapsed;
 
-                if (((Position.SpacerBoltTL.Type <= EHorizontalAnchorType.AMC || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HFVorner) && Position.SpacerBoltTL.LD != "")
+                if (((Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HFVorner) && Position.SpacerBoltTL.LD != "")
                     || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HFV
                     || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HZVM)
                     return Visibility.Visible;
@@ -589,7 +589,7 @@ namespace OBDETIA.ViewModel {
                 if (Position.SpacerBoltTR.LD == "LDOnSite")
                     return Visibility.Collapsed;
 
-                if ((Position.SpacerBoltTR.Type <= EHorizontalAnchorType.AMC && Position.SpacerBoltTR.LD.Length > 3 && Position.SpacerBoltTR.LD.Substring(0, 3) == "HKZ")
+                if ((Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DS25 && Position.SpacerBoltTR.LD.Length > 3 && Position.SpacerBoltTR.LD.Substring(0, 3) == "HKZ")
                     || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HFV
                     || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HZVM)
                     return Visibility.Visible;
@@ -603,7 +603,7 @@ namespace OBDETIA.ViewModel {
                 if (Position.SpacerBoltTR.LD == "LDOnSite")
                     return Visibility.Collapsed;
 
-                if (((Position.SpacerBoltTR.Type <= EHorizontalAnchorType.AMC || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HFVorner) && Position.SpacerBoltTR.LD != "")
+                if (((Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HFVorner) && Position.SpacerBoltTR.LD != "")
                     || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HFV
                     || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HZVM)
                     return Visibility.Visible;
@@ -659,7 +659,7 @@ namespace OBDETIA.ViewModel {
                 if (Position.SpacerBoltBL.LD == "LDOnSite")
                     return Visibility.Collapsed;
 
-                if ((Position.SpacerBoltBL.Type <= EHorizontalAnchorType.AMC && Position.SpacerBoltBL.LD.Length > 3 && Position.SpacerBoltBL.LD.Substring(0, 3) == "HKZ")
+                if ((Position.SpacerBoltBL.Type <= EHorizontalAnchorType.DS25 && Position.SpacerBoltBL.LD.Length > 3 && Position.SpacerBoltBL.LD.Substring(0, 3) == "HKZ")
                     || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HFV
                     || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HZVM)
                     return Visibility.Visible;
@@ -672,7 +672,7 @@ namespace OBDETIA.ViewModel {
                 if (Position.SpacerBoltBL.LD == "LDOnSite")
                     return Visibility.Collapsed;
 
-                if (((Position.SpacerBoltBL.Type <= EHorizontalAnchorType.AMC || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HFVorner) && Position.SpacerBoltBL.LD != "")
+                if (((Position.SpacerBoltBL.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HFVorner) && Position.SpacerBoltBL.LD != "")
                     || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HFV
                     || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HZVM)
                     return Visibility.Visible;
@@ -686,7 +686,7 @@ namespace OBDETIA.ViewModel {
                 if (Position.SpacerBoltBR.LD == "LDOnSite")
                     return Visibility.Collapsed;
 
-                if ((Position.SpacerBoltBR.Type <= EHorizontalAnchorType.AMC && Position.SpacerBoltBR.LD.Length > 3 && Position.SpacerBoltBR.LD.Substring(0, 3) == "HKZ")
+                if ((Position.SpacerBoltBR.Type <= EHorizontalAnchorType.DS25 && Position.SpacerBoltBR.LD.Length > 3 && Position.SpacerBoltBR.LD.Substring(0, 3) == "HKZ")
                     || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HFV
                     || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HZVM)
                     return Visibility.Visible;
@@ -700,7 +700,7 @@ namespace OBDETIA.ViewModel {
                 if (Position.SpacerBoltBR.LD == "LDOnSite")
                     return Visibility.Collapsed;
 
-                if (((Position.SpacerBoltBR.Type <= EHorizontalAnchorType.AMC || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HFVorner) && Position.SpacerBoltBR.LD != "")
+                if (((Position.SpacerBoltBR.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HFVorner) && Position.SpacerBoltBR.LD != "")
                     || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HFV
                     || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HZVM)
                     return Visibility.Visible;

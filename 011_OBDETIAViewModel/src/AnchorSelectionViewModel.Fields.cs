@@ -25,11 +25,11 @@ namespace OBDETIA.ViewModel
 
         // Anchor types offered at the top on concrete (the bottom lists are built on each read).
         private List<EHorizontalAnchorType> m_availabeDSTypeTL = new List<EHorizontalAnchorType>() {
-            EHorizontalAnchorType.DS40, EHorizontalAnchorType.DS60, EHorizontalAnchorType.DSDeep,
-            EHorizontalAnchorType.TSDS70, EHorizontalAnchorType.WDI, EHorizontalAnchorType.HorizontalPlugAndSocket };
+            EHorizontalAnchorType.DS13, EHorizontalAnchorType.DS18, EHorizontalAnchorType.DS25,
+            EHorizontalAnchorType.SPV, EHorizontalAnchorType.WDI, EHorizontalAnchorType.HKZ };
         private List<EHorizontalAnchorType> m_availabeDSTypeTR = new List<EHorizontalAnchorType>() {
-            EHorizontalAnchorType.DS40, EHorizontalAnchorType.DS60, EHorizontalAnchorType.DSDeep,
-            EHorizontalAnchorType.TSDS70, EHorizontalAnchorType.WDI, EHorizontalAnchorType.HorizontalPlugAndSocket };
+            EHorizontalAnchorType.DS13, EHorizontalAnchorType.DS18, EHorizontalAnchorType.DS25,
+            EHorizontalAnchorType.SPV, EHorizontalAnchorType.WDI, EHorizontalAnchorType.HKZ };
         private List<EHorizontalAnchorType> m_availabeDSTypeBL = new List<EHorizontalAnchorType>();
         private List<EHorizontalAnchorType> m_availabeDSTypeBR = new List<EHorizontalAnchorType>();
 
@@ -239,7 +239,7 @@ namespace OBDETIA.ViewModel
 
         private static bool isThreadType(ISpacerBolt bolt)
         {
-            return bolt.Type <= EHorizontalAnchorType.DSDeep || bolt.Type == EHorizontalAnchorType.DS13_SL30;
+            return bolt.Type <= EHorizontalAnchorType.DS25 || bolt.Type == EHorizontalAnchorType.DS13_SL30;
         }
     }
 }

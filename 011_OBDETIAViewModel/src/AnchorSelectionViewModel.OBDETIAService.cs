@@ -57,10 +57,10 @@ namespace OBDETIA.ViewModel
                             // index lookup below compares against those.
                             var lastsellddin = Position.SpacerBoltBL.LD == "LDOnSite" ? ViewModel.Resources.GeneralResource.LDOnSite : Position.SpacerBoltBL.LD;
 
-                            // Types ordered before SLSAX, and DSSL30, appear in the size list by
+                            // Types ordered up to DS25, and DSSL30, appear in the size list by
                             // thread; every other type appears by name. BottomMLeft_Index receives
                             // -1 when the value is not in the list.
-                            if (Position.SpacerBoltBL.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30)
+                            if (Position.SpacerBoltBL.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30)
                                 BottomMLeft_Index = m_bottomleftMList.IndexOf(Position.SpacerBoltBL.Thread);
                             else
                                 BottomMLeft_Index = m_bottomleftMList.IndexOf(Position.SpacerBoltBL.Name);
@@ -69,7 +69,7 @@ namespace OBDETIA.ViewModel
                             // The load distribution list is only rebuilt for thread-based types
                             // that already have an LD. Otherwise the previous m_availabeLDBL is
                             // kept, and IndexOf on it may give -1.
-                            if ((Position.SpacerBoltBL.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltBL.LD != "")
+                            if ((Position.SpacerBoltBL.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltBL.LD != "")
                                 m_availabeLDBL = InitLDHKZList(Position.SpacerBoltBL);
                             firePropertyChangedEvent("LDBL_List");
                             BottomLDLeft_Index = m_availabeLDBL.IndexOf(lastsellddin);
@@ -189,7 +189,7 @@ namespace OBDETIA.ViewModel
 
                             // Thread-based types are looked up by Thread, all others by Name, as
                             // on the left.
-                            if (Position.SpacerBoltBR.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30)
+                            if (Position.SpacerBoltBR.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30)
                                 BottomMRight_Index = m_bottomrightMList.IndexOf(Position.SpacerBoltBR.Thread);
                             else
                                 BottomMRight_Index = m_bottomrightMList.IndexOf(Position.SpacerBoltBR.Name);
@@ -197,7 +197,7 @@ namespace OBDETIA.ViewModel
 
                             // The list is only rebuilt when an LD exists; otherwise the old
                             // m_availabeLDBR is searched.
-                            if ((Position.SpacerBoltBR.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltBR.LD != "")
+                            if ((Position.SpacerBoltBR.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltBR.LD != "")
                                 m_availabeLDBR = InitLDHKZList(Position.SpacerBoltBR);
                             firePropertyChangedEvent("LDBR_List");
                             BottomLDRight_Index = m_availabeLDBR.IndexOf(lastsellddin);
@@ -357,11 +357,11 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("HFVBListLeftVis");
                         }
                     }
-                    else if (Position.SpacerBoltBL.Type == EHorizontalAnchorType.HRD)
+                    else if (Position.SpacerBoltBL.Type == EHorizontalAnchorType.HKZ)
                     {
                         if (isValidIndex(value, m_bottomleftMList))
                         {
-                            // HRD entries are dash-separated: field 1 and 2 form the thread, 3 is
+                            // HKZ entries are dash-separated: field 1 and 2 form the thread, 3 is
                             // the length (invariant culture), 4 is the material, and field 2
                             // chooses Frd. For example, "x-A-38/17-120-S" gives thread "A-38/17",
                             // length 120 and Frd 9.8 kN. Other values of field 2 leave Frd
@@ -385,7 +385,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("BottomMLeft_Index");
                         }
                     }
-                    else if (Position.SpacerBoltBL.Type == EHorizontalAnchorType.Halfenkeil)
+                    else if (Position.SpacerBoltBL.Type == EHorizontalAnchorType.SPV)
                     {
                         if (isValidIndex(value, m_bottomleftMList))
                         {
@@ -447,7 +447,7 @@ namespace OBDETIA.ViewModel
                             CalculationService.SelectedCalculationCore.CheckSelection();
                             firePropertyChangedEvent("BottomMLeft_Index");
 
-                            if (Position.SpacerBoltBL.Type < EHorizontalAnchorType.SLSAX && Position.SpacerBoltBL.LD != "")
+                            if (Position.SpacerBoltBL.Type <= EHorizontalAnchorType.DS25 && Position.SpacerBoltBL.LD != "")
                             {
                                 m_availabeLDBL = InitLDHKZList(Position.SpacerBoltBL);
                                 // On-site load distribution has no catalog entry, so selectLD is
@@ -460,10 +460,10 @@ namespace OBDETIA.ViewModel
                     }
 
                 }
-                // Fixings are refreshed for thread-based anchors with an LD and for HRD and
-                // Halfenkeil. This runs even when the index is unchanged, but never during a
+                // Fixings are refreshed for thread-based anchors with an LD and for HKZ and
+                // SPV. This runs even when the index is unchanged, but never during a
                 // calculation callback.
-                if (((Position.SpacerBoltBL.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltBL.LD != "") || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HRD || Position.SpacerBoltBL.Type == EHorizontalAnchorType.Halfenkeil)
+                if (((Position.SpacerBoltBL.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltBL.LD != "") || Position.SpacerBoltBL.Type == EHorizontalAnchorType.HKZ || Position.SpacerBoltBL.Type == EHorizontalAnchorType.SPV)
                 {
                     if (!callfromcalculated)
                     {
@@ -563,7 +563,7 @@ namespace OBDETIA.ViewModel
                         }
                     }
 
-                    else if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.HRD)
+                    else if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.HKZ)
                     {
                         // Reading BottomRightM_List rebuilds it, so the lookup and Split below
                         // each build the list again from the current anchor.
@@ -590,7 +590,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("BottomMRight_Index");
                         }
                     }
-                    else if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.Halfenkeil)
+                    else if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.SPV)
                     {
                         if (isValidIndex(value, BottomRightM_List))
                         {
@@ -646,7 +646,7 @@ namespace OBDETIA.ViewModel
                             CalculationService.SelectedCalculationCore.CheckSelection();
                             firePropertyChangedEvent("BottomMRight_Index");
 
-                            if (Position.SpacerBoltBR.Type < EHorizontalAnchorType.SLSAX && Position.SpacerBoltBR.LD != "")
+                            if (Position.SpacerBoltBR.Type <= EHorizontalAnchorType.DS25 && Position.SpacerBoltBR.LD != "")
                             {
                                 m_availabeLDBR = InitLDHKZList(Position.SpacerBoltBR);
                                 // selectLD is skipped for on-site load distribution.
@@ -659,7 +659,7 @@ namespace OBDETIA.ViewModel
                     }
                 }
                 // The same fixing refresh as on the left, using the right-side default.
-                if (((Position.SpacerBoltBR.Type < EHorizontalAnchorType.SLSAX || Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltBR.LD != "") || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HRD || Position.SpacerBoltBR.Type == EHorizontalAnchorType.Halfenkeil)
+                if (((Position.SpacerBoltBR.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltBR.LD != "") || Position.SpacerBoltBR.Type == EHorizontalAnchorType.HKZ || Position.SpacerBoltBR.Type == EHorizontalAnchorType.SPV)
                 {
                     if (!callfromcalculated)
                     {

@@ -67,12 +67,12 @@ namespace OBDETIA.ViewModel
                             // so IndexOf can find it.
                             var ld = Position.SpacerBoltTL.LD == "LDOnSite" ? GeneralResource.LDOnSite : Position.SpacerBoltTL.LD;
                             //update thread select
-                            if (Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30)
+                            if (Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30)
                                 TopMLeft_Index = TopLeftM_List.IndexOf(Position.SpacerBoltTL.Thread);
                             else
                                 TopMLeft_Index = TopLeftM_List.IndexOf(Position.SpacerBoltTL.Name);
 
-                            // For DS types up to DSDeep and for DSSL30, the size list is matched
+                            // For DS types up to DS25 and for DSSL30, the size list is matched
                             // by thread; for other types it is matched by name. IndexOf returns -1
                             // when nothing matches, which leaves no size selected.
                             firePropertyChangedEvent("TopMLeft_Index");
@@ -80,7 +80,7 @@ namespace OBDETIA.ViewModel
                             // The LD list is rebuilt only for DS anchors that have an LD. The LD
                             // index is set in either case, and it is -1 when ld is not in
                             // m_availabeLDTL.
-                            if ((Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltTL.LD != "")
+                            if ((Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltTL.LD != "")
                                 LDTL_List = InitLDHKZList(Position.SpacerBoltTL); 
                                 //update LD
                             TopLDLeft_Index = m_availabeLDTL.IndexOf(ld);
@@ -223,7 +223,7 @@ namespace OBDETIA.ViewModel
                             var ld = Position.SpacerBoltTR.LD == "LDOnSite" ? GeneralResource.LDOnSite : Position.SpacerBoltTR.LD;
                             //update thread select
 
-                            if (Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30)
+                            if (Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30)
                                 TopMRight_Index = TopRightM_List.IndexOf(Position.SpacerBoltTR.Thread);
                             else
                                 TopMRight_Index = TopRightM_List.IndexOf(Position.SpacerBoltTR.Name);
@@ -232,7 +232,7 @@ namespace OBDETIA.ViewModel
                             // by name. -1 means no match.
                             firePropertyChangedEvent("TopMRight_Index");
 
-                            if ((Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltTR.LD != "")
+                            if ((Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltTR.LD != "")
                                 LDTR_List = InitLDHKZList(Position.SpacerBoltTR);
                                 //update LD
                             TopLDRight_Index = m_availabeLDTR.IndexOf(ld);
@@ -356,7 +356,7 @@ namespace OBDETIA.ViewModel
                     }
 
                     
-                    else if (Position.SpacerBoltTL.Type == EHorizontalAnchorType.HorizontalPlugAndSocket)
+                    else if (Position.SpacerBoltTL.Type == EHorizontalAnchorType.HKZ)
                     {
                         if (isValidIndex(value, TopLeftM_List))
                         {
@@ -379,7 +379,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("TopMLeft_Index");
                         }
                     }
-                    else if (Position.SpacerBoltTL.Type == EHorizontalAnchorType.TSDS70)
+                    else if (Position.SpacerBoltTL.Type == EHorizontalAnchorType.SPV)
                     {
                         if (isValidIndex(value, TopLeftM_List))
                         {
@@ -437,14 +437,14 @@ namespace OBDETIA.ViewModel
                         if (isValidIndex(value, m_availabeDSThread))
                         {
                             Position.SpacerBoltTL.Thread = m_availabeDSThread[value];
-                            // DS anchors up to DSDeep use BSt500. Their length is recalculated
+                            // DS anchors up to DS25 use BSt500. Their length is recalculated
                             // from the new thread before the selection is checked again.
                             Position.SpacerBoltTL.Material = "BSt500";
                             Position.SpacerBoltTL.CalcDSLength();
                             CalculationService.SelectedCalculationCore.CheckSelection();
                             firePropertyChangedEvent("TopMLeft_Index");
 
-                            if (Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DSDeep && Position.SpacerBoltTL.LD != "")
+                            if (Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DS25 && Position.SpacerBoltTL.LD != "")
                             {
                                 LDTL_List = InitLDHKZList(Position.SpacerBoltTL);
                                 // An on-site LD is not a catalogue item, so it is not passed to
@@ -462,9 +462,9 @@ namespace OBDETIA.ViewModel
 
                 // This block runs even when the index has not changed. It keeps the fixing lists
                 // aligned with the current type and LD.
-                if(((Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltTL.LD != "") 
-                    || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HorizontalPlugAndSocket
-                    || Position.SpacerBoltTL.Type == EHorizontalAnchorType.TSDS70)
+                if(((Position.SpacerBoltTL.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltTL.LD != "") 
+                    || Position.SpacerBoltTL.Type == EHorizontalAnchorType.HKZ
+                    || Position.SpacerBoltTL.Type == EHorizontalAnchorType.SPV)
                 {
                     if (!callfromcalculated)
                     {
@@ -562,7 +562,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("TopMRight_Index");
                         }
                     }
-                    else if (Position.SpacerBoltTR.Type == EHorizontalAnchorType.HorizontalPlugAndSocket)
+                    else if (Position.SpacerBoltTR.Type == EHorizontalAnchorType.HKZ)
                     {
                         if (isValidIndex(value, TopRightM_List))
                         {
@@ -582,7 +582,7 @@ namespace OBDETIA.ViewModel
                             firePropertyChangedEvent("TopMRight_Index");
                         }
                     }
-                    else if (Position.SpacerBoltTR.Type == EHorizontalAnchorType.TSDS70)
+                    else if (Position.SpacerBoltTR.Type == EHorizontalAnchorType.SPV)
                     {
                         if (isValidIndex(value, TopRightM_List))
                         {
@@ -644,7 +644,7 @@ namespace OBDETIA.ViewModel
                             CalculationService.SelectedCalculationCore.CheckSelection();
                             firePropertyChangedEvent("TopMRight_Index");
 
-                            if (Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DSDeep && Position.SpacerBoltTR.LD != "")
+                            if (Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DS25 && Position.SpacerBoltTR.LD != "")
                             {
                                 LDTR_List = InitLDHKZList(Position.SpacerBoltTR);
 
@@ -662,7 +662,7 @@ namespace OBDETIA.ViewModel
 
                 // This block runs even when the index has not changed, so the fixing lists stay
                 // aligned with the current type and LD.
-                if (((Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DSDeep || Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltTR.LD != "") || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HorizontalPlugAndSocket || Position.SpacerBoltTR.Type == EHorizontalAnchorType.TSDS70)
+                if (((Position.SpacerBoltTR.Type <= EHorizontalAnchorType.DS25 || Position.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30) && Position.SpacerBoltTR.LD != "") || Position.SpacerBoltTR.Type == EHorizontalAnchorType.HKZ || Position.SpacerBoltTR.Type == EHorizontalAnchorType.SPV)
                 {
                     if (!callfromcalculated)
                     {
@@ -724,7 +724,7 @@ namespace OBDETIA.ViewModel
         /// <summary>
         /// Rebuilt on every read, and the field is replaced, so m_availabeDSTypeBL always matches
         /// the list last handed out. On concrete with SL30 the only offer is DSSL30. Otherwise the
-        /// DS, TS, WDI and plug-and-socket types are offered, and None is added only when
+        /// DS, SPV, WDI and HKZ types are offered, and None is added only when
         /// plusService is enabled. Any other substrate offers only HFVKombi.
         /// </summary>
         public List<EHorizontalAnchorType> DSBottomLeft_List
@@ -742,12 +742,12 @@ namespace OBDETIA.ViewModel
                     }
                     else
                     {
-                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.DS40);
-                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.DS60);
-                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.DSDeep);
-                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.TSDS70);
+                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.DS13);
+                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.DS18);
+                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.DS25);
+                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.SPV);
                         m_availabeDSTypeBL.Add(EHorizontalAnchorType.WDI);
-                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.HorizontalPlugAndSocket);
+                        m_availabeDSTypeBL.Add(EHorizontalAnchorType.HKZ);
                         if (plusService.Enabled)
                             m_availabeDSTypeBL.Add(EHorizontalAnchorType.None);
                     }
@@ -782,12 +782,12 @@ namespace OBDETIA.ViewModel
                     }
                     else
                     {
-                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.DS40);
-                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.DS60);
-                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.DSDeep);
-                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.TSDS70);
+                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.DS13);
+                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.DS18);
+                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.DS25);
+                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.SPV);
                         m_availabeDSTypeBR.Add(EHorizontalAnchorType.WDI);
-                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.HorizontalPlugAndSocket);
+                        m_availabeDSTypeBR.Add(EHorizontalAnchorType.HKZ);
                         if (plusService.Enabled)
                             m_availabeDSTypeBR.Add(EHorizontalAnchorType.None);
                     }

@@ -116,7 +116,7 @@ namespace OBDETIA.ViewModel
 
         /// <summary>
         /// Order numbers of a spacer bolt: its mounting part (DS-1 bolt, or DS-2 for the DS25
-        /// types), its embedded part (DS-3 socket; DS-3-SL30 for DS_L, DS-8 for DS_ET, DS-5 for the
+        /// types), its embedded part (DS-3 socket; DS-3-SL30 for DS13_SL30, DS-8 for DS18, DS-5 for the
         /// DS25 types) and the whole set (as SpacerBolt.CalcDSOrderNo finds it). A number the
         /// database does not hold keeps its preset value.
         /// </summary>
@@ -124,8 +124,8 @@ namespace OBDETIA.ViewModel
         {
             bool ds25 = bolt.TypeStr.StartsWith("DS-25");
             CalcOBDETIAOrderNo(db, string.Format("DS-{0}-M{1}-{2:0}-A4", ds25 ? 2 : 1, bolt.Thread, bolt.Length), ref mountingPart);
-            string socket = bolt.Type == EHorizontalAnchorType.DS_L ? "DS-3-SL30-M{0}-A4"
-                          : bolt.Type == EHorizontalAnchorType.DS_ET ? "DS-8-M{0}-A4"
+            string socket = bolt.Type == EHorizontalAnchorType.DS13_SL30 ? "DS-3-SL30-M{0}-A4"
+                          : bolt.Type == EHorizontalAnchorType.DS18 ? "DS-8-M{0}-A4"
                           : ds25 ? "DS-5-M{0}-A4" : "DS-3-M{0}-A4";
             CalcOBDETIAOrderNo(db, string.Format(socket, bolt.Thread), ref embeddedPart);
             if (bolt.CalcDSOrderNo(db))

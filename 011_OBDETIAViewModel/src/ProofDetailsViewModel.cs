@@ -348,8 +348,8 @@ namespace OBDETIA.ViewModel
                     if (sb == null)
                         continue;
                     // This branch relies on the enum ordering: every type that sorts at or below
-                    // DSVH goes through the full spacer bolt proof set.
-                    if (sb.Type <= EHorizontalAnchorType.DSVH)
+                    // DS25 (the DS types) goes through the full spacer bolt proof set.
+                    if (sb.Type <= EHorizontalAnchorType.DS25)
                     {
                         string strLoc = CalcResource.ResourceManager.GetString(sb.refPt.ToString(), CalcResource.Culture);
                         // An empty Thread skips the proofs and leaves Frd untouched, but the
@@ -589,7 +589,7 @@ namespace OBDETIA.ViewModel
                         double tmpGrenzwert = 0.0;
                         // Thread is parsed as a number. A thread that does not parse leaves
                         // Designation unchanged.
-                        if (sb.Type <= EHorizontalAnchorType.DSVH && double.TryParse(sb.Thread, out tmpGrenzwert))
+                        if (sb.Type <= EHorizontalAnchorType.DS25 && double.TryParse(sb.Thread, out tmpGrenzwert))
                         {
                             // The thresholds are tested from the largest cavity down, so the first
                             // band that matches decides. For example, a cavity of 250 with thread
@@ -611,10 +611,10 @@ namespace OBDETIA.ViewModel
                         }
                     }
 
-                    // This is a separate if, not an else if, so a DX type that does not match the
+                    // This is a separate if, not an else if, so a DS13_SL30 type that does not match the
                     // first branch is still handled, and its own else-if chain continues from
                     // here.
-                    if (sb.Type == EHorizontalAnchorType.DX)
+                    if (sb.Type == EHorizontalAnchorType.DS13_SL30)
                     {
                         string strLoc = CalcResource.ResourceManager.GetString(sb.refPt.ToString(), CalcResource.Culture);
                         if (sb.Thread != "")
@@ -665,7 +665,7 @@ namespace OBDETIA.ViewModel
                             if (!calcService.SelectedCalculationCore.CheckResistanceValueOfDSSL30(sb))
                                 pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.DSSL30_OVERLOAD, string.Format(CalcResource.DSSL30_OVERLOAD, strLoc));
 
-                            // Frd was set to 0 just above, so this minimum always gives 0 for DX
+                            // Frd was set to 0 just above, so this minimum always gives 0 for DS13_SL30
                             // bolts unless the resistance check writes to Frd.
                             sb.Frd[Pointload.kN] = Math.Min(sb.Frd[Pointload.kN], Math.Min(elteza_Frdb, elteza_Frdcc));
                         }
@@ -731,7 +731,7 @@ namespace OBDETIA.ViewModel
                             dataList7.Add(listTmp);
                         }
                     }
-                    else if (sb.Type == EHorizontalAnchorType.DS120)
+                    else if (sb.Type == EHorizontalAnchorType.HFV)
                     {
                         string loc = CalcResource.ResourceManager.GetString(sb.refPt.ToString(), CalcResource.Culture);
                         string overLoadHintText = CalcResource.HFV_OVERLOAD + "(" + loc + ")";
@@ -827,18 +827,18 @@ namespace OBDETIA.ViewModel
 
 
                     // Spv des Herstellers nur fuer obdetia Befestigung
-                    else if (sb.Type == EHorizontalAnchorType.GWS)
+                    else if (sb.Type == EHorizontalAnchorType.SPV)
                     {
                         double maxLoad = Math.Max(sb.LoadDwd[Pointload.kN], Math.Abs(sb.LoadDws[Pointload.kN]));
                         pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.SPV_OVERLOAD, "");
-                        // 15 kN is the load limit applied to GWS. The larger of the pressure and
+                        // 15 kN is the load limit applied to SPV. The larger of the pressure and
                         // the absolute service load is checked against it.
                         if (maxLoad > 15.0)
                         {
                             pos2report.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.SPV_OVERLOAD, CalcResource.SPV_OVERLOAD);
                         }
                         pos2report.Results.RemoveMsg(EValidationMessageType.Error, EValidationMessageID.SPV_CAVITY, "");
-                        // The GWS cavity must be within 100 to 200; values outside this range
+                        // The SPV cavity must be within 100 to 200; values outside this range
                         // raise a message.
                         if (sb.Cavity < 100 || sb.Cavity > 200)
                         {
@@ -920,7 +920,7 @@ namespace OBDETIA.ViewModel
                 else
                 {
                     l.Add(pos2report.SpacerBoltTL.Frd[Pointload.kN].ToString("0.00"));
-                    // Frd can be 0 here, for example after the DX minimum above, which gives an
+                    // Frd can be 0 here, for example after the DS13_SL30 minimum above, which gives an
                     // infinite or NaN ratio.
                     if (rb9 / pos2report.SpacerBoltTL.Frd[Pointload.kN] > 1.0)
                         l.Add(string.Format("<Span Foreground=\"Red\">{0}</Span>", (rb9 / pos2report.SpacerBoltTL.Frd[Pointload.kN]).ToString("0.00")));
@@ -989,8 +989,8 @@ namespace OBDETIA.ViewModel
                 else
                 {
                     double chrX = pos2report.SpacerBoltBL.Frd[Pointload.kN];
-                    // Update DS120 for Handout
-                    if (pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.DS120 && pos2report.SpacerBoltBL.HFV_B != "HFV-B-WB" && pos2report.SpacerBoltBL.HFV_B != "HFV-B-A4" && pos2report.SpacerBoltBL.LoadGroup[Pointload.kN] == 5.0 && pos2report.Geometry.sb_f[Linear.mm] >= 120.0)
+                    // Update HFV for Handout
+                    if (pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.HFV && pos2report.SpacerBoltBL.HFV_B != "HFV-B-WB" && pos2report.SpacerBoltBL.HFV_B != "HFV-B-A4" && pos2report.SpacerBoltBL.LoadGroup[Pointload.kN] == 5.0 && pos2report.Geometry.sb_f[Linear.mm] >= 120.0)
                     {
                         switch (pos2report.SpacerBoltBL.Thread)
                         {
@@ -1043,8 +1043,8 @@ namespace OBDETIA.ViewModel
                 else
                 {
                     double chrX = pos2report.SpacerBoltBR.Frd[Pointload.kN];
-                    // Update DS120 for Handout
-                    if (pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.DS120 && pos2report.SpacerBoltBR.HFV_B != "HFV-B-WB" && pos2report.SpacerBoltBR.HFV_B != "HFV-B-A4" && pos2report.SpacerBoltBR.LoadGroup[Pointload.kN] == 5.0 && pos2report.Geometry.sb_f[Linear.mm] >= 120.0)
+                    // Update HFV for Handout
+                    if (pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.HFV && pos2report.SpacerBoltBR.HFV_B != "HFV-B-WB" && pos2report.SpacerBoltBR.HFV_B != "HFV-B-A4" && pos2report.SpacerBoltBR.LoadGroup[Pointload.kN] == 5.0 && pos2report.Geometry.sb_f[Linear.mm] >= 120.0)
                     {
                         switch (pos2report.SpacerBoltBR.Thread)
                         {
@@ -1115,18 +1115,18 @@ namespace OBDETIA.ViewModel
                     else
                     {
                         pull = Math.Abs(pull);
-                        if (sb.Type <= EHorizontalAnchorType.DSVH || sb.Type == EHorizontalAnchorType.DX)
+                        if (sb.Type <= EHorizontalAnchorType.DS25 || sb.Type == EHorizontalAnchorType.DS13_SL30)
                         {
-                            // For DS and DX types without lift-off, any tension is ignored.
+                            // For DS and DS13_SL30 types without lift-off, any tension is ignored.
                             if (sb.LiftOffLoad[Pointload.kN] >= 0.0)
                                 pull = 0.0;
                         }
                     }
                     double pulld = 0.0;
-                    if (sb.Type <= EHorizontalAnchorType.DSVH || sb.Type == EHorizontalAnchorType.DX)
+                    if (sb.Type <= EHorizontalAnchorType.DS25 || sb.Type == EHorizontalAnchorType.DS13_SL30)
                     {
                         pulld = sb.LDFrd[Pointload.kN];
-                        if (sb.Type <= EHorizontalAnchorType.DSVH)
+                        if (sb.Type <= EHorizontalAnchorType.DS25)
                         {
                             // An LDFrd of 0 falls back to Nrdc, and the result is then limited by
                             // the cone, Nrdg and Nrdw resistances.
@@ -1136,7 +1136,7 @@ namespace OBDETIA.ViewModel
                             pulld = Math.Min(pulld, sb.Nrdg[Pointload.kN]);
                             pulld = Math.Min(pulld, sb.Nrdw[Pointload.kN]);
                         }
-                        if (sb.Type == EHorizontalAnchorType.DX)
+                        if (sb.Type == EHorizontalAnchorType.DS13_SL30)
                         {
                             pulld = Math.Min(pulld, sb.Zrd[Pointload.kN]);
                         }
@@ -1170,8 +1170,8 @@ namespace OBDETIA.ViewModel
                         {
                             tst6_B6ld = "(*)";
                         }
-                        // Update DS120 for Handout
-                        if (sb.Type == EHorizontalAnchorType.DS120 && sb.HFV_B != "HFV-B-WB" && sb.HFV_B != "HFV-B-A4" && sb.LoadGroup[Pointload.kN] == 5.0 && pos2report.Geometry.sb_f[Linear.mm] >= 120.0)
+                        // Update HFV for Handout
+                        if (sb.Type == EHorizontalAnchorType.HFV && sb.HFV_B != "HFV-B-WB" && sb.HFV_B != "HFV-B-A4" && sb.LoadGroup[Pointload.kN] == 5.0 && pos2report.Geometry.sb_f[Linear.mm] >= 120.0)
                         {
                             switch (sb.Thread)
                             {
@@ -1216,7 +1216,7 @@ namespace OBDETIA.ViewModel
                         WriteFLine(GeneralResource.LDOnSiteProof);
                 }
 
-                // If DS120 show comment from the calculation
+                // If HFV show comment from the calculation
                 if (rememberDSP_Required)
                     WriteFLine("* " + GeneralResource.HintHFVReRqd);
                 if (invalidDistanceFinal)

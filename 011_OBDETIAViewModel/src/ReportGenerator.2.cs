@@ -37,7 +37,7 @@ namespace OBDETIA.ViewModel
                     R_culantext = "sz = " + string.Format("{0:0} mm", pos2report.FPAnchorR.sz[Linear.mm]);
 
                 var s1 = pos2report.SpacerBoltTL.Name;
-                if (pos2report.SpacerBoltTL.Type == EHorizontalAnchorType.Beam)
+                if (pos2report.SpacerBoltTL.Type == EHorizontalAnchorType.HFV)
                 {
                     // An HFV_B of "-" or an empty string means there is no accessory. Both values
                     // must be checked, otherwise a bare " + -" would be appended.
@@ -53,7 +53,7 @@ namespace OBDETIA.ViewModel
                 
 
                 var s2 = pos2report.SpacerBoltTR.Name;
-                if (pos2report.SpacerBoltTR.Type == EHorizontalAnchorType.Beam)
+                if (pos2report.SpacerBoltTR.Type == EHorizontalAnchorType.HFV)
                 {
                     if (pos2report.SpacerBoltTR.HFV_B != "-" && pos2report.SpacerBoltTR.HFV_B != "")
                         s2 = s2 + " + " + pos2report.SpacerBoltTR.HFV_B;
@@ -65,7 +65,7 @@ namespace OBDETIA.ViewModel
               
 
                 var s3 = pos2report.SpacerBoltBL.Name;
-                if (pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.Beam)
+                if (pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.HFV)
                 {
                     if (pos2report.SpacerBoltBL.HFV_B != "-" && pos2report.SpacerBoltBL.HFV_B != "")
                         s3 = s3 + " + " + pos2report.SpacerBoltBL.HFV_B;
@@ -92,7 +92,7 @@ namespace OBDETIA.ViewModel
                 
 
                 var s4 =pos2report.SpacerBoltBR.Name;
-                if (pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.Beam)
+                if (pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.HFV)
                 {
                     if (pos2report.SpacerBoltBR.HFV_B != "-" && pos2report.SpacerBoltBR.HFV_B != "")
                         s4 = s4 + " + " + pos2report.SpacerBoltBR.HFV_B;

@@ -56,12 +56,12 @@ namespace OBDETIA.ViewModel
                 }
                 else
                 {
-                    if (spacerBolt.Type != EHorizontalAnchorType.DS_L)
-                        leftTable1.Add(spacerBolt.Type == EHorizontalAnchorType.DS_ET ? new List<string> { "L", String.Format("{0:0.0}", spacerBolt.Length), "e" + Superscript("*", "", false), getDataFromDTKdata(spacerBolt.TypeStr, "M" + spacerBolt.Thread, "e7") } : new List<string> { "L", String.Format("{0:0.0}", spacerBolt.Length), "e" + Superscript("*", "", false), "-" });
+                    if (spacerBolt.Type != EHorizontalAnchorType.DS13_SL30)
+                        leftTable1.Add(spacerBolt.Type == EHorizontalAnchorType.DS18 ? new List<string> { "L", String.Format("{0:0.0}", spacerBolt.Length), "e" + Superscript("*", "", false), getDataFromDTKdata(spacerBolt.TypeStr, "M" + spacerBolt.Thread, "e7") } : new List<string> { "L", String.Format("{0:0.0}", spacerBolt.Length), "e" + Superscript("*", "", false), "-" });
                     else
                         leftTable1.Add(new List<string> { "L", String.Format("{0:0.0}", spacerBolt.Length), "", "" });
                 }
-                if (spacerBolt.Type != EHorizontalAnchorType.DS_L)
+                if (spacerBolt.Type != EHorizontalAnchorType.DS13_SL30)
                     leftTable1.Add(new List<string> { "e", getDataFromDTKdata(spacerBolt.TypeStr, "M" + spacerBolt.Thread, "e"),"LH", getDataFromDTKdata(spacerBolt.TypeStr, "M" + spacerBolt.Thread,"LH")});
 
                 List<int> tableColumnWidth1 = new List<int> { 100, 65, 100, 65 };
@@ -80,7 +80,7 @@ namespace OBDETIA.ViewModel
 
                 List<List<string>> allTable1 = new List<List<string>>();
 
-                if (spacerBolt.Type == EHorizontalAnchorType.DS_D || spacerBolt.Type == EHorizontalAnchorType.DS_L)
+                if (spacerBolt.Type == EHorizontalAnchorType.DS13 || spacerBolt.Type == EHorizontalAnchorType.DS13_SL30)
                 {
                     if (spacerBolt.LD.StartsWith("LD-"))
                     {
@@ -149,7 +149,7 @@ namespace OBDETIA.ViewModel
                                 allTable1.Add(new List<string> { "", "2.1", "HSK - M12 x 30 - A4 - DIN933", "7000200323", "1" });
                         }
 
-                        if (spacerBolt.Type == EHorizontalAnchorType.DS_L)
+                        if (spacerBolt.Type == EHorizontalAnchorType.DS13_SL30)
                         {
                             allTable1.Add(new List<string> { "3", "", string.Format("DS-13-SL30-{0:0}-{1:0}-A4", spacerBolt.Thread, spacerBolt.Cavity), "", "1" });
                             allTable1.Add(new List<string> { "", "3.1", string.Format("DS-1-M{0:0}-{1:0}-A4-{2}", spacerBolt.Thread, spacerBolt.Length, GeneralResource.ComponentM), strDS1, "1" });
@@ -168,7 +168,7 @@ namespace OBDETIA.ViewModel
                     }
                     else
                     {
-                        if (spacerBolt.Type == EHorizontalAnchorType.DS_L)
+                        if (spacerBolt.Type == EHorizontalAnchorType.DS13_SL30)
                         {
                             allTable1.Add(new List<string> { "1", "", string.Format("DS-13-SL30-{0:0}-{1:0}-A4", spacerBolt.Thread, spacerBolt.Cavity), "", "1" });
                             allTable1.Add(new List<string> { "", "1.1", string.Format("DS-1-M{0:0}-{1:0}-A4-{2}", spacerBolt.Thread, spacerBolt.Length, GeneralResource.ComponentM), strDS1, "1" });
@@ -182,7 +182,7 @@ namespace OBDETIA.ViewModel
                         }
                     }
                 }
-                else if (spacerBolt.Type == EHorizontalAnchorType.DS_ET)
+                else if (spacerBolt.Type == EHorizontalAnchorType.DS18)
                 {
                     //DS-7-M10-PV;3000023352
                     //DS-7-M12-PV;3000023353

@@ -624,10 +624,10 @@ namespace OBDETIA.ViewModel
                     if (pos2report.SpacerBoltTL.Name.Contains("HFV-SL30")) h0L += "<LineBreak/>HFV-K-SL30";
 
                 }
-                // This relies on enum order: every type up to HS_21mm, plus HS_45mm, is a
+                // This relies on enum order: every type up to DS25, plus DS13_SL30, is a
                 // length-based type. For those the HFV text is replaced by name and length.
                 // Reordering EHorizontalAnchorType changes this test.
-                if (pos2report.SpacerBoltTL.Type <= EHorizontalAnchorType.HS_21mm || pos2report.SpacerBoltTL.Type == EHorizontalAnchorType.HS_45mm)
+                if (pos2report.SpacerBoltTL.Type <= EHorizontalAnchorType.DS25 || pos2report.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30)
                     h0L = string.Format("<Bold>{0}</Bold><LineBreak/>l = {1:0} mm", pos2report.SpacerBoltTL.Name, pos2report.SpacerBoltTL.Length);
 
                 // SC replaces the label entirely with the SC type text, overriding both earlier
@@ -643,7 +643,7 @@ namespace OBDETIA.ViewModel
                     if (pos2report.SpacerBoltTR.Name.StartsWith("HFV-1")) h0R += "<LineBreak/>" + string.Format("HFV-K-{0:0.0}", pos2report.SpacerBoltTR.LoadGroup[Pointload.kN]);
                     if (pos2report.SpacerBoltTR.Name.Contains("HFV-SL30")) h0R += "<LineBreak/>HFV-K-SL30";
                 }
-                if (pos2report.SpacerBoltTR.Type <= EHorizontalAnchorType.HS_21mm || pos2report.SpacerBoltTR.Type == EHorizontalAnchorType.HS_45mm)
+                if (pos2report.SpacerBoltTR.Type <= EHorizontalAnchorType.DS25 || pos2report.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30)
                     h0R = string.Format("<Bold>{0}</Bold><LineBreak/>l = {1:0} mm", pos2report.SpacerBoltTR.Name, pos2report.SpacerBoltTR.Length);
 
                 if (pos2report.SpacerBoltTR.Type == EHorizontalAnchorType.SC)
@@ -660,7 +660,7 @@ namespace OBDETIA.ViewModel
                     if (pos2report.SpacerBoltBL.Name.StartsWith("HFV-1")) h1L += "<LineBreak/>" + string.Format("HFV-K-{0:0.0}", pos2report.SpacerBoltBL.LoadGroup[Pointload.kN]);
                     if (pos2report.SpacerBoltBL.Name.Contains("HFV-SL30")) h1L += "<LineBreak/>HFV-K-SL30";
                 }
-                if (pos2report.SpacerBoltBL.Type <= EHorizontalAnchorType.HS_21mm || pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.HS_45mm)
+                if (pos2report.SpacerBoltBL.Type <= EHorizontalAnchorType.DS25 || pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30)
                     h1L = string.Format("<Bold>{0}</Bold><LineBreak/>l = {1:0} mm", pos2report.SpacerBoltBL.Name, pos2report.SpacerBoltBL.Length);
 
                 if (pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.SC)
@@ -675,7 +675,7 @@ namespace OBDETIA.ViewModel
                     if (pos2report.SpacerBoltBR.Name.StartsWith("HFV-1")) h1R += "<LineBreak/>" + string.Format("HFV-K-{0:0.0}", pos2report.SpacerBoltBR.LoadGroup[Pointload.kN]);
                     if (pos2report.SpacerBoltBR.Name.Contains("HFV-SL30")) h1R += "<LineBreak/>HFV-K-SL30";
                 }
-                if (pos2report.SpacerBoltBR.Type <= EHorizontalAnchorType.HS_21mm || pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.HS_45mm)
+                if (pos2report.SpacerBoltBR.Type <= EHorizontalAnchorType.DS25 || pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30)
                     h1R = string.Format("<Bold>{0}</Bold><LineBreak/>l = {1:0} mm", pos2report.SpacerBoltBR.Name, pos2report.SpacerBoltBR.Length);
 
                 if (pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.SC)
@@ -734,23 +734,23 @@ namespace OBDETIA.ViewModel
 
                 //Write Suction advice
                 if (pos2report.SpacerBoltTL.LiftOffLoad[Pointload.kN] < 0 && pos2report.SpacerBoltTL.LD == ""
-                    && (pos2report.SpacerBoltTL.Type <= EHorizontalAnchorType.HS_21mm || pos2report.SpacerBoltTL.Type == EHorizontalAnchorType.HS_45mm))
+                    && (pos2report.SpacerBoltTL.Type <= EHorizontalAnchorType.DS25 || pos2report.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30))
                     WriteFLine(string.Format("{0} {1} ({2} kN)", GeneralResource.TopLeft, GeneralResource.SuctionAdvice1, pos2report.SpacerBoltTL.LoadDws[Pointload.kN]));
                 if (pos2report.SpacerBoltTR.LiftOffLoad[Pointload.kN] < 0 && pos2report.SpacerBoltTR.LD == ""
-                    && (pos2report.SpacerBoltTR.Type <= EHorizontalAnchorType.HS_21mm || pos2report.SpacerBoltTR.Type == EHorizontalAnchorType.HS_45mm))
+                    && (pos2report.SpacerBoltTR.Type <= EHorizontalAnchorType.DS25 || pos2report.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30))
                     WriteFLine(string.Format("{0} {1} ({2} kN)", GeneralResource.TopRight, GeneralResource.SuctionAdvice1, pos2report.SpacerBoltTR.LoadDws[Pointload.kN]));
                 if (pos2report.SpacerBoltBL.LiftOffLoad[Pointload.kN] < 0 && pos2report.SpacerBoltBL.LD == ""
-                    && (pos2report.SpacerBoltBL.Type <= EHorizontalAnchorType.HS_21mm || pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.HS_45mm))
+                    && (pos2report.SpacerBoltBL.Type <= EHorizontalAnchorType.DS25 || pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30))
                     WriteFLine(string.Format("{0} {1} ({2} kN)", GeneralResource.BottomLeft, GeneralResource.SuctionAdvice1, pos2report.SpacerBoltBL.LoadDws[Pointload.kN]));
                 if (pos2report.SpacerBoltBR.LiftOffLoad[Pointload.kN] < 0 && pos2report.SpacerBoltBR.LD == ""
-                    && (pos2report.SpacerBoltBR.Type <= EHorizontalAnchorType.HS_21mm || pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.HS_45mm))
+                    && (pos2report.SpacerBoltBR.Type <= EHorizontalAnchorType.DS25 || pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30))
                     WriteFLine(string.Format("{0} {1} ({2} kN)", GeneralResource.BottomRight, GeneralResource.SuctionAdvice1, pos2report.SpacerBoltBR.LoadDws[Pointload.kN]));
 
                 //  Write HVW-Kinckel
                 if (pos2report.Geometry.sb_b[Linear.mm] + 0.5 * pos2report.Geometry.sb_f[Linear.mm] > 270)
                 {
-                    if (pos2report.SpacerBoltTL.Type == EHorizontalAnchorType.HVW_M20 || pos2report.SpacerBoltTR.Type == EHorizontalAnchorType.HVW_M20 ||
-                        pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.HVW_M20 || pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.HVW_M20)
+                    if (pos2report.SpacerBoltTL.Type == EHorizontalAnchorType.WDI || pos2report.SpacerBoltTR.Type == EHorizontalAnchorType.WDI ||
+                        pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.WDI || pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.WDI)
                         WriteFLine(GeneralResource.WDIHINTKINCK);
 
                 }
@@ -1267,8 +1267,8 @@ namespace OBDETIA.ViewModel
 
                 // Length-based types show as "DS". A chosen LD part replaces the type name in the
                 // caption.
-                string BT1 = (pos2report.SpacerBoltTL.Type <= EHorizontalAnchorType.HS_21mm || pos2report.SpacerBoltTL.Type == EHorizontalAnchorType.HS_45mm) ? "DS" : pos2report.SpacerBoltTL.Type.ToString();
-                string BT2 = (pos2report.SpacerBoltTR.Type <= EHorizontalAnchorType.HS_21mm || pos2report.SpacerBoltTR.Type == EHorizontalAnchorType.HS_45mm) ? "DS" : pos2report.SpacerBoltTR.Type.ToString();
+                string BT1 = (pos2report.SpacerBoltTL.Type <= EHorizontalAnchorType.DS25 || pos2report.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30) ? "DS" : pos2report.SpacerBoltTL.Type.ToString();
+                string BT2 = (pos2report.SpacerBoltTR.Type <= EHorizontalAnchorType.DS25 || pos2report.SpacerBoltTR.Type == EHorizontalAnchorType.DS13_SL30) ? "DS" : pos2report.SpacerBoltTR.Type.ToString();
 
                 if (pos2report.SpacerBoltTL.LD != "") BT1 = pos2report.SpacerBoltTL.LD;
                 if (pos2report.SpacerBoltTR.LD != "") BT2 = pos2report.SpacerBoltTR.LD;
@@ -1404,8 +1404,8 @@ namespace OBDETIA.ViewModel
                 // A one-cell empty row separates the top and bottom supports in the same table.
                 loadState.Add(new List<string>() { "" });
 
-                BT1 = (pos2report.SpacerBoltBL.Type <= EHorizontalAnchorType.HS_21mm || pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.HS_45mm) ? "DS" : pos2report.SpacerBoltBL.Type.ToString();
-                BT2 = (pos2report.SpacerBoltBR.Type <= EHorizontalAnchorType.HS_21mm || pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.HS_45mm) ? "DS" : pos2report.SpacerBoltBR.Type.ToString();
+                BT1 = (pos2report.SpacerBoltBL.Type <= EHorizontalAnchorType.DS25 || pos2report.SpacerBoltBL.Type == EHorizontalAnchorType.DS13_SL30) ? "DS" : pos2report.SpacerBoltBL.Type.ToString();
+                BT2 = (pos2report.SpacerBoltBR.Type <= EHorizontalAnchorType.DS25 || pos2report.SpacerBoltBR.Type == EHorizontalAnchorType.DS13_SL30) ? "DS" : pos2report.SpacerBoltBR.Type.ToString();
                 if (pos2report.SpacerBoltBL.LD != "") BT1 = pos2report.SpacerBoltBL.LD;
                 if (pos2report.SpacerBoltBR.LD != "") BT2 = pos2report.SpacerBoltBR.LD;
 
