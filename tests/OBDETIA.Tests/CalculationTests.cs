@@ -10,6 +10,7 @@ using OBDETIA.Contracts;
 using OBDETIA.Project;
 using OBDETIA.Services;
 using OBDETIA.ViewModel;
+using OBDETIA.ViewModel.Resources;
 using SellaVia.Common;
 using SellaVia.Measurement;
 using Xunit;
@@ -215,6 +216,30 @@ namespace OBDETIA.Tests
                 foreach (double value in new[] { anchor.LoadFv[Pointload.kN], k, vrd, anchor.LoadFv[Pointload.kN] / vrd })
                     Assert.Contains(value.ToString("0.00"), text);
             }
+        }
+
+        [Fact]
+        public void ProofTextsTakeHfvBoltsThroughTheHfvProofsAndDsBoltsThroughTheDsProofs()
+        {
+            // DS-18 at the top, HFV 5/3/9 at the bottom; a wind of 2 kN/m² puts the HFV bolts in load group 5.
+            Position position = NewPosition("C30/37");
+            position.Loads.Windload.Wd[Distributedload.kN_m2] = 2.0;
+            Core core = Calculate<Core>(position, new Listener());
+            double hfvFrd = position.SpacerBoltBL.Frd[Pointload.kN];
+            string text = new ProofDetailsViewModel(position, (ICalculationService)new CoreService(core).GetTransparentProxy()).getProofText();
+
+            // The DS bolts get the DS proofs (socket resistances, the DS table); none of them fails.
+            Assert.All(new[] { position.SpacerBoltTL, position.SpacerBoltTR }, b => Assert.True(b.Nrdg[Pointload.kN] > 0));
+            Assert.Contains(GeneralResource.DSN_label, text);
+            var dsProofs = new[] { EValidationMessageID.DS_SOCKET, EValidationMessageID.DS_DURCHSTANZ, EValidationMessageID.DS_KNICK, EValidationMessageID.DS_TFP };
+            Assert.DoesNotContain(position.Results.MessageList, m => dsProofs.Contains((EValidationMessageID)m.ID));
+
+            // The HFV bolts get the HFV proofs: no DS resistances, their Frd kept, and for load group 5 at
+            // sb_f >= 120 mm the HFV-RE hint.
+            Assert.All(new[] { position.SpacerBoltBL, position.SpacerBoltBR }, b => Assert.Equal(0, b.Nrdg[Pointload.kN]));
+            Assert.Equal(hfvFrd, position.SpacerBoltBL.Frd[Pointload.kN]);
+            Assert.Contains(position.Results.MessageList, m => m.ID == (int)EValidationMessageID.HFV_RERQD && m.Type == EValidationMessageType.Note);
+            Assert.Contains("* " + GeneralResource.HintHFVReRqd, text);
         }
 
         [Fact]
