@@ -101,6 +101,8 @@ namespace OBDETIA.Windows
             CommandBinding cmdProductInfo = new CommandBinding(CommandProvider.cmdProductInfo, ProductInfo_Executed);
             window.CommandBindings.Add(cmdProductInfo);
 
+            CommandBinding cmdHelp = new CommandBinding(ApplicationCommands.Help, Help_Executed);
+            window.CommandBindings.Add(cmdHelp);
 
             SetWindowText();
         }
@@ -424,6 +426,10 @@ namespace OBDETIA.Windows
         #endregion
 
         #region OBDETIA Anleitung
+
+        private void Help_Executed(object sender, ExecutedRoutedEventArgs e) {
+            Process.Start(OBDETIAPdfSource);
+        }
 
         /// <summary>
         /// Returns the path of the help PDF next to the entry assembly; only fr-FR selects the

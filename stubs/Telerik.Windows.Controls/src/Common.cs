@@ -37,8 +37,24 @@ namespace Telerik.Windows.Controls
     {
     }
 
-    public class RadPdfViewer : Control
+    /// <summary>Shows the PDF file DocumentSource names through the system's browser control (and its PDF reader).</summary>
+    public class RadPdfViewer : ContentControl
     {
+        public static readonly DependencyProperty DocumentSourceProperty = DependencyProperty.Register("DocumentSource", typeof(Uri), typeof(RadPdfViewer),
+            new PropertyMetadata(null, (d, e) => ((RadPdfViewer)d).Show((Uri)e.NewValue)));
+
+        public Uri DocumentSource
+        {
+            get { return (Uri)GetValue(DocumentSourceProperty); }
+            set { SetValue(DocumentSourceProperty, value); }
+        }
+
+        private void Show(Uri source)
+        {
+            WebBrowser browser = new WebBrowser();
+            Content = browser;
+            browser.Navigate(source);
+        }
     }
 
     /// <summary>
