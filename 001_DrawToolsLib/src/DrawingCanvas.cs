@@ -423,7 +423,7 @@ namespace DrawToolsLib
             Commit(state);
         }
 
-        private void DeleteSelection()
+        public void DeleteSelection()
         {
             string state = SaveAsString();
             foreach (GraphicsBase g in Graphics.Where(g => g.IsSelected).ToList())
@@ -853,9 +853,7 @@ namespace DrawToolsLib
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
-            if (e.Key == Key.Delete && SelectionCount > 0)
-                DeleteSelection();
-            else if (e.Key == Key.Escape)
+            if (e.Key == Key.Escape)
                 CancelCreation();
             else if (e.Key == Key.Enter && creatingPolyLine)
                 FinishCreation();

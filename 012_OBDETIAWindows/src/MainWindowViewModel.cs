@@ -59,7 +59,7 @@ namespace OBDETIA.Windows
             CommandBinding cmdPrint = new CommandBinding(ApplicationCommands.Print, PrintCmd_Executed, PrintCmd_CanExecute);
             window.CommandBindings.Add(cmdPrint);
 
-            CommandBinding cmdPrintPreview = new CommandBinding(ApplicationCommands.PrintPreview, PrintPreviewCmd_Executed);
+            CommandBinding cmdPrintPreview = new CommandBinding(ApplicationCommands.PrintPreview, PrintPreviewCmd_Executed, PrintCmd_CanExecute);
             window.CommandBindings.Add(cmdPrintPreview);
 
             CommandBinding cmdUndo = new CommandBinding(ApplicationCommands.Undo, UndoCmd_Executed);
@@ -285,24 +285,31 @@ namespace OBDETIA.Windows
         #endregion
 
         #region print
+        /// <summary>
+        /// Print and print preview are the current position's report, as the ribbon's report
+        /// commands run it.
+        /// </summary>
         private void PrintCmd_Executed(object sender, ExecutedRoutedEventArgs e) {
+            ((MainWindow)window).ribbonpage.ViewModel.cmdPrintReport.Execute(e.Parameter);
         }
         #endregion
 
         private void PrintPreviewCmd_Executed(object sender, ExecutedRoutedEventArgs e) {
+            ((MainWindow)window).ribbonpage.ViewModel.cmdPreviewReport.Execute(e.Parameter);
         }
 
         private void PrintCmd_CanExecute(object sender, CanExecuteRoutedEventArgs e) {
+            e.CanExecute = ((MainWindow)window).ribbonpage.ViewModel.cmdPrintReport.CanExecute(e.Parameter);
         }
 
         #region Löschen
         private void DeleteCmd_Executed(object sender, ExecutedRoutedEventArgs e) {
-
+            ViewController.drawingCanvas.DeleteSelection();
         }
         #endregion
 
         private void DeleteCmd_CanExecute(object sender, CanExecuteRoutedEventArgs e) {
-
+            e.CanExecute = ViewController.drawingCanvas.SelectionCount > 0;
         }
 
         #region Info
