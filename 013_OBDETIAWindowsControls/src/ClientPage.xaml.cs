@@ -22,6 +22,8 @@ public partial class ClientPage : InputControlBase<ClientPageViewModel>
         String Defaultlayout = SaveLayoutAsString();
         data = new LayoutData();
         data.Defaultlayout = Defaultlayout;
+        // The layout written on close comes back at the start.
+        ButtonLoad_Click(this, null);
 
         this.DataContext = new ClientPageViewModel();
         DrawPane.SizeChanged += DrawPane_SizeChanged;
