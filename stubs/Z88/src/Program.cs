@@ -1,7 +1,8 @@
 // Stand-in for the Z88 V14 programs that SellaVia.Z88's Z88Calculation starts (z88n.exe, z88r.exe,
-// z88thermo.exe), which no registry serves. It hands the work on to Debian's Z88 13 programs (package
-// z88: z88n, z88f, z88d, z88e), translating the V14 files in the working folder into V13 inputs in the
-// subfolder v13 and the V13 outputs back. What it does depends on the name it was started under.
+// z88thermo.exe) and for the viewer z88O.exe (Viewer.cs), which no registry serves. It hands the work on to
+// Debian's Z88 13 programs (package z88: z88n, z88f, z88d, z88e), translating the V14 files in the working
+// folder into V13 inputs in the subfolder v13 and the V13 outputs back. What it does depends on the name it
+// was started under.
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -18,11 +19,13 @@ namespace Z88Stub
         {
             string work = Directory.GetCurrentDirectory();
             string name = Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location).ToLowerInvariant();
-            string log = Path.Combine(work, name == "z88n" ? "z88n.log" : name == "z88thermo" ? "z88th.log" : "z88r.log");
+            string log = Path.Combine(work, name == "z88n" ? "z88n.log" : name == "z88thermo" ? "z88th.log" : name == "z88o" ? "z88o.log" : "z88r.log");
             try
             {
                 if (name == "z88n")
                     return Mesher.Run(work);
+                if (name == "z88o")
+                    return Viewer.Run(work);
                 if (name == "z88thermo")
                 {
                     // Debian's Z88 13 has no thermal solver: nothing to hand on to.
