@@ -53,8 +53,8 @@ namespace OBDETIA.Calculation
             if (Position.Loads.VerticalLoads[i].refPt == EBasePt.TopRight ||
               Position.Loads.VerticalLoads[i].refPt == EBasePt.BottomRight)
             {
-              // Loads referenced to Temax or Tanfang are measured from the other end, so they are
-              // mirrored onto the same axis as the other positions.
+              // Loads referenced to the top-right or bottom-right corner are measured from the right
+              // edge, so they are mirrored onto the axis from the left edge that the other positions use.
               x_i = Position.Geometry.sb_l[Linear.mm] - x_i;
             }
             sum += Position.Loads.VerticalLoads[i].Fd[Pointload.N] * (x_i - L) * gamma;

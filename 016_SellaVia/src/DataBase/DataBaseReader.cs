@@ -14,7 +14,7 @@ namespace SellaVia.DataBase
     }
 
     /// <summary>
-    /// What a reader may do with the database: SQLDisabled reads only.
+    /// The security level a caller hands a <see cref="DataBaseReader"/>; the reader takes it and does not use it.
     /// </summary>
     public enum DataBaseSecurityLevel
     {
