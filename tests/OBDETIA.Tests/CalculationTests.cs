@@ -226,7 +226,9 @@ namespace OBDETIA.Tests
             opening.x[Linear.mm] = 300; opening.y[Linear.mm] = 200; opening.b[Linear.mm] = 300; opening.h[Linear.mm] = 300;
             inside.OpeningList.Add(opening);
             Calculate<Core>(inside, new Listener());
-            Assert.Contains(inside.Results.MessageList, m => m.ID == (int)EValidationMessageID.GENERICDS && m.Type == EValidationMessageType.Error);
+            // The message names the bolt by its type and reference point (Left).
+            string message = string.Format(Calculation.Resources.CalcResource.InsideOpening, EHorizontalAnchorType.HFV, Calculation.Resources.CalcResource.Left);
+            Assert.Contains(inside.Results.MessageList, m => m.ID == (int)EValidationMessageID.GENERICDS && m.Type == EValidationMessageType.Error && m.Message == message);
             Assert.Empty(inside.Results.SpacerBoltForcesBL);
 
             // Concrete below C25/30 for the load classes under 22 kN.

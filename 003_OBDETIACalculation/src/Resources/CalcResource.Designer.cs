@@ -64,6 +64,12 @@ namespace OBDETIA.Calculation.Resources {
             }
         }
         
+        public static string Center {
+            get {
+                return ResourceManager.GetString("Center", resourceCulture);
+            }
+        }
+        
         public static string CONCRET_OVERLOAD_C30 {
             get {
                 return ResourceManager.GetString("CONCRET_OVERLOAD_C30", resourceCulture);
@@ -439,6 +445,12 @@ namespace OBDETIA.Calculation.Resources {
             }
         }
         
+        public static string Left {
+            get {
+                return ResourceManager.GetString("Left", resourceCulture);
+            }
+        }
+        
         public static string LeftAnchor {
             get {
                 return ResourceManager.GetString("LeftAnchor", resourceCulture);
@@ -472,6 +484,12 @@ namespace OBDETIA.Calculation.Resources {
         public static string PunchingShearCheckFailed {
             get {
                 return ResourceManager.GetString("PunchingShearCheckFailed", resourceCulture);
+            }
+        }
+        
+        public static string Right {
+            get {
+                return ResourceManager.GetString("Right", resourceCulture);
             }
         }
         
