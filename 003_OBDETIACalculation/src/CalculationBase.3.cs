@@ -305,7 +305,8 @@ namespace OBDETIA.Calculation
                 DataRow False_XS = tbl_tld_geo.Rows[1];
                 double D_FB = (int)False_XL["L_GWS"];
 
-                if (Anchor.OBDETIA_type == EAnchorType.FPB_SL30_M || Anchor.OBDETIA_type == EAnchorType.FP3S)
+                if (Anchor.OBDETIA_type == EAnchorType.FPB_SL30_M || Anchor.OBDETIA_type == EAnchorType.FP3S ||
+                    Anchor.OBDETIA_type == EAnchorType.OBDETIA_3 || Anchor.OBDETIA_type == EAnchorType.OBDETIA_3_SL30)
                 {
                     query = $"select * from TAB_OBDETIA3_GEO where Laststufe_kN = {Anchor.LoadGroup[Pointload.kN].ToString("F1", CultureInfo.InvariantCulture)}";
                     DataTable tbl_obdetia3_geo = DataBaseService.readDataTable(query, "TAB_OBDETIA3_GEO");

@@ -47,17 +47,18 @@ INSERT INTO TAB_DS VALUES
   (20, TRUE, 20, 50, 16.93, 640, 210000, 50, 30, 40, FALSE, TRUE, TRUE, 70, 19.8, 14.8, 120, 100, 150),
   (24, FALSE, 24, 60, 20.32, 640, 210000, 55, 35, 45, FALSE, FALSE, TRUE, 80, 25.0, 18.7, 140, 120, 180);
 
--- Anchor ties by load step (kN): D_VB, L_GWS, M in mm (rows[0] supplies them); per length category L_Kat the
--- hole positions Z1..Z{nHoles} (mm) at spacing a.
+-- Anchor ties by load step (kN): D_VB, L_GWS, M in mm (rows[0] supplies them); per length category L_Kat (S, M, L,
+-- XL, the classes of the order number) the hole positions Z1..Z{nHoles} (mm) at spacing a; a category's last hole
+-- is the next one's second, so a length of about 115 to 510 mm meets an inner hole of one of them.
 CREATE TABLE TAB_LB_GEO (
   Laststufe_kN DOUBLE NOT NULL, L_Kat VARCHAR(10) NOT NULL, D_VB INT NOT NULL, L_GWS INT NOT NULL, M INT NOT NULL,
   nHoles INT NOT NULL, a DOUBLE NOT NULL, Z1 INT NOT NULL, Z2 INT NOT NULL, Z3 INT NOT NULL, Z4 INT NOT NULL,
   Z5 INT NOT NULL, Z6 INT NOT NULL);
 INSERT INTO TAB_LB_GEO
-  SELECT s.kN, k.L_Kat, 16, 40, 20, 6, 25, k.Z1, k.Z1 + 25, k.Z1 + 50, k.Z1 + 75, k.Z1 + 100, k.Z1 + 125
+  SELECT s.kN, k.L_Kat, 16, 120, 20, 6, 25, k.Z1, k.Z1 + 25, k.Z1 + 50, k.Z1 + 75, k.Z1 + 100, k.Z1 + 125
   FROM (SELECT 5.0 AS kN UNION SELECT 8.0 UNION SELECT 11.5 UNION SELECT 16.0 UNION SELECT 22.0 UNION SELECT 34.0
         UNION SELECT 46.0 UNION SELECT 56.0) s
-  CROSS JOIN (SELECT 'S' AS L_Kat, 100 AS Z1 UNION SELECT 'M', 200 UNION SELECT 'XL', 300) k
+  CROSS JOIN (SELECT 'S' AS L_Kat, 100 AS Z1 UNION SELECT 'M', 200 UNION SELECT 'L', 300 UNION SELECT 'XL', 400) k
   ORDER BY s.kN, k.Z1;
 
 -- Geometry of the OBDETIA-3 anchor per load step (mm).
@@ -84,7 +85,7 @@ INSERT INTO TAB_ORDERNO VALUES
   ('DS-13-12-100', '0250.130.012.100'), ('DS-13-16-100', '0250.130.016.100'), ('DS-18-16-100', '0250.180.016.100'),
   ('DS-18-16-120', '0250.180.016.120'), ('DS-18-20-100', '0250.180.020.100'), ('DS-25-20-100', '0250.250.020.100'),
   ('HFV', '0260.100.000'), ('HFV-B 1', '0260.110.001'), ('LD 13', '0270.130.000'), ('SPV', '0280.100.000'),
-  ('OBDETIA-3-E-8.0', '0240.250.00002'), ('OBDETIA-3-M-8.0-LB', '0240.220.008'), ('OBDETIA-3-R-8.0', '0240.110.00002');
+  ('OBDETIA-3-E-8.0', '0240.250.00002'), ('OBDETIA-3-M-8.0-M', '0240.220.00005'), ('OBDETIA-3-R-8.0', '0240.110.00002');
 
 -- Variable names: the properties that have a symbol, and the symbol (name and index) per design code;
 -- DesignCodeID 0 is the default entry.

@@ -149,11 +149,17 @@ namespace OBDETIA.Tests
         public void ClassicCalculationBalancesTheLoadsAndSelectsTheBolts()
         {
             Position position = NewPosition("C30/37");
+            position.FPAnchorR.OBDETIA_type = EAnchorType.OBDETIA_3;
             Listener listener = new Listener();
             Core core = Calculate<Core>(position, listener);
             IResults results = position.Results;
 
             Assert.True(core.IsSuccessful);
+            // Lengths (OBDETIA-5 left, OBDETIA-3 right, load class 16 kN): the TAB_LB_GEO hole next to zopt inside a
+            // length class, and the class in the order number.
+            Assert.Equal(new[] { "M", "XL" }, new[] { position.FPAnchorL.lb, position.FPAnchorR.lb });
+            Assert.Equal(new[] { 275.0, 450.0 }, new[] { position.FPAnchorL.zsel[Linear.mm], position.FPAnchorR.zsel[Linear.mm] });
+            Assert.Equal(new[] { "0240.030.00011", "0240.080.000XL" }, new[] { position.FPAnchorL.orderNo, position.FPAnchorR.orderNo });
             // Anchors: self weight and v1 by the lever rule between the anchors (500 mm from each side).
             double span = L - 1000;
             Assert.Equal(G * 1.35 * (L - 500 - L / 2) / span, results.FPAnchorForcesL[0][Pointload.kN], 6);

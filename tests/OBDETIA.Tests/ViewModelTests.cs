@@ -24,7 +24,7 @@ namespace OBDETIA.Tests
             {
                 anchor.OBDETIA_type = EAnchorType.OBDETIA_3;
                 anchor.LoadGroup[Pointload.kN] = 8;
-                anchor.lb = "LB";
+                anchor.lb = "M";
             }
             foreach (ISpacerBolt bolt in new[] { position.SpacerBoltTL, position.SpacerBoltTR, position.SpacerBoltBL, position.SpacerBoltBR })
                 bolt.Type = EHorizontalAnchorType.None;
@@ -48,7 +48,7 @@ namespace OBDETIA.Tests
             Assert.Equal(8, rows.Count);
             var expected = new[] {
                 new { Product = "OBDETIA-3-E-8.0", Component = GeneralResource.ComponentE, OrderNo = "0240.250.00002" },
-                new { Product = "OBDETIA-3-M-8.0-LB", Component = GeneralResource.ComponentM, OrderNo = "0240.220.008" },
+                new { Product = "OBDETIA-3-M-8.0-M", Component = GeneralResource.ComponentM, OrderNo = "0240.220.00005" },
                 new { Product = "OBDETIA-3-R-8.0", Component = GeneralResource.ComponentR, OrderNo = "0240.110.00002" } };
             foreach (var part in expected)
             {
