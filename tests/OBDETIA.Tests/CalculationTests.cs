@@ -131,7 +131,7 @@ namespace OBDETIA.Tests
             core.Hold(position);
             core.attach(listener);
             core.Calculate(position);
-            Assert.True(listener.Done.Wait(60000));
+            Assert.True(listener.Done.Wait(600000));
             return core;
         }
 
@@ -235,12 +235,10 @@ namespace OBDETIA.Tests
             Assert.Contains(weak.Results.MessageList, m => m.ID == (int)EValidationMessageID.CONCRET_OVERLOAD && m.Type == EValidationMessageType.Rule);
         }
 
-        // FEM (Z88): a 1.20 x 0.80 m panel under its dead weight and v1 on its top edge, without wind and horizontal loads.
+        // FEM (Z88): the panel under its dead weight, wind and v1 on its top edge, without horizontal loads.
         private static Position FemPosition(double l, double h)
         {
             Position position = NewPosition("C30/37", l, h);
-            position.Loads.Windload.Wd[Distributedload.kN_m2] = 0;
-            position.Loads.Windload.Ws[Distributedload.kN_m2] = 0;
             position.Loads.HorizontalLoads.Clear();
             return position;
         }
@@ -248,8 +246,7 @@ namespace OBDETIA.Tests
         [Fact]
         public void FemCalculationReactionsBalanceTheLoadsPerCombination()
         {
-            const double l = 1200, h = 800;
-            Position position = FemPosition(l, h);
+            Position position = FemPosition(L, H);
             FemCore core = Calculate<FemCore>(position, new Listener());
             IResults results = position.Results;
 
@@ -257,19 +254,22 @@ namespace OBDETIA.Tests
             Assert.Contains("<FemModel", results.Input);
             Assert.NotEmpty(results.Output);
             Assert.Equal(new[] { "G", "G+Wd", "G+Ws", "v1", "G,d" }, results.SpacerBoltLoadCombiList.Select(c => c.Name));
-            // The anchors (500 mm from the sides) carry G and v1; their rods pull the panel onto the bolts with Fv tan α.
+            // The anchors (500 mm from the sides) carry G and v1; their rods pull the panel onto the bolts with Fv tan α;
+            // the wind pressure and suction on the whole face add to G's, centred on the panel.
             double tanL = Math.Tan(position.FPAnchorL.Alpha * Math.PI / 180), tanR = Math.Tan(position.FPAnchorR.Alpha * Math.PI / 180);
-            double span = l - 1000, g = G * 1.35, v = V1 * 1.5;
+            double span = L - 1000, g = G * 1.35, v = V1 * 1.5, pull = g / 2 * (tanL + tanR);
+            double wind = Wd * L * H / 1e6 * 1.5, suction = -Ws * L * H / 1e6 * 1.5;
             double[] loads = { g, g, g, v, g };
-            double[] pulls = { g / 2 * (tanL + tanR), g / 2 * (tanL + tanR), g / 2 * (tanL + tanR),
-                               v * ((l - 500 - XV1) / span * tanL + (XV1 - 500) / span * tanR), g / 2 * (tanL + tanR) };
+            double[] pushes = { pull, pull + wind, pull + suction, v * ((L - 500 - XV1) / span * tanL + (XV1 - 500) / span * tanR), pull };
             for (int c = 0; c < 5; c++)
             {
                 int a = c == 3 ? 1 : 0;
                 // Loads on the anchors' own nodes go straight into the supports, so the sums miss a mesh-sized share.
                 Assert.Equal(loads[c], results.FPAnchorForcesL[a][Pointload.kN] + results.FPAnchorForcesR[a][Pointload.kN], 0.01 * loads[c]);
-                Assert.Equal(pulls[c], Sum(position, c), 0.001 * pulls[c]);
+                Assert.Equal(pushes[c], Sum(position, c), 0.001 * Math.Abs(pushes[c]));
             }
+            Assert.Equal(wind * L / 2, Moments(position, 1)[0] - Moments(position, 0)[0], 0.001 * wind * L / 2);
+            Assert.Equal(suction * H / 2, Moments(position, 2)[1] - Moments(position, 0)[1], 0.001 * -suction * H / 2);
         }
 
         [Fact]

@@ -55,8 +55,8 @@ namespace Z88Stub
         }
 
         /// <summary>
-        /// Runs one of Debian's programs in folder and appends its log (z88x.log) to log; a failure without
-        /// a ### line in that log gets one. Returns true when the program ended with 0.
+        /// Runs one of Debian's programs in folder and appends its log (z88x.log) to log; a failure adds a
+        /// ### line with its exit code. Returns true when the program ended with 0.
         /// </summary>
         public static bool Run(string folder, string program, string arguments, StringBuilder log)
         {
@@ -84,8 +84,13 @@ namespace Z88Stub
             }
             string text = File.Exists(logFile) ? File.ReadAllText(logFile) : "";
             log.Append(text);
-            if (code != 0 && !text.Contains("###"))
+            if (code != 0)
+            {
+                // Its own line, where the caller looks for ###: a program that crashed leaves its log mid-line.
+                if (!text.EndsWith("\n"))
+                    log.AppendLine();
                 log.AppendLine(string.Format("### {0} {1} ended with code {2} ###", program, arguments, code));
+            }
             return code == 0;
         }
 
