@@ -126,7 +126,7 @@ namespace OBDETIA.Tests
 
             results.RemoveMsg(EValidationMessageType.Note, EValidationMessageID.UNEXPETED, "other text");
             Assert.Equal(3, results.MessageList.Count);
-            results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_ALPHA);
+            results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.OBDETIA_ALPHA, "alpha 20");
             Assert.Equal(new[] { "alpha 25", "note" }, results.MessageList.Select(m => m.Message).ToArray());
             results.RemoveMsg(EValidationMessageType.Note, EValidationMessageID.UNEXPETED, "note");
             results.Clear();

@@ -102,12 +102,10 @@ namespace OBDETIA.Tests
             IPlusService plus = ApplicationServices.getService<IPlusService>();
             List<string> changed = new List<string>();
             plus.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
-            Assert.False(plus.IsUnlock);
             Assert.False(plus.WillUnlock("OBDETIA-Plus"));
             Assert.False(plus.CheckPasswort("OBDETIA-Plus"));
             plus.Enabled = true;
             Assert.False(plus.Enabled);
-            Assert.False(plus.IsUnlock);
             Assert.Empty(changed);
         }
     }

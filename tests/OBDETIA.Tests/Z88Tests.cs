@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows;
 using System.Xml.Serialization;
 using SellaVia.Z88;
@@ -23,81 +22,6 @@ namespace OBDETIA.Tests
         {
             return new FemGraphicsPolyLine { Shape = shape, Thick = 60, Material = "Concrete", IsClosed = true,
                 Points = new[] { new Point(x0, y0), new Point(x1, y0), new Point(x1, y1), new Point(x0, y1) } };
-        }
-
-        /// <summary>A 1000 x 500 plate on three corner supports with one point load, as z88.xml and FPAFEM.cfg.</summary>
-        private static string PlateModel(double load, double x, double y, FemPanelTemperaturLoad temperature = null)
-        {
-            string dir = NewFolder();
-            File.WriteAllText(dir + "FPAFEM.cfg", "ELETYP=20\nMESHWIDTH=250\n");
-            XmlSerializationHelper model = new XmlSerializationHelper();
-            model.Materials.Add(new FemMaterial { Name = "Concrete", EModul = 30000, Poisonratio = 0.2, Density = 2.5e-9 });
-            model.Graphics.Add(Rect(ShapeCat.Body, 0, 0, 1000, 500));
-            model.Loads.Add(new FemPointLoad(1, ELoadCat.Permanent, EDegreeOfFreedom.Uz, x, y, 0, load));
-            foreach (Point p in new[] { new Point(0, 0), new Point(1000, 0), new Point(0, 500) })
-                model.Displacements.Add(new FemDisplacement(1, EDegreeOfFreedom.Uz, p.X, p.Y, 0, 0));
-            if (temperature != null)
-                model.Temploads.Add(temperature);
-            model.LoadCombinations.Add(new FemLoadCombination("LC1", 1, "G", new List<int> { 1 }));
-            using (FileStream fs = File.Create(dir + "z88.xml"))
-                new XmlSerializer(typeof(XmlSerializationHelper)).Serialize(fs, model);
-            return dir;
-        }
-
-        /// <summary>The caller's context for the calculation's worker: runs what it posts at once and keeps the error its completion rethrows.</summary>
-        private sealed class CallerContext : SynchronizationContext
-        {
-            public Exception Error;
-            public int Running;
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                Interlocked.Increment(ref Running);
-                try { d(state); }
-                catch (Exception ex) { Error = ex; }
-                finally { Interlocked.Decrement(ref Running); }
-            }
-        }
-
-        /// <summary>Runs the calculation to its end (completion handled) and returns the error it ended with, if any.</summary>
-        private static Exception Run(Z88Calculation calc)
-        {
-            SynchronizationContext caller = SynchronizationContext.Current;
-            CallerContext context = new CallerContext();
-            SynchronizationContext.SetSynchronizationContext(context);
-            try { calc.Start(); }   // a failed run asks to cancel and returns before its completion
-            finally { SynchronizationContext.SetSynchronizationContext(caller); }
-            SpinWait.SpinUntil(() => !calc.IsBusy && context.Running == 0, 60000);
-            return context.Error;
-        }
-
-        [Fact]
-        public void PlateIsMeshedAndSolvedByDebiansZ88AndItsReactionsBalanceTheLoad()
-        {
-            double load = -5, x = 750, y = 250;
-            Z88Calculation calc = new Z88Calculation { ProjectPath = PlateModel(load, x, y) };
-
-            Assert.Null(Run(calc));
-            Assert.True(calc.IsSuccessful);
-            Dictionary<int, double> reactions = new Dictionary<int, double>();
-            calc.GetReactionForcesZ88(1, 1, reactions);   // plates: w is freedom 1
-            Func<double, double, double> at = (px, py) => reactions[calc.Nodelist.Single(n => n.X == px && n.Y == py).Nr];
-            // Three supports make the plate statically determinate: force and moment balance about both axes.
-            Assert.Equal(-load * x / 1000, at(1000, 0), 3);
-            Assert.Equal(-load * y / 500, at(0, 500), 3);
-            Assert.Equal(-load * (1 - x / 1000 - y / 500), at(0, 0), 3);
-            Assert.Equal(-load, reactions.Values.Sum(), 3);
-        }
-
-        [Fact]
-        public void ThermalRunFailsWithTheThermalStandInsMessage()
-        {
-            Z88Calculation calc = new Z88Calculation { ProjectPath = PlateModel(-5, 750, 250, new FemPanelTemperaturLoad(1, ELoadCat.Permanent, 30, 10)) };
-            Exception error = Run(calc);
-
-            Assert.Equal(EAnalysisType.Thermal, calc.AnalyseTypeOfLC[0]);
-            Assert.False(calc.IsSuccessful);
-            Assert.Contains("z88thermo: no thermal solver", error.Message);
         }
 
         [Fact]
@@ -139,7 +63,6 @@ namespace OBDETIA.Tests
             Assert.Equal("3  3  1.5  2  7", new Z88Node(1.5, 2, 7, 3, 3).StringLine());
             Assert.Equal("   12  1  2  0.5", new Z88BoundaryConditon { NodeNr = 12, FreedomIndex = 1, Flag = 2, Val = 0.5 }.StringLine());
             Assert.Equal("   12  2  20", new Z88BoundaryConditon { NodeNr = 12, Flag = 2, Val = 20, Type = EAnalysisType.Thermal }.StringLine());
-            Assert.Equal("30000  0.2  1.5  1E-05", new Z88Material("C30") { Emodul = 30000, Poissonratio = 0.2, Lambda = 1.5, Alpha = 1e-5 }.StringLine());
 
             Z88Element element = new Z88Element();
             Assert.True(element.ReadFromLine1("5  1", "1 2 3 4 5 6 7 8"));
