@@ -1,6 +1,5 @@
 // Stand-in for Telerik UI for WPF: a number box. Its text is the Value in the current culture; typing
-// a number, or Up/Down (plus or minus 1), changes the Value within Minimum..Maximum, rounded when
-// IsInteger, and raises ValueChanged.
+// a number changes the Value within Minimum..Maximum, rounded when IsInteger, and raises ValueChanged.
 using System;
 using System.Globalization;
 using System.Windows;
@@ -91,18 +90,6 @@ namespace Telerik.Windows.Controls
         {
             base.OnLostKeyboardFocus(e);
             ShowValue();
-        }
-
-        protected override void OnPreviewKeyDown(KeyEventArgs e)
-        {
-            if (e.Key == Key.Up || e.Key == Key.Down)
-            {
-                Value = (Value ?? 0) + (e.Key == Key.Up ? 1 : -1);
-                ShowValue();
-                e.Handled = true;
-                return;
-            }
-            base.OnPreviewKeyDown(e);
         }
 
         private void ShowValue()
