@@ -1,7 +1,7 @@
 // Stand-in for the Z88 V14 programs that SellaVia.Z88's Z88Calculation starts (z88n.exe, z88r.exe,
 // z88thermo.exe) and for the viewer z88O.exe (Viewer.cs), which no registry serves. It hands the work on to
-// Debian's Z88 13 programs (package z88: z88n, z88f, z88d, z88e), translating the V14 files in the working
-// folder into V13 inputs in the subfolder v13 and the V13 outputs back. What it does depends on the name it
+// Debian's Z88 13 programs (package z88: z88n, z88f or z88i1 and z88i2, z88d, z88e), translating the V14
+// files in the working folder into V13 inputs in the subfolder v13 and the V13 outputs back. What it does depends on the name it
 // was started under.
 using System;
 using System.Diagnostics;
@@ -32,7 +32,8 @@ namespace Z88Stub
                     File.WriteAllText(log, "### z88thermo: no thermal solver in Debian's z88 13 (z88f/z88d/z88e solve linear statics only); nothing computed ###\n");
                     return 1;
                 }
-                return Solver.Run(work, args.Any(a => a.ToLowerInvariant() == "-t"));
+                return Solver.Run(work, args.Any(a => a.ToLowerInvariant() == "-t"),
+                    args.Select(a => a.ToLowerInvariant()).FirstOrDefault(a => a == "-siccg" || a == "-sorcg"));
             }
             catch (Exception ex)
             {

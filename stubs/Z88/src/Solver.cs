@@ -1,9 +1,9 @@
 // Stand-in for Z88 V14's solver z88r.exe (see Program.cs): builds Debian's V13 inputs from the V14 files
 // Z88Calculation writes (z88i1.txt + z88mat.txt and its material files + z88elp.txt + z88int.txt +
 // z88man.txt → V13 z88i1.txt with material lines and z88i3.txt; z88i2.txt and z88i5.txt as they are),
-// runs Debian's z88f (-t, or -c followed by z88d and z88e), and writes the outputs back as z88O0.txt ...
-// and z88r.log. Every solver choice (-choly, -siccg, -sorcg) is handed to z88f, Debian's direct Cholesky
-// solver.
+// runs Debian's solver (-t, or -c followed by z88d and z88e), and writes the outputs back as z88O0.txt ...
+// and z88r.log. -siccg and -sorcg go to Debian's iterative solver z88i1 + z88i2 (z88i2 -c or -s), every other
+// choice (-choly) to z88f, Debian's direct Cholesky solver.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -13,10 +13,10 @@ namespace Z88Stub
 {
     internal static class Solver
     {
-        public static int Run(string work, bool testMode)
+        public static int Run(string work, bool testMode, string iterative)
         {
             StringBuilder log = new StringBuilder();
-            bool ok = Solve(work, testMode, log);
+            bool ok = Solve(work, testMode, iterative, log);
             File.WriteAllText(Path.Combine(work, "z88r.log"), log.ToString());
             return ok ? 0 : 1;
         }
@@ -41,7 +41,7 @@ namespace Z88Stub
             return i >= 0 && i + 1 < man.Length ? int.Parse(man[i + 1]) : 0;
         }
 
-        private static bool Solve(string work, bool testMode, StringBuilder log)
+        private static bool Solve(string work, bool testMode, string iterative, StringBuilder log)
         {
             string i1 = V13.Find(work, "z88i1.txt"), i2 = V13.Find(work, "z88i2.txt"), matFile = V13.Find(work, "z88mat.txt");
             if (i1 == null || i2 == null || matFile == null)
@@ -119,8 +119,12 @@ namespace Z88Stub
 
             foreach (string old in Directory.GetFiles(folder, "z88o*.txt"))
                 File.Delete(old);
-            bool ok = testMode ? V13.Run(folder, "z88f", "-t", log)
-                : V13.Run(folder, "z88f", "-c", log) && V13.Run(folder, "z88d", "-c", log) && V13.Run(folder, "z88e", "-c", log);
+            // z88i2's z88i4.txt as Debian's sample has it: at most 20000 iterations, residual limit 1e-7, SIC shift
+            // 0.0001, SOR factor 1. The test run (-t) stops after z88f's or z88i1's check of the memory needs.
+            File.WriteAllText(Path.Combine(folder, "z88i4.txt"), "20000 1e-7 0.0001 1. 1\n");
+            bool ok = iterative == null ? V13.Run(folder, "z88f", testMode ? "-t" : "-c", log)
+                : V13.Run(folder, "z88i1", "", log) && (testMode || V13.Run(folder, "z88i2", iterative == "-siccg" ? "-c" : "-s", log));
+            ok = ok && (testMode || V13.Run(folder, "z88d", "-c", log) && V13.Run(folder, "z88e", "-c", log));
             for (int n = 0; n <= 8; n++)
             {
                 string output = Path.Combine(folder, string.Format("z88o{0}.txt", n));
