@@ -16,9 +16,9 @@ CREATE TABLE TAB_DESIGNCODES (
   ID INT NOT NULL PRIMARY KEY, Description VARCHAR(50) NOT NULL, CountryCode INT NOT NULL,
   MainLinearUnit VARCHAR(10) NOT NULL, MainPointLoadUnit VARCHAR(10) NOT NULL, Enabled BOOLEAN NOT NULL);
 INSERT INTO TAB_DESIGNCODES VALUES
-  (1, 'ETAD', 49, 'cm', 'kN', TRUE),
+  (1, 'ETAD', 49, 'cm', 'kN', FALSE),
   (2, 'DiBt', 49, 'cm', 'kN', FALSE),
-  (5, 'NDS', 49, 'cm', 'kN', TRUE),
+  (5, 'NDS', 49, 'cm', 'kN', FALSE),
   (7, 'Classic', 49, 'cm', 'kN', TRUE),
   (8, 'FEM', 49, 'mm', 'kN', TRUE);
 

@@ -10,8 +10,8 @@ using SellaVia.Measurement;
 namespace OBDETIA.ViewModel
 {
     /// <summary>
-    /// Base of the input controls' view models: follows the view controller's position ("Position" is
-    /// raised when the model is replaced) and offers the Apply and Calculation commands, both taking
+    /// Base of the input controls' view models: follows the view controller's position ("Position" and
+    /// every property are raised when the model is replaced or the pane is loaded again) and offers the Apply and Calculation commands, both taking
     /// the position as parameter.
     /// </summary>
     public abstract class InputViewModel : ViewModelBase, IView, IMeasurementServiceListener
@@ -27,17 +27,24 @@ namespace OBDETIA.ViewModel
         }
 
         /// <summary>
-        /// Starts the calculation service for the position.
+        /// Starts the calculation service for the position, written back silently first as the bill
+        /// of materials does, so the cores read its centre of gravity and the report its canvas.
         /// </summary>
         public ICommand CalculationCommand
         {
             get
             {
                 if (m_calculationCommand == null)
-                    m_calculationCommand = new ActionCommand(p => CalculationService.Start(),
+                    m_calculationCommand = new ActionCommand(p => { applySilently(p); CalculationService.Start(); },
                         p => p is IPosition && CalculationService != null && !CalculationService.IsBusy);
                 return m_calculationCommand;
             }
+        }
+
+        internal static void applySilently(object position)
+        {
+            ((PositionApplyCommand)CommandProvider.cmdApply).setSilence(true);
+            CommandProvider.cmdApply.Execute(position);
         }
 
         public MeasurementUnit<Linear> LinearUnit
@@ -75,6 +82,7 @@ namespace OBDETIA.ViewModel
             base.OnLoaded();
             if (MeasurementService != null) MeasurementService.attach(this);
             firePropertyChangedEvent("Position");
+            firePropertyChangedEvent(string.Empty);
         }
 
         protected internal override void OnUnLoaded()
@@ -88,6 +96,7 @@ namespace OBDETIA.ViewModel
             if (e.PropertyName == "IModel")
             {
                 firePropertyChangedEvent("Position");
+                firePropertyChangedEvent(string.Empty);
                 if (m_calculationCommand != null) m_calculationCommand.RaiseCanExecuteChanged();
             }
         }
@@ -99,13 +108,19 @@ namespace OBDETIA.ViewModel
     }
 
     /// <summary>
-    /// The general input pane: the design code (one of the design-code service's codes), the panel's
+    /// The general input pane: the position's name, the design code (one of the design-code service's codes), the panel's
     /// length, height, thickness and cavity (Position.Geometry.sb_l/sb_h/sb_f/sb_b) as text in the main
     /// linear unit, the concrete (Position.Material.Concrete) of the design code's concretes, and its
     /// Apply and Calculation buttons.
     /// </summary>
     public class GeneralInputControlViewModel : InputViewModel
     {
+        public string Name
+        {
+            get { return Position != null ? Position.Name : null; }
+            set { if (Position != null) Position.Name = value; }
+        }
+
         public IEnumerable<IDesignCode> DesignCodes
         {
             get { return DesignCodeService; }

@@ -898,6 +898,9 @@ namespace OBDETIA.ViewModel
         ReportGenerator rg = new ReportGenerator();
         void showReport()
         {
+            // As before a calculation, the edited position is written back silently first, so the
+            // report reads its canvas export.
+            InputViewModel.applySilently(Position);
             // Options and position are set before CreateXpsReport so that the document is built
             // from the current values.
             rg.InitOptions(ShowProofDetail, ShowMatList, ShowOverview, PageStartNr, PageNrPrefix, PageNrSuffix, true);

@@ -99,8 +99,8 @@ namespace OBDETIA.Tests
             IApplicationService registry = Registry();
             IDesignCodeService designCodes = registry.GetService<IDesignCodeService>();
 
-            // DiBt is disabled in the table and left out; the others come with their units.
-            Assert.Equal(new[] { EDesignCode.ETAD, EDesignCode.NDS, EDesignCode.Classic, EDesignCode.FEM },
+            // Only the design codes with a calculation core are enabled; the others are left out.
+            Assert.Equal(new[] { EDesignCode.Classic, EDesignCode.FEM },
                          designCodes.Select(code => code.ID).OrderBy(id => id).ToArray());
             Assert.Null(designCodes[EDesignCode.DiBt]);
             IDesignCode classic = designCodes[EDesignCode.Classic];
