@@ -142,12 +142,13 @@ namespace OBDETIA.Tests
             Assert.Equal(new[] { "Fh", "Fv", "wd" }, new[] { "Fh", "Fv", "Wd" }.Select(n => names[n].ToString()));
             Assert.Null(names["Mz"]);
 
-            // ETAD names Fv and Fh itself: both change and are told; Wd keeps the default.
+            // ETAD, which names Fv and Fh itself, is disabled in the table: the position keeps its code.
+            // FEM has no names of its own either: the default entries stay and nothing is told.
             position.Common.DesignCode = EDesignCode.ETAD;
-            Assert.Equal("NEd", names["Fv"].ToString());
-            Assert.Equal("VEd", names["Fh"].ToString());
-            Assert.Equal("wd", names["Wd"].ToString());
-            Assert.Equal(new[] { "Fh", "Fv" }, listener.Changed.OrderBy(n => n));
+            Assert.Equal(EDesignCode.Classic, position.Common.DesignCode);
+            position.Common.DesignCode = EDesignCode.FEM;
+            Assert.Equal(new[] { "Fh", "Fv", "wd" }, new[] { "Fh", "Fv", "Wd" }.Select(n => names[n].ToString()));
+            Assert.Empty(listener.Changed);
         }
 
         [Fact]
