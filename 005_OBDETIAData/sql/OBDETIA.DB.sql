@@ -69,7 +69,8 @@ INSERT INTO TAB_OBDETIA3_GEO VALUES
   (5.0, 20, 8, 120, 15, 25), (8.0, 22, 9, 130, 16, 27), (11.5, 24, 10, 140, 18, 29), (16.0, 26, 11, 150, 20, 31),
   (22.0, 28, 12, 160, 22, 33), (34.0, 30, 13, 170, 24, 35), (46.0, 32, 14, 180, 26, 37), (56.0, 34, 15, 190, 28, 39);
 
--- Geometry of the OBDETIA-5 family per type (TYP: 5, 5Z, 5A, 5AZ) and load step (mm).
+-- Geometry of the OBDETIA-5 family per type (TYP: 5, 5Z, 5A, 5AZ; 5S, S and ST on the offsets of 5) and load step
+-- (mm).
 CREATE TABLE TAB_STB_GEO (
   TYP VARCHAR(10) NOT NULL, Laststufe_kN DOUBLE NOT NULL, Hxv_m DOUBLE NOT NULL, R_STB DOUBLE NOT NULL,
   H_ULW DOUBLE NOT NULL, R_Rohr DOUBLE NOT NULL, H_MU_US DOUBLE NOT NULL, PRIMARY KEY (TYP, Laststufe_kN));
@@ -77,7 +78,8 @@ INSERT INTO TAB_STB_GEO
   SELECT t.TYP, s.kN, 30 + s.n * 2 + t.d, 110 + s.n * 5, 25 + s.n, 12 + s.n, 18 + s.n
   FROM (SELECT 5.0 AS kN, 0 AS n UNION SELECT 8.0, 1 UNION SELECT 11.5, 2 UNION SELECT 16.0, 3 UNION SELECT 22.0, 4
         UNION SELECT 34.0, 5 UNION SELECT 46.0, 6 UNION SELECT 56.0, 7) s
-  CROSS JOIN (SELECT '5' AS TYP, 0 AS d UNION SELECT '5Z', 5 UNION SELECT '5A', 2 UNION SELECT '5AZ', 7) t;
+  CROSS JOIN (SELECT '5' AS TYP, 0 AS d UNION SELECT '5Z', 5 UNION SELECT '5A', 2 UNION SELECT '5AZ', 7
+              UNION SELECT '5S', 0 UNION SELECT 'S', 0 UNION SELECT 'ST', 0) t;
 
 -- Order numbers of the components by key name.
 CREATE TABLE TAB_ORDERNO (KeyName VARCHAR(100) NOT NULL PRIMARY KEY, OrderNo VARCHAR(30) NOT NULL);

@@ -1021,8 +1021,7 @@ namespace OBDETIA.Project
             // The class must carry at least the design load, so dgr never drops below Fvd.
             if (dgr < Fvd) dgr = Fvd;
 
-            // Sets the 9-character prefix that getComponetOrderNo expects. The S and ST types get
-            // "", and getComponetOrderNo would then throw on Substring.
+            // Sets the 9-character prefix that getComponetOrderNo expects.
             if (anker.OBDETIA_type == EAnchorType.OBDETIA_3 || anker.OBDETIA_type == EAnchorType.OBDETIA_3_SL30)
                 anker.orderNo = "0240.080.";
             else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30)
@@ -1033,6 +1032,12 @@ namespace OBDETIA.Project
                 anker.orderNo = "0240.040.";
             else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30)
                 anker.orderNo = "0240.070.";
+            else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5S || anker.OBDETIA_type == EAnchorType.OBDETIA_5S_SL30)
+                anker.orderNo = "0240.050.";
+            else if (anker.OBDETIA_type == EAnchorType.OBDETIA_S)
+                anker.orderNo = "0240.090.";
+            else if (anker.OBDETIA_type == EAnchorType.OBDETIA_ST)
+                anker.orderNo = "0240.100.";
             else
                 anker.orderNo = "";
 
@@ -1343,7 +1348,7 @@ namespace OBDETIA.Project
             // without a dLoadT it stays 0.
             double dHvx = dLoadT;
 
-            if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
+            if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5S || anker.OBDETIA_type == EAnchorType.OBDETIA_5S_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_S || anker.OBDETIA_type == EAnchorType.OBDETIA_ST)
             {
                 // Substring(8) drops the "OBDETIA-" prefix after "-SL30" is removed, so "OBDETIA-5Z-SL30"
                 // queries TYP "5Z". The class is written with F1 in the invariant culture, giving
@@ -1428,9 +1433,9 @@ namespace OBDETIA.Project
                 dAlphaMin = Math.Atan(dCav / (anker.hx[Linear.mm] - delta_Hxv)) * 180.0 / Math.PI;
                 anker.Alpha = dAlphaMin;
             }
-            else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30)
+            else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5S || anker.OBDETIA_type == EAnchorType.OBDETIA_5S_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_S || anker.OBDETIA_type == EAnchorType.OBDETIA_ST)
             {
-                // OBDETIA5 and 5Z: the nominal angle comes from cavity band and load class. Narrower
+                // OBDETIA5 and 5Z (and 5S, S, ST): the nominal angle comes from cavity band and load class. Narrower
                 // cavities get flatter angles, and a row with no entry marks the load as
                 // infeasible for that cavity. The hx values set in these tables are replaced by
                 // the formula after the bands.

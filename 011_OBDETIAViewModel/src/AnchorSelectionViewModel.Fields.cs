@@ -33,6 +33,12 @@ namespace OBDETIA.ViewModel
         private List<EHorizontalAnchorType> m_availabeDSTypeBL = new List<EHorizontalAnchorType>();
         private List<EHorizontalAnchorType> m_availabeDSTypeBR = new List<EHorizontalAnchorType>();
 
+        // Anchor types offered for the left and right anchor (those FPAnchor.ObdetiaStr names).
+        private List<EAnchorType> m_availabeAnchorType = new List<EAnchorType>() {
+            EAnchorType.OBDETIA_3, EAnchorType.OBDETIA_5, EAnchorType.OBDETIA_5Z, EAnchorType.OBDETIA_5A, EAnchorType.OBDETIA_5AZ,
+            EAnchorType.OBDETIA_5S, EAnchorType.OBDETIA_S, EAnchorType.OBDETIA_ST, EAnchorType.OBDETIA_3_SL30, EAnchorType.OBDETIA_5_SL30,
+            EAnchorType.OBDETIA_5Z_SL30, EAnchorType.OBDETIA_5A_SL30, EAnchorType.OBDETIA_5AZ_SL30, EAnchorType.OBDETIA_5S_SL30 };
+
         // Spacer-bolt threads per type, from the enabled rows of TAB_DS (DS13, DS18, DS25 columns);
         // the SL30 spacer bolt is a DS13.
         private List<string> m_availabeDSThread = new List<string>();
@@ -117,6 +123,40 @@ namespace OBDETIA.ViewModel
         public List<EHorizontalAnchorType> DSTopRight_List
         {
             get { return m_availabeDSTypeTR; }
+        }
+
+        /// <summary>
+        /// The anchor types offered; the indices read and write the type of the position's left and right anchor.
+        /// </summary>
+        public List<EAnchorType> AnchorType_List
+        {
+            get { return m_availabeAnchorType; }
+        }
+
+        public int AnchorTypeLeft_Index
+        {
+            get { return m_availabeAnchorType.IndexOf(Position.FPAnchorL.OBDETIA_type); }
+            set
+            {
+                if (isValidIndex(value, m_availabeAnchorType))
+                {
+                    Position.FPAnchorL.OBDETIA_type = m_availabeAnchorType[value];
+                    firePropertyChangedEvent("AnchorTypeLeft_Index");
+                }
+            }
+        }
+
+        public int AnchorTypeRight_Index
+        {
+            get { return m_availabeAnchorType.IndexOf(Position.FPAnchorR.OBDETIA_type); }
+            set
+            {
+                if (isValidIndex(value, m_availabeAnchorType))
+                {
+                    Position.FPAnchorR.OBDETIA_type = m_availabeAnchorType[value];
+                    firePropertyChangedEvent("AnchorTypeRight_Index");
+                }
+            }
         }
 
         public override string HeaderText
