@@ -33,11 +33,13 @@ namespace OBDETIA.ViewModel
         private List<EHorizontalAnchorType> m_availabeDSTypeBL = new List<EHorizontalAnchorType>();
         private List<EHorizontalAnchorType> m_availabeDSTypeBR = new List<EHorizontalAnchorType>();
 
-        // Anchor types offered for the left and right anchor (those FPAnchor.ObdetiaStr names).
+        // Anchor types offered for the left and right anchor (those FPAnchor.ObdetiaStr names), and the bottom
+        // bolts' supports (those the bottom lists test, and a new position's Halterfrei).
         private List<EAnchorType> m_availabeAnchorType = new List<EAnchorType>() {
             EAnchorType.OBDETIA_3, EAnchorType.OBDETIA_5, EAnchorType.OBDETIA_5Z, EAnchorType.OBDETIA_5A, EAnchorType.OBDETIA_5AZ,
             EAnchorType.OBDETIA_5S, EAnchorType.OBDETIA_S, EAnchorType.OBDETIA_ST, EAnchorType.OBDETIA_3_SL30, EAnchorType.OBDETIA_5_SL30,
             EAnchorType.OBDETIA_5Z_SL30, EAnchorType.OBDETIA_5A_SL30, EAnchorType.OBDETIA_5AZ_SL30, EAnchorType.OBDETIA_5S_SL30 };
+        private List<ESuportArt> m_availabeKat = new List<ESuportArt>() { ESuportArt.Halterfrei, ESuportArt.Beton, ESuportArt.WDVollstein };
 
         // Spacer-bolt threads per type, from the enabled rows of TAB_DS (DS13, DS18, DS25 columns);
         // the SL30 spacer bolt is a DS13.
@@ -155,6 +157,45 @@ namespace OBDETIA.ViewModel
                 {
                     Position.FPAnchorR.OBDETIA_type = m_availabeAnchorType[value];
                     firePropertyChangedEvent("AnchorTypeRight_Index");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The bottom bolts' supports offered; the indices read and write the bolt's Kat, and the bottom type
+        /// list and the HFV-B list, which switch on it, follow.
+        /// </summary>
+        public List<ESuportArt> Kat_List
+        {
+            get { return m_availabeKat; }
+        }
+
+        public int BottomLeftKat_Index
+        {
+            get { return m_availabeKat.IndexOf(Position.SpacerBoltBL.Kat); }
+            set
+            {
+                if (isValidIndex(value, m_availabeKat))
+                {
+                    Position.SpacerBoltBL.Kat = m_availabeKat[value];
+                    firePropertyChangedEvent("BottomLeftKat_Index");
+                    firePropertyChangedEvent("DSBottomLeft_List");
+                    firePropertyChangedEvent("HFVBListLeftVis");
+                }
+            }
+        }
+
+        public int BottomRightKat_Index
+        {
+            get { return m_availabeKat.IndexOf(Position.SpacerBoltBR.Kat); }
+            set
+            {
+                if (isValidIndex(value, m_availabeKat))
+                {
+                    Position.SpacerBoltBR.Kat = m_availabeKat[value];
+                    firePropertyChangedEvent("BottomRightKat_Index");
+                    firePropertyChangedEvent("DSBottomRight_List");
+                    firePropertyChangedEvent("HFVBListRightVis");
                 }
             }
         }

@@ -241,6 +241,33 @@ namespace OBDETIA.Tests
         }
 
         [Fact]
+        public void NewPositionWithTheAnchorPanesTypeAndBottomSupportGetsItsLengthClassAndOrderNumber()
+        {
+            // A new position as the program creates it, its centre of gravity as Apply writes it; the anchor pane
+            // writes the anchors' types and the bottom bolts' support (concrete: the DS types, its DS-13 kept).
+            Position position = new Position();
+            position.Geometry.gravityX[Linear.mm] = position.Geometry.sb_l[Linear.mm] / 2;
+            position.FPAnchorL.OBDETIA_type = EAnchorType.OBDETIA_5S;
+            position.FPAnchorR.OBDETIA_type = EAnchorType.OBDETIA_ST;
+            position.SpacerBoltBL.Kat = ESuportArt.Beton;
+            position.SpacerBoltBR.Kat = ESuportArt.Beton;
+            Core core = Calculate<Core>(position, new Listener());
+
+            Assert.True(core.IsSuccessful);
+            // zopt from the type's TAB_STB_GEO row; the length an inner hole of the TAB_LB_GEO row of its class,
+            // within the row's spacing of zopt; the class ends the order number after the type's prefix.
+            var lengths = DataBaseTests.Registry().GetService<IDataBaseService>().readDataTable("select * from TAB_LB_GEO", "TAB_LB_GEO").Rows.Cast<System.Data.DataRow>();
+            foreach (IFPAnchor anchor in new[] { position.FPAnchorL, position.FPAnchorR })
+            {
+                System.Data.DataRow row = lengths.Single(r => (double)r["Laststufe_kN"] == anchor.LoadGroup[Pointload.kN] && (string)r["L_Kat"] == anchor.lb);
+                Assert.Contains(anchor.zsel[Linear.mm], Enumerable.Range(2, (int)row["nHoles"] - 2).Select(z => (double)(int)row["Z" + z]));
+                Assert.True(Math.Abs(anchor.zsel[Linear.mm] - anchor.zopt[Linear.mm]) < (double)row["a"]);
+            }
+            Assert.Equal(16, position.FPAnchorL.LoadGroup[Pointload.kN]);
+            Assert.Equal(new[] { "0240.050.00011", "0240.100.00011" }, new[] { position.FPAnchorL.orderNo, position.FPAnchorR.orderNo });
+        }
+
+        [Fact]
         public void ProofTextsSetTheAnchorsAgainstTheirResistance()
         {
             Position position = NewPosition("C30/37");
