@@ -11,8 +11,8 @@ namespace OBDETIA.Calculation
     /// <summary>
     /// The classic design code. The anchors carry the vertical loads (CalculateAnchorForces); their inclined
     /// rods pull the panel towards the wall with Fh = Fv · tan α. The four spacer bolts carry everything
-    /// normal to the panel: those pulls, wind pressure and suction on the panel area and the horizontal
-    /// loads. The panel is a rigid plate on four equally stiff bolts, so each load case gives bolt forces
+    /// normal to the panel: those pulls, wind pressure and suction on the panel area, the dowel loads and the
+    /// horizontal loads. The panel is a rigid plate on four equally stiff bolts, so each load case gives bolt forces
     /// F = a + b·x + c·y (compression positive) that balance the loads in force and in both moments.
     /// The run goes on the background worker; Cancel ends it and clears the results.
     /// </summary>
@@ -34,8 +34,9 @@ namespace OBDETIA.Calculation
 
         /// <summary>
         /// Fills Results.SpacerBoltForcesTL/TR/BL/BR (kN, design values) and SpacerBoltLoadCombiList in the
-        /// order CalculateMinMaxDoDuandSuctionload reads: G, G+Wd, G+Ws, each non-zero vertical load, each
-        /// non-zero horizontal load, and last the permanent total G again.
+        /// order CalculateMinMaxDoDuandSuctionload reads: G, G+Wd, G+Ws (the dowel loads' dead part with G, their
+        /// wind parts with their wind), each non-zero vertical load, each non-zero horizontal load, and last the
+        /// permanent total G again.
         /// </summary>
         protected void CalculateSpacerBoltForces()
         {
@@ -49,10 +50,11 @@ namespace OBDETIA.Calculation
                 new[] { Position.Results.FPAnchorForcesL[i][Pointload.kN] * tanL, ptL.x, ptL.y },
                 new[] { Position.Results.FPAnchorForcesR[i][Pointload.kN] * tanR, ptR.x, ptR.y } };
 
-            // Wind on the panel area without the openings, acting at the centre of that area (kN, mm).
+            // Wind on the panel area without the openings plus the openings flagged for wind (bWindload) at their
+            // own centres, acting at the centre of that area (kN, mm).
             double l = Position.Geometry.sb_l[Linear.mm], h = Position.Geometry.sb_h[Linear.mm];
             double area = l * h, ax = area * l / 2, ay = area * h / 2;
-            foreach (IOpening o in Position.OpeningList)
+            foreach (IOpening o in Position.OpeningList.Where(o => !o.bWindload))
             {
                 double a = o.b[Linear.mm] * o.h[Linear.mm];
                 area -= a;
@@ -63,12 +65,17 @@ namespace OBDETIA.Calculation
             double wd = Position.Loads.Windload.Wd[Distributedload.kN_m2] * area / 1e6 * gammaQ;
             double ws = -Position.Loads.Windload.Ws[Distributedload.kN_m2] * area / 1e6 * gammaQ;
 
+            // The dowel loads' item i (0 dead load, 1 wind pressure, 2 wind suction; design values, kN) of slot 1 and 2
+            // at the HFV points the checks place: x from the left (1) or right (2) edge, 73 mm below y from the top.
+            Func<int, IEnumerable<double[]>> dowels = i => new[] { Position.Loads.DowelFixing_1, Position.Loads.DowelFixing_2 }.Select((d, s) =>
+                new[] { d[i].Fd[Pointload.kN], s == 0 ? d[i].x[Linear.mm] : l - d[i].x[Linear.mm], h - d[i].y[Linear.mm] - 73 });
+
             List<string> names = new List<string>();
             List<List<double[]>> cases = new List<List<double[]>>();
-            List<double[]> g = anchorPulls(0);
+            List<double[]> g = anchorPulls(0).Concat(dowels(0)).ToList();
             names.Add("G"); cases.Add(g);
-            names.Add("G+Wd"); cases.Add(g.Concat(new[] { new[] { wd, centre[0], centre[1] } }).ToList());
-            names.Add("G+Ws"); cases.Add(g.Concat(new[] { new[] { ws, centre[0], centre[1] } }).ToList());
+            names.Add("G+Wd"); cases.Add(g.Concat(new[] { new[] { wd, centre[0], centre[1] } }).Concat(dowels(1)).ToList());
+            names.Add("G+Ws"); cases.Add(g.Concat(new[] { new[] { ws, centre[0], centre[1] } }).Concat(dowels(2)).ToList());
             int k = 1;
             for (int i = 0; i < Position.Loads.VerticalLoads.Count; i++)
                 if (Position.Loads.VerticalLoads[i].Fd[Pointload.N] != 0)

@@ -23,8 +23,8 @@ namespace OBDETIA.Calculation
     /// (z = 0, towards the wall) to the front face. Supports: the anchors hold Uy at mid-thickness (the left
     /// one Ux as well), the spacer bolts hold Uz on the back face. The anchor rods pull the panel towards
     /// the wall with Fv · tan α, applied at the anchors. Load cases and combinations follow the classic
-    /// spacer-bolt cases (G, G+Wd, G+Ws, each vertical load, each horizontal load, design factors included);
-    /// the support reactions per combination become the anchor and spacer-bolt forces.
+    /// spacer-bolt cases (G, G+Wd, G+Ws with the dowel loads' parts, each vertical load, each horizontal load, design
+    /// factors included); the support reactions per combination become the anchor and spacer-bolt forces.
     /// The run goes on the background worker; a failed Z88 run ends with its message and no forces.
     /// </summary>
     internal class CalculationFEM : CalculationCore, ICalculationFEM
@@ -205,6 +205,17 @@ namespace OBDETIA.Calculation
                 model.Loads.Add(new FemDistributedload("Wd", "wind pressure", 3, ELoadCat.Variable, EDegreeOfFreedom.Uz, wd));
             if (ws != 0)
                 model.Loads.Add(new FemDistributedload("Ws", "wind suction", 4, ELoadCat.Variable, EDegreeOfFreedom.Uz, ws));
+            // The dowel loads of slot 1 and 2 (design values) on the front face towards the wall, at the HFV points the
+            // checks place (x from the left or right edge, 73 mm below y from the top): item 0 with G, 1 with the wind
+            // pressure, 2 with the suction.
+            for (int s = 0; s < 2; s++)
+                for (int i = 0; i < 3; i++)
+                {
+                    IPointload load = (s == 0 ? Position.Loads.DowelFixing_1 : Position.Loads.DowelFixing_2)[i];
+                    if (load.Fd[Pointload.N] != 0)
+                        model.Loads.Add(new FemPointLoad(string.Format("d{0}.{1}", s + 1, i), "", 2 + i, i == 0 ? ELoadCat.Permanent : ELoadCat.Variable, EDegreeOfFreedom.Uz,
+                            s == 0 ? load.x[Linear.mm] : l - load.x[Linear.mm], load.y[Linear.mm] + 73, t, -load.Fd[Pointload.N]));
+                }
             Action<string, List<int>> combine = (name, cases) =>
             {
                 names.Add(name);

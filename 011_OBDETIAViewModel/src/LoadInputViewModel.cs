@@ -1,7 +1,10 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using OBDETIA.Contracts;
+using OBDETIA.Services;
 using OBDETIA.ViewModel.Resources;
+using SellaVia.Data;
 using SellaVia.Measurement;
 
 namespace OBDETIA.ViewModel
@@ -25,9 +28,10 @@ namespace OBDETIA.ViewModel
         }
 
         /// <summary>
-        /// The dead weight computed from the geometry as a new position computes it (volume in m³
-        /// times the specific weight), and again on each change of the geometry or material while
-        /// chosen; a replaced position starts with the user's value.
+        /// The dead weight computed from the geometry: the area less openings that Apply writes
+        /// (Geometry.area, m²) times the thickness and the specific weight, and again on each change
+        /// of the geometry (the area included) or material while chosen; a replaced position starts
+        /// with the user's value.
         /// </summary>
         public bool AutoWeight
         {
@@ -36,7 +40,7 @@ namespace OBDETIA.ViewModel
             {
                 m_autoWeight = value;
                 if (value && Position != null)
-                    Position.Loads.Weight.Fd[Pointload.kN] = Position.Geometry.sb_l[Linear.m] * Position.Geometry.sb_h[Linear.m] * Position.Geometry.sb_f[Linear.m] * Position.Material.SpecWeight;
+                    Position.Loads.Weight.Fd[Pointload.kN] = Position.Geometry.area[Surface.m2] * Position.Geometry.sb_f[Linear.m] * Position.Material.SpecWeight;
                 firePropertyChangedEvent("AutoWeight");
             }
         }
@@ -122,19 +126,62 @@ namespace OBDETIA.ViewModel
     /// <summary>
     /// The dowel-loads wizard: which side's HFV dowel is used, and the dead, wind-pressure and
     /// wind-suction loads and the distance of the left (1) and right (2) dowel. It starts with the
-    /// position's dowel loads of slot 1 and 2.
+    /// position's dowel loads of slot 1 and 2; choosing one of the project's positions (PosLeft)
+    /// takes its bottom-left HFV bolt's forces and x (SpacerBoltBL.LoadDg/LoadDwd/LoadDws/x) as the
+    /// left values and its bottom-right bolt's as the right values, in the loads pane's units.
     /// </summary>
     public class DowelLoadsViewModel : ViewModelBase
     {
         private bool m_useLeftHFV;
         private bool m_useRightHFV;
         private string m_fhg1, m_fhwd1, m_fhws1, m_dist1, m_fhg2, m_fhwd2, m_fhws2, m_dist2;
+        private readonly List<IPosition> m_posLeft = new List<IPosition>();
+        private IPosition m_selectedPos;
 
         public DowelLoadsViewModel()
         {
             LoadInputViewModel loads = new LoadInputViewModel();
             m_fhg1 = loads.Fhg_1; m_fhwd1 = loads.Fhwd_1; m_fhws1 = loads.Fhws_1; m_dist1 = loads.Dist_1;
             m_fhg2 = loads.Fhg_2; m_fhwd2 = loads.Fhwd_2; m_fhws2 = loads.Fhws_2; m_dist2 = loads.Dist_2;
+            // The project's positions in tree order (components flattened depth first, as for the merged report).
+            StructureCollection elements = ApplicationServices.getService<IDataElementService>().Root.RootComponent.List.Clone();
+            for (int i = 0; i < elements.Count; i++)
+            {
+                StructureComponent component = elements[i] as StructureComponent;
+                if (elements[i] is IPosition)
+                    m_posLeft.Add((IPosition)elements[i]);
+                else if (component != null)
+                {
+                    int n = 1;
+                    foreach (StructureElement element in component.List)
+                        elements.Insert(i + n++, element);
+                }
+            }
+        }
+
+        public List<IPosition> PosLeft { get { return m_posLeft; } }
+
+        public IPosition SelectedPos
+        {
+            get { return m_selectedPos; }
+            set
+            {
+                m_selectedPos = value;
+                if (value != null)
+                {
+                    LoadInputViewModel loads = new LoadInputViewModel();
+                    Fhg1 = force(value.SpacerBoltBL.LoadDg, loads); Fhwd1 = force(value.SpacerBoltBL.LoadDwd, loads);
+                    Fhws1 = force(value.SpacerBoltBL.LoadDws, loads); Dist1 = value.SpacerBoltBL.x[loads.LinearUnit].ToString(CultureInfo.CurrentCulture);
+                    Fhg2 = force(value.SpacerBoltBR.LoadDg, loads); Fhwd2 = force(value.SpacerBoltBR.LoadDwd, loads);
+                    Fhws2 = force(value.SpacerBoltBR.LoadDws, loads); Dist2 = value.SpacerBoltBR.x[loads.LinearUnit].ToString(CultureInfo.CurrentCulture);
+                }
+                firePropertyChangedEvent("SelectedPos");
+            }
+        }
+
+        private static string force(IMeasurementProperty<Pointload> load, LoadInputViewModel loads)
+        {
+            return load[loads.PointloadUnit].ToString(CultureInfo.CurrentCulture);
         }
 
         public bool UseLeftHFV { get { return m_useLeftHFV; } set { m_useLeftHFV = value; firePropertyChangedEvent("UseLeftHFV"); } }

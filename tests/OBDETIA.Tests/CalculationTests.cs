@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Runtime.Serialization;
 using System.Threading;
 using OBDETIA.Calculation;
 using OBDETIA.Contracts;
@@ -12,6 +13,7 @@ using OBDETIA.Services;
 using OBDETIA.ViewModel;
 using OBDETIA.ViewModel.Resources;
 using SellaVia.Common;
+using SellaVia.Data;
 using SellaVia.Measurement;
 using Xunit;
 
@@ -55,6 +57,24 @@ namespace OBDETIA.Tests
             {
                 viewController = new ModelHolder(position).AsViewController();
             }
+        }
+
+        /// <summary>The project as the program's element service (the view controller, which Mono cannot load) holds it.</summary>
+        private class ProjectService : IDataElementService
+        {
+            public static readonly ProjectService Instance = new ProjectService();
+            public StructureData Root { get; set; }
+            public string Name => "ProjectService";
+            public bool IsDialogRequestEnabled { get; set; }
+            public void Dispose() { }
+            public void OnApplicationServiceLoadFinished(IApplicationService sender) { }
+            public void DataSelectedElementChanging(object sender, EventArgs e) { }
+            public void DataSelectedElementChanged(object sender, EventArgs e) { }
+            public void GetObjectData(SerializationInfo info, StreamingContext context) { }
+            public void ReplaceDataElement(StructureElement oldElement, StructureElement newElement) { }
+            public void Add(StructureElement element) { }
+            public bool Constains(DataElement element) => false;
+            public StructureElement GetCurrentComponentElement(DataElement element) => null;
         }
 
         private class Listener : ICalculationCalculatedListener, ICalculationClearedListener, ICalculationStartedListener
@@ -223,8 +243,10 @@ namespace OBDETIA.Tests
             general.Height = text(1500);
             general.Thickness = text(100);
             general.Concrete = general.Concretes.Single(concrete => concrete.Name == "C35/45").Name;
+            // The computed dead weight takes the area (less openings) that Apply writes.
+            position.Geometry.area[Surface.m2] = 2.4 * 1.5 - 0.8 * 1.0;
             new LoadInputViewModel { ViewController = viewController }.AutoWeight = true;
-            double g = 2.4 * 1.5 * 0.1 * position.Material.SpecWeight;
+            double g = (2.4 * 1.5 - 0.8 * 1.0) * 0.1 * position.Material.SpecWeight;
             Assert.Equal(g, position.Loads.Weight.Fd[Pointload.kN], 9);
             Assert.Equal("C35/45", position.Material.Concrete);
 
@@ -238,6 +260,61 @@ namespace OBDETIA.Tests
             Core core = Calculate<Core>(position, new Listener());
             Assert.True(core.IsSuccessful);
             Assert.Equal(g * 1.35 * (l - 500 - l / 2) / (l - 1000), position.Results.FPAnchorForcesL[0][Pointload.kN], 6);
+        }
+
+        [Fact]
+        public void DowelLoadsTakenFromAnotherPositionsBottomHfvBoltsLoadTheSpacerBolts()
+        {
+            // The position above, calculated, in the project: the dowel-loads wizard offers its bottom HFV bolts' forces.
+            Position above = NewPosition("C30/37");
+            Calculate<Core>(above, new Listener());
+            OBDETIAData project = new OBDETIAData();
+            project.AddElement(above, true);
+            ProjectService.Instance.Root = project;
+            ((IApplicationServices)ApplicationServices.getService<IApplicationService>()).AddService(ProjectService.Instance);
+
+            // Its left side chosen goes to slot 1, as the loads pane's left dowel button takes it.
+            Position position = NewPosition("C30/37"), plain = NewPosition("C30/37");
+            DowelLoadsViewModel wizard = new DowelLoadsViewModel { UseLeftHFV = true };
+            wizard.SelectedPos = wizard.PosLeft.Single();
+            LoadInputViewModel loads = new LoadInputViewModel { ViewController = new ModelHolder(position).AsViewController() };
+            loads.Fhg_1 = wizard.Fhg1; loads.Fhwd_1 = wizard.Fhwd1; loads.Fhws_1 = wizard.Fhws1; loads.Dist_1 = wizard.Dist1;
+            Calculate<Core>(position, new Listener());
+            Calculate<Core>(plain, new Listener());
+
+            // G takes the dead part, G+Wd the pressure part, G+Ws the suction part, at the HFV point 400 mm from the
+            // left edge and 73 mm below the top.
+            ISpacerBolt bolt = above.SpacerBoltBL;
+            double[] parts = { bolt.LoadDg[Pointload.kN], bolt.LoadDwd[Pointload.kN], bolt.LoadDws[Pointload.kN] };
+            Assert.NotEqual(0, parts[1]);
+            for (int c = 0; c < 3; c++)
+            {
+                Assert.Equal(parts[c], Sum(position, c) - Sum(plain, c), 6);
+                Assert.Equal(parts[c] * 400, Moments(position, c)[0] - Moments(plain, c)[0], 4);
+                Assert.Equal(parts[c] * (H - 73), Moments(position, c)[1] - Moments(plain, c)[1], 4);
+            }
+        }
+
+        [Fact]
+        public void AnOpeningFlaggedForWindAddsItsWindToTheWindCases()
+        {
+            // A 0.6 x 0.4 m opening with its centre at x 900, y 1200 mm; the first unflagged, the second flagged.
+            Position[] positions = { NewPosition("C30/37"), NewPosition("C30/37") };
+            foreach (Position p in positions)
+            {
+                IOpening opening = new Opening();
+                opening.x[Linear.mm] = 600; opening.y[Linear.mm] = 1000; opening.b[Linear.mm] = 600; opening.h[Linear.mm] = 400;
+                opening.bWindload = p == positions[1];
+                p.OpeningList.Add(opening);
+                Calculate<Core>(p, new Listener());
+            }
+            Position unflagged = positions[0], flagged = positions[1];
+            double a = 0.6 * 0.4, wind = Wd * a * 1.5, suction = -Ws * a * 1.5;
+            // Unflagged: the wind on the panel less the opening; flagged: the opening's wind besides, at its centre.
+            Assert.Equal(Wd * (L * H / 1e6 - a) * 1.5, Sum(unflagged, 1) - Sum(unflagged, 0), 6);
+            Assert.Equal(wind, Sum(flagged, 1) - Sum(unflagged, 1), 6);
+            Assert.Equal(wind * 900, Moments(flagged, 1)[0] - Moments(unflagged, 1)[0], 4);
+            Assert.Equal(suction * 1200, Moments(flagged, 2)[1] - Moments(unflagged, 2)[1], 4);
         }
 
         [Fact]
