@@ -81,26 +81,10 @@ namespace OBDETIA.MergedReport
         public void GetPosToUse()
         {
             m_PosToUse.Clear();
-            IDataElementService elementService = ApplicationServices.getService<IDataElementService>();
-            StructureCollection Positions = elementService.Root.RootComponent.List.Clone();
-            for (int i = 0; i < Positions.Count; i++)
+            foreach (IPosition pos in ProjectPositions())
             {
-                IPosition pos = Positions[i] as IPosition;
-                if (pos != null)
-                {
-                    bool ready = IsReady(pos);
-                    m_PosToUse.Add(new ReportPos(pos, ready || IsPlusVersionEnabled, ready));
-                }
-                else
-                {
-                    StructureComponent component = Positions[i] as StructureComponent;
-                    if (component != null)
-                    {
-                        int n = 1;
-                        foreach (StructureElement element in component.List)
-                            Positions.Insert(i + n++, element);
-                    }
-                }
+                bool ready = IsReady(pos);
+                m_PosToUse.Add(new ReportPos(pos, ready || IsPlusVersionEnabled, ready));
             }
         }
 

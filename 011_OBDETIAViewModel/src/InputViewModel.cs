@@ -62,7 +62,7 @@ namespace OBDETIA.ViewModel
             get { return MeasurementService != null ? MeasurementService.MainDistributedloadUnit : Distributedload.kN_m2; }
         }
 
-        protected static string text<T>(IMeasurementProperty<T> property, MeasurementUnit<T> unit) where T : MeasurementBase, new()
+        protected internal static string text<T>(IMeasurementProperty<T> property, MeasurementUnit<T> unit) where T : MeasurementBase, new()
         {
             return property[unit].ToString(CultureInfo.CurrentCulture);
         }
@@ -170,7 +170,7 @@ namespace OBDETIA.ViewModel
         public override void ModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             base.ModelPropertyChanged(sender, e);
-            if (e.PropertyName == "IModel" || e.PropertyName.StartsWith("Common.") || e.PropertyName.StartsWith("Geometry.") || e.PropertyName.StartsWith("Material."))
+            if (e.PropertyName.StartsWith("Common.") || e.PropertyName.StartsWith("Geometry.") || e.PropertyName.StartsWith("Material."))
                 firePropertyChangedEvent(string.Empty);
         }
     }

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using OBDETIA.Contracts;
-using OBDETIA.Services;
 using OBDETIA.ViewModel.Resources;
-using SellaVia.Data;
 using SellaVia.Measurement;
 
 namespace OBDETIA.ViewModel
@@ -135,7 +133,7 @@ namespace OBDETIA.ViewModel
         private bool m_useLeftHFV;
         private bool m_useRightHFV;
         private string m_fhg1, m_fhwd1, m_fhws1, m_dist1, m_fhg2, m_fhwd2, m_fhws2, m_dist2;
-        private readonly List<IPosition> m_posLeft = new List<IPosition>();
+        private readonly List<IPosition> m_posLeft = ProjectPositions();
         private IPosition m_selectedPos;
 
         public DowelLoadsViewModel()
@@ -143,20 +141,6 @@ namespace OBDETIA.ViewModel
             LoadInputViewModel loads = new LoadInputViewModel();
             m_fhg1 = loads.Fhg_1; m_fhwd1 = loads.Fhwd_1; m_fhws1 = loads.Fhws_1; m_dist1 = loads.Dist_1;
             m_fhg2 = loads.Fhg_2; m_fhwd2 = loads.Fhwd_2; m_fhws2 = loads.Fhws_2; m_dist2 = loads.Dist_2;
-            // The project's positions in tree order (components flattened depth first, as for the merged report).
-            StructureCollection elements = ApplicationServices.getService<IDataElementService>().Root.RootComponent.List.Clone();
-            for (int i = 0; i < elements.Count; i++)
-            {
-                StructureComponent component = elements[i] as StructureComponent;
-                if (elements[i] is IPosition)
-                    m_posLeft.Add((IPosition)elements[i]);
-                else if (component != null)
-                {
-                    int n = 1;
-                    foreach (StructureElement element in component.List)
-                        elements.Insert(i + n++, element);
-                }
-            }
         }
 
         public List<IPosition> PosLeft { get { return m_posLeft; } }
@@ -170,18 +154,13 @@ namespace OBDETIA.ViewModel
                 if (value != null)
                 {
                     LoadInputViewModel loads = new LoadInputViewModel();
-                    Fhg1 = force(value.SpacerBoltBL.LoadDg, loads); Fhwd1 = force(value.SpacerBoltBL.LoadDwd, loads);
-                    Fhws1 = force(value.SpacerBoltBL.LoadDws, loads); Dist1 = value.SpacerBoltBL.x[loads.LinearUnit].ToString(CultureInfo.CurrentCulture);
-                    Fhg2 = force(value.SpacerBoltBR.LoadDg, loads); Fhwd2 = force(value.SpacerBoltBR.LoadDwd, loads);
-                    Fhws2 = force(value.SpacerBoltBR.LoadDws, loads); Dist2 = value.SpacerBoltBR.x[loads.LinearUnit].ToString(CultureInfo.CurrentCulture);
+                    Fhg1 = InputViewModel.text(value.SpacerBoltBL.LoadDg, loads.PointloadUnit); Fhwd1 = InputViewModel.text(value.SpacerBoltBL.LoadDwd, loads.PointloadUnit);
+                    Fhws1 = InputViewModel.text(value.SpacerBoltBL.LoadDws, loads.PointloadUnit); Dist1 = InputViewModel.text(value.SpacerBoltBL.x, loads.LinearUnit);
+                    Fhg2 = InputViewModel.text(value.SpacerBoltBR.LoadDg, loads.PointloadUnit); Fhwd2 = InputViewModel.text(value.SpacerBoltBR.LoadDwd, loads.PointloadUnit);
+                    Fhws2 = InputViewModel.text(value.SpacerBoltBR.LoadDws, loads.PointloadUnit); Dist2 = InputViewModel.text(value.SpacerBoltBR.x, loads.LinearUnit);
                 }
                 firePropertyChangedEvent("SelectedPos");
             }
-        }
-
-        private static string force(IMeasurementProperty<Pointload> load, LoadInputViewModel loads)
-        {
-            return load[loads.PointloadUnit].ToString(CultureInfo.CurrentCulture);
         }
 
         public bool UseLeftHFV { get { return m_useLeftHFV; } set { m_useLeftHFV = value; firePropertyChangedEvent("UseLeftHFV"); } }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Threading;
 using OBDETIA.Contracts;
@@ -69,6 +70,29 @@ namespace OBDETIA.ViewModel
         public IDataBaseService DataBaseService
         {
             get { return m_dataBaseService ?? (m_dataBaseService = ApplicationServices.getService<IDataBaseService>()); }
+        }
+
+        /// <summary>
+        /// The project's positions in tree order: the components are flattened depth first on a clone
+        /// of the root list, so the project's own lists stay as they are.
+        /// </summary>
+        protected static List<IPosition> ProjectPositions()
+        {
+            List<IPosition> positions = new List<IPosition>();
+            SellaVia.Data.StructureCollection elements = ApplicationServices.getService<IDataElementService>().Root.RootComponent.List.Clone();
+            for (int i = 0; i < elements.Count; i++)
+            {
+                SellaVia.Data.StructureComponent component = elements[i] as SellaVia.Data.StructureComponent;
+                if (elements[i] is IPosition)
+                    positions.Add((IPosition)elements[i]);
+                else if (component != null)
+                {
+                    int n = 1;
+                    foreach (SellaVia.Data.StructureElement element in component.List)
+                        elements.Insert(i + n++, element);
+                }
+            }
+            return positions;
         }
 
         #endregion
