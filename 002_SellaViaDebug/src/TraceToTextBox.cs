@@ -15,6 +15,11 @@ namespace SellaVia.Debug
 
         public override void Write(string message)
         {
+            if (TraceTextBox.InvokeRequired)
+            {
+                TraceTextBox.BeginInvoke(new Action<string>(Write), message);
+                return;
+            }
             TraceTextBox.Text += message;
             // Putting the caret at the end with no selection lets ScrollToCaret keep the newest
             // text visible.
@@ -27,6 +32,11 @@ namespace SellaVia.Debug
             // The checked multiplication throws OverflowException instead of passing a wrapped
             // negative count to the string constructor.
             string indentMsg = new string(' ', checked(IndentLevel * IndentSize));
+            if (TraceTextBox.InvokeRequired)
+            {
+                TraceTextBox.BeginInvoke(new Action<string>(Write), indentMsg + message + Environment.NewLine);
+                return;
+            }
             TraceTextBox.Text += indentMsg + message + Environment.NewLine;
             TraceTextBox.Select(TraceTextBox.Text.Length, 0);
             TraceTextBox.ScrollToCaret();
