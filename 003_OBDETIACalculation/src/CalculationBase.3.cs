@@ -295,7 +295,7 @@ namespace OBDETIA.Calculation
                     throw new ApplicationException("OBDETIA Geodata access failed!");
 
                 // Row 0 supplies D_VB, L_GWS and M, and the cast requires these columns to hold
-                // integers. Row 1 must exist, although D_FB is read from row 0.
+                // integers. Row 1 must exist and supplies D_FB.
                 DataRow False_XL = tbl_tld_geo.Rows[0];
 
                 double D_VB = (int)False_XL["D_VB"];
@@ -303,7 +303,7 @@ namespace OBDETIA.Calculation
                 double LGWS_MU_BO = (int)False_XL["M"];
 
                 DataRow False_XS = tbl_tld_geo.Rows[1];
-                double D_FB = (int)False_XL["L_GWS"];
+                double D_FB = (int)False_XS["L_GWS"];
 
                 if (Anchor.OBDETIA_type == EAnchorType.FPB_SL30_M || Anchor.OBDETIA_type == EAnchorType.FP3S ||
                     Anchor.OBDETIA_type == EAnchorType.OBDETIA_3 || Anchor.OBDETIA_type == EAnchorType.OBDETIA_3_SL30)
@@ -501,6 +501,11 @@ namespace OBDETIA.Calculation
                             zsel = startZ;
                             timesTD = 1;
                             break;
+                        }
+                        else
+                        {
+                            zsel = 0;
+                            timesTD = 0;
                         }
                     }
 
