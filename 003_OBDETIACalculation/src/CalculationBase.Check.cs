@@ -62,9 +62,10 @@ namespace OBDETIA.Calculation
             // Prüfung SL30 Einheit zu tief
             if (this.Position.IsSL30ToUse)
             {
-                // Only warnings under this ID are removed here. The rule messages added below
-                // share the ID but have another type.
+                // Warnings and rule messages under this ID are removed here, since the messages
+                // added below share the ID with both types.
                 this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.NotPossible_SL30);
+                this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.NotPossible_SL30);
                 // LD-A bolts need a 12 cm joint, and any LD- bolt needs 10 cm. Below 10 cm with an
                 // LD-A bolt both branches add a message under this ID.
                 if (this.Position.Geometry.sb_b[Linear.cm] < 12 &&
@@ -301,6 +302,7 @@ namespace OBDETIA.Calculation
             }
 
 
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DS_MinR0);
             if (this.Position.IsSL30ToUse)
             {
                 // Abstände der Einbauteile gemäß Z88_Regeln_Samples_fur_SL30_alle_Falle.xlsx
@@ -754,13 +756,6 @@ namespace OBDETIA.Calculation
             #endregion
             #endregion
             #region "Prüfung Abstände Druckschrauben (DS) in x,y-Richtung"
-            // Counts the cast-in bolts so the table lookup below can stop early.
-            int _iCount = 0;
-            if (this.Position.SpacerBoltTL.Kat == ESuportArt.SpacerBolt) _iCount++;
-            if (this.Position.SpacerBoltTR.Kat == ESuportArt.SpacerBolt) _iCount++;
-            if (this.Position.SpacerBoltBL.Kat == ESuportArt.SpacerBolt) _iCount++;
-            if (this.Position.SpacerBoltBR.Kat == ESuportArt.SpacerBolt) _iCount++;
-
             // -1 marks a bolt whose thread matched no entry in availableDS. Every check that uses
             // c or h first requires a value > 0, so unmatched bolts are skipped there.
             double etl = -1, etr = -1, ebl = -1, ebr = -1;
@@ -769,7 +764,6 @@ namespace OBDETIA.Calculation
             double stl = -1, str = -1, sbl = -1, sbr = -1;
             double htl = -1, htr = -1, hbl = -1, hbr = -1;
             double tl = -1, tr = -1, bl = -1, br = -1;
-            int _iCountDS = 0;
             // The table values e, Smin and t are divided by 10 to get cm, while Cmin and Hmin stay
             // in mm. The edge and thickness checks below therefore compare c and h against mm
             // positions, and the spacing formulas use cm.
@@ -790,7 +784,6 @@ namespace OBDETIA.Calculation
                         stl = 200;
                         htl = 30;
                     }
-                    _iCountDS++;
                 }
 
                 if (item.Thread.ToString() == this.Position.SpacerBoltTR.Thread)
@@ -806,7 +799,6 @@ namespace OBDETIA.Calculation
                         str = 200;
                         htr = 30;
                     }
-                    _iCountDS++;
                 }
 
                 if (item.Thread.ToString() == this.Position.SpacerBoltBL.Thread)
@@ -822,7 +814,6 @@ namespace OBDETIA.Calculation
                         sbl = 200;
                         hbl = 30;
                     }
-                    _iCountDS++;
                 }
 
                 if (item.Thread.ToString() == this.Position.SpacerBoltBR.Thread)
@@ -838,13 +829,11 @@ namespace OBDETIA.Calculation
                         sbr = 200;
                         hbr = 30;
                     }
-                    _iCountDS++;
                 }
 
-                // The loop stops once as many matches were counted as there are cast-in bolts. One
-                // table entry can match several bolts, and matching is by thread, not by Kat, so
-                // the count is only a shortcut and not a guarantee that every bolt was filled.
-                if (_iCountDS == _iCount)
+                // The loop stops once every bolt has been given table values. One table entry can
+                // match several bolts, and matching is by thread, not by Kat.
+                if (etl != -1 && etr != -1 && ebl != -1 && ebr != -1)
                     break;
             }
 
@@ -854,6 +843,8 @@ namespace OBDETIA.Calculation
 
             #region Prüfung DS - Geometrie
 
+            this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinF);
+            this.Position.Results.RemoveMsg(EValidationMessageType.Warning, EValidationMessageID.DS_MinDist_LR);
             if (this.Position.IsSL30ToUse)
             {
                 if (this.Position.SpacerBoltTL.Type == EHorizontalAnchorType.DS13_SL30)
@@ -1020,6 +1011,10 @@ namespace OBDETIA.Calculation
 
             #region Prüfung Abstände nach links/rechts
 
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DS_Gravity_TL);
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DS_Gravity_TR);
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DS_Gravity_BL);
+            this.Position.Results.RemoveMsg(EValidationMessageType.Rule, EValidationMessageID.DS_Gravity_BR);
             if (this.Position.SpacerBoltTL.x[Linear.cm] > this.Position.Geometry.gravityX[Linear.cm])
                 this.Position.Results.AddMsg(EValidationMessageType.Rule, EValidationMessageID.DS_Gravity_TL, string.Format(CalcResource.DS_Gravity_TL, this.Position.Geometry.gravityX[Linear.cm]));
 

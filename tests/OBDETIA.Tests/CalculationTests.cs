@@ -406,6 +406,22 @@ namespace OBDETIA.Tests
             Position weak = NewPosition("C20/25");
             Calculate<Core>(weak, new Listener());
             Assert.Contains(weak.Results.MessageList, m => m.ID == (int)EValidationMessageID.CONCRET_OVERLOAD && m.Type == EValidationMessageType.Rule);
+
+            // DS-13 bolts on concrete at the bottom (thread 12); the anchor pane puts the top bolts on thread 16 and
+            // the check runs again: the top left bolt 70 mm from the side lies inside its Cmin of 80 mm; moved back,
+            // the next check drops the rule.
+            Position edge = NewPosition("C30/37");
+            foreach (ISpacerBolt bolt in new[] { edge.SpacerBoltBL, edge.SpacerBoltBR }) { bolt.Kat = ESuportArt.Beton; bolt.Type = EHorizontalAnchorType.DS13; }
+            Core core = Calculate<Core>(edge, new Listener());
+            Assert.Equal("12", edge.SpacerBoltBL.Thread);
+            edge.SpacerBoltTL.Thread = edge.SpacerBoltTR.Thread = "16";
+            edge.SpacerBoltTL.x[Linear.mm] = 70;
+            core.CheckSelection();
+            Func<IValidationMessage, bool> edgeRule = m => m.ID == (int)EValidationMessageID.DS_MinR0 && m.Type == EValidationMessageType.Rule;
+            Assert.Contains(edge.Results.MessageList, m => edgeRule(m) && m.Message.Contains("80"));
+            edge.SpacerBoltTL.x[Linear.mm] = 400;
+            core.CheckSelection();
+            Assert.DoesNotContain(edge.Results.MessageList, m => edgeRule(m));
         }
 
         // FEM (Z88): the panel under its dead weight, wind and v1 on its top edge, without horizontal loads.
