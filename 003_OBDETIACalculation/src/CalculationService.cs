@@ -298,8 +298,11 @@ namespace OBDETIA.Calculation
             CancellationPending = false;
 
             // Start always makes sure the engine matches the current design code before it is
-            // used.
+            // used. If there is no engine yet and the design code makes none (only Classic and FEM
+            // do), Start does nothing.
             SetCalculationCore();
+            if (calculationCore == null)
+                return;
 
             // Cancel the calculation if it is in busy state, otherwise start calculation.
             if (calculationCore.IsBusy)
