@@ -26,12 +26,12 @@ namespace OBDETIA.Calculation
         }
 
         /// <summary>
-        /// Exact hash of the value, so 1.0 and 1.00005 compare equal yet usually hash apart; hashed
-        /// lookups will not merge them.
+        /// Constant hash, since values equal within eps must hash alike and tolerance equality is
+        /// not transitive; hashed lookups fall back to Equals.
         /// </summary>
         public int GetHashCode(double A)
         {
-            return A.GetHashCode();
+            return 0;
         }
 
 	}
