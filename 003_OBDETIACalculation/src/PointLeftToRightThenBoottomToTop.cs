@@ -5,7 +5,7 @@ using GeoLib;
 namespace OBDETIA.Calculation
 {
     /// <summary>
-    /// Orders points by x, then by y when x values lie within 0.0001 of each other, so sweep-based
+    /// Orders points by x, then by y when x values round to the same 0.0001 step, so sweep-based
     /// triangulation sees ties in a stable order.
     /// </summary>
     public class PointLeftToRightThenBoottomToTop : IComparer<C2DPoint>
@@ -15,11 +15,10 @@ namespace OBDETIA.Calculation
             double eps = 0.0001;
             if (ReferenceEquals(A, B))
                 return 0;
-            // Tolerance comparison is not transitive: 0 and 0.00006 tie, 0.00006 and 0.00012 tie,
-            // yet 0 and 0.00012 do not.
-            if (Math.Abs(A.x - B.x) < eps)  // var ==0
+            // Coordinates are snapped to steps of eps so that ties stay transitive.
+            if (Math.Round(A.x / eps) == Math.Round(B.x / eps))  // var ==0
             {
-                if (Math.Abs(A.y - B.y) < eps)  // var ==0
+                if (Math.Round(A.y / eps) == Math.Round(B.y / eps))  // var ==0
                     return 0;
                 else
                 {
