@@ -113,16 +113,16 @@ namespace OBDETIA.Calculation
         }
 
         /// <summary>
-        /// Formats with the current culture, unlike the boundary condition line, so decimals may
-        /// use a comma on some locales.
+        /// Formats with the invariant culture, like the boundary condition line, so decimals
+        /// always use a dot.
         /// </summary>
         public string StringLine()
         {
             string sLine;
             if(freedom>2)
-                sLine = String.Format("{0}  {1}  {2}  {3}  {4}", nr, freedom, xCoord, yCoord, zCoord);
+                sLine = String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}  {1}  {2}  {3}  {4}", nr, freedom, xCoord, yCoord, zCoord);
             else 
-                sLine = String.Format("{0}  {1}  {2}  {3}", nr, freedom, xCoord, yCoord);
+                sLine = String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}  {1}  {2}  {3}", nr, freedom, xCoord, yCoord);
             return sLine;
         }
 
