@@ -1427,11 +1427,15 @@ namespace OBDETIA.Project
                 // hx = cavity / tan(αN) + offset, rounded up to the next 5 mm. Rounding up
                 // lengthens hx, which makes the real angle at or below αN. Example: cavity 120, αN
                 // 25°, offset 0 gives 257.3, rounded to 260. Then alpha = atan(120 / 260) = 24.8°.
-                anker.hx[Linear.mm] = anker.Cavity / Math.Tan(anker.AlphaN * Math.PI / 180.0) + delta_Hxv;
-                anker.hx[Linear.mm] = Math.Ceiling(anker.hx[Linear.mm] / 5) * 5;
-                dAlpha = Math.Atan(dCav / (anker.hx[Linear.mm] - delta_Hxv)) * 180.0 / Math.PI;
-                dAlphaMin = Math.Atan(dCav / (anker.hx[Linear.mm] - delta_Hxv)) * 180.0 / Math.PI;
-                anker.Alpha = dAlphaMin;
+                // Without a nominal angle, hx keeps its value and Alpha stays 0.
+                if (m_alphaN > 0)
+                {
+                    anker.hx[Linear.mm] = anker.Cavity / Math.Tan(anker.AlphaN * Math.PI / 180.0) + delta_Hxv;
+                    anker.hx[Linear.mm] = Math.Ceiling(anker.hx[Linear.mm] / 5) * 5;
+                    dAlpha = Math.Atan(dCav / (anker.hx[Linear.mm] - delta_Hxv)) * 180.0 / Math.PI;
+                    dAlphaMin = Math.Atan(dCav / (anker.hx[Linear.mm] - delta_Hxv)) * 180.0 / Math.PI;
+                    anker.Alpha = dAlphaMin;
+                }
             }
             else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5 || anker.OBDETIA_type == EAnchorType.OBDETIA_5_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z || anker.OBDETIA_type == EAnchorType.OBDETIA_5Z_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5S || anker.OBDETIA_type == EAnchorType.OBDETIA_5S_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_S || anker.OBDETIA_type == EAnchorType.OBDETIA_ST)
             {
@@ -1920,12 +1924,17 @@ namespace OBDETIA.Project
 
                 // Same construction as OBDETIA3, with dHvx as the offset. Example: cavity 120, αN 25°,
                 // dHvx 14.75 gives 257.3 + 14.75 = 272.1, rounded to 275. Then alpha = atan(120 /
-                // 260.25) = 24.75°.
-                anker.hx[Linear.mm] = dCav / Math.Tan(m_alphaN * Math.PI / 180.0) + dHvx;
-                anker.hx[Linear.mm] = Math.Ceiling(anker.hx[Linear.mm] / 5) * 5;
-                dAlpha = Math.Atan(dCav / (anker.hx[Linear.mm] - dHvx)) * 180.0 / Math.PI;
-                dAlphaMin = Math.Atan(dCav / (anker.hx[Linear.mm] - dHvx)) * 180 / Math.PI;
-                anker.Alpha = dAlphaMin;
+                // 260.25) = 24.75°. Without a nominal angle, hx keeps its value and Alpha is 0.
+                if (m_alphaN > 0)
+                {
+                    anker.hx[Linear.mm] = dCav / Math.Tan(m_alphaN * Math.PI / 180.0) + dHvx;
+                    anker.hx[Linear.mm] = Math.Ceiling(anker.hx[Linear.mm] / 5) * 5;
+                    dAlpha = Math.Atan(dCav / (anker.hx[Linear.mm] - dHvx)) * 180.0 / Math.PI;
+                    dAlphaMin = Math.Atan(dCav / (anker.hx[Linear.mm] - dHvx)) * 180 / Math.PI;
+                    anker.Alpha = dAlphaMin;
+                }
+                else
+                    anker.Alpha = 0;
             }
             else if (anker.OBDETIA_type == EAnchorType.OBDETIA_5A || anker.OBDETIA_type == EAnchorType.OBDETIA_5A_SL30 || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ || anker.OBDETIA_type == EAnchorType.OBDETIA_5AZ_SL30)
             {
@@ -2351,11 +2360,16 @@ namespace OBDETIA.Project
                 if (anker.IsTypeSL30)
                     m_alphaN = 26;
 
-                anker.hx[Linear.mm] = dCav / Math.Tan(m_alphaN * Math.PI / 180.0) + dHvx;
-                anker.hx[Linear.mm] = Math.Ceiling(anker.hx[Linear.mm] / 5) * 5;
-                dAlpha = Math.Atan(dCav / (anker.hx[Linear.mm] - dHvx)) * 180.0 / Math.PI;
-                dAlphaMin = Math.Atan(dCav / (anker.hx[Linear.mm] - dHvx)) * 180.0 / Math.PI;
-                anker.Alpha = dAlphaMin;
+                if (m_alphaN > 0)
+                {
+                    anker.hx[Linear.mm] = dCav / Math.Tan(m_alphaN * Math.PI / 180.0) + dHvx;
+                    anker.hx[Linear.mm] = Math.Ceiling(anker.hx[Linear.mm] / 5) * 5;
+                    dAlpha = Math.Atan(dCav / (anker.hx[Linear.mm] - dHvx)) * 180.0 / Math.PI;
+                    dAlphaMin = Math.Atan(dCav / (anker.hx[Linear.mm] - dHvx)) * 180.0 / Math.PI;
+                    anker.Alpha = dAlphaMin;
+                }
+                else
+                    anker.Alpha = 0;
             }
 
             // With a user length, hx is put back and Alpha is recomputed from it, but only when a
@@ -2485,10 +2499,8 @@ namespace OBDETIA.Project
                         return false;
                     }
 
-                    // If the rerun fails, control falls through. Alpha and the result come from
-                    // the rerun's own return, but bsigma here still reflects this pass.
-                    if (anker.Initialize(loadtyp, DataBaseService, s2))
-                        return true;
+                    // Alpha and the result come from the rerun's own return.
+                    return anker.Initialize(loadtyp, DataBaseService, s2);
                 }
                 if (!bsigma)
                     anker.Alpha = 0;

@@ -166,6 +166,18 @@ namespace OBDETIA.Tests
             Assert.True(anchor.Initialize(ELoadType.StaticLoad, db, 1000));
             double hxv = (double)db.readDataTable("select Hxv_m from TAB_STB_GEO where TYP = '5' AND Laststufe_kN = 8", "g").Rows[0][0];
             Assert.Equal(Math.Atan(120 / (anchor.hx[Linear.mm] - hxv)) * 180 / Math.PI, anchor.Alpha, 9);
+            // A user length of 250 mm at cavity 200 is too steep for 40 kN even after the step-up to class 56.
+            anchor.IsSpecialLength = true;
+            anchor.hx[Linear.mm] = 250;
+            anchor.Cavity = 200;
+            anchor.LoadFv[Pointload.kN] = 40;
+            Assert.False(anchor.Initialize(ELoadType.StaticLoad, db, 1000));
+            // Cavity 60 takes up to class 22: class 34 finds no angle, and the user length stays.
+            anchor.Cavity = 60;
+            anchor.LoadGroup[Pointload.kN] = 0;
+            anchor.LoadFv[Pointload.kN] = 30;
+            Assert.False(anchor.Initialize(ELoadType.StaticLoad, db, 1000));
+            Assert.Equal(250, anchor.hx[Linear.mm], 9);
 
             SpacerBolt bolt = (SpacerBolt)position.SpacerBoltBL;
             bolt.Type = EHorizontalAnchorType.DS18;
