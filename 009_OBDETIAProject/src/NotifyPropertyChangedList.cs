@@ -77,9 +77,12 @@ namespace OBDETIA.Project
             }
             set
             {
-                // The setter replaces the item without moving the PropertyChanged subscription and
-                // raises no notification.
+                // The setter moves the PropertyChanged subscription from the replaced item to the new
+                // one and raises no notification.
+                var oldItem = internalList[index];
+                if (oldItem != null) oldItem.PropertyChanged -= item_PropertyChanged;
                 internalList[index] = value;
+                if (value != null) value.PropertyChanged += item_PropertyChanged;
             }
         }
         #endregion
