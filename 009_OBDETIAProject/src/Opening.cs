@@ -67,6 +67,12 @@ namespace OBDETIA.Project
             m_specificweight = new MeasurementProperty<Distributedload>("specificweight");
             m_weight = new MeasurementProperty<Pointload>("weight");
             m_bwindload = false;
+            m_x.PropertyChanged += OnPropertyChanged;
+            m_y.PropertyChanged += OnPropertyChanged;
+            m_b.PropertyChanged += OnPropertyChanged;
+            m_h.PropertyChanged += OnPropertyChanged;
+            m_specificweight.PropertyChanged += OnPropertyChanged;
+            m_weight.PropertyChanged += OnPropertyChanged;
         }
 
         /// <summary>
@@ -381,7 +387,7 @@ namespace OBDETIA.Project
             if (xmlNode.Name != "Opening") return;
 
             // This writes through the indexers of the existing measurement objects and does not
-            // assign them. Subscriptions made by the property setters stay attached.
+            // assign them. Subscriptions made by the constructor and the setters stay attached.
             m_x[Linear.cm] = XML.GetAttributes(xmlNode.SelectSingleNode("x"), "value", 0.0);
             m_y[Linear.cm] = XML.GetAttributes(xmlNode.SelectSingleNode("y"), "value", 0.0);
             m_b[Linear.cm] = XML.GetAttributes(xmlNode.SelectSingleNode("b"), "value", 0.0);

@@ -63,6 +63,12 @@ namespace OBDETIA.Project
             m_refSide = EBaseSide.BackSide;
             m_specificweight = 25.0d;
             m_weight = new MeasurementProperty<Pointload>("weight");
+            m_x.PropertyChanged += OnPropertyChanged;
+            m_y.PropertyChanged += OnPropertyChanged;
+            m_b.PropertyChanged += OnPropertyChanged;
+            m_h.PropertyChanged += OnPropertyChanged;
+            m_d.PropertyChanged += OnPropertyChanged;
+            m_weight.PropertyChanged += OnPropertyChanged;
         }
 
         /// <summary>

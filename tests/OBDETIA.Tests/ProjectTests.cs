@@ -75,6 +75,13 @@ namespace OBDETIA.Tests
             Assert.Equal(new List<int> { 1, 2 }, copy.Results.OBDETIALoadCombiList[0].Loadcases);
             Assert.Equal(5230.5, copy.Results.FPAnchorForcesL[0][Pointload.N]);
 
+            // Editing a loaded opening or strengthening is a change of the position.
+            List<string> changes = new List<string>();
+            copy.PropertyChanged += (s, e) => changes.Add(e.PropertyName);
+            copy.OpeningList[0].x[Linear.cm] = 101;
+            copy.StrentheningList[0].d[Linear.cm] = 7;
+            Assert.Equal(new[] { "Opening_List", "Strenthening_List" }, changes);
+
             copy.SpacerBoltBL.x[Linear.cm] = 45;
             Assert.False(original.Equals((IPosition)copy));
         }
