@@ -125,7 +125,7 @@ namespace OBDETIA.Project
             if (nodes != null && nodes.Count > 0)
             {
                 XmlNode itemNode = nodes[0];
-                IPointload item = new HorizontalLoad();
+                IPointload item = new VerticalLoad();
                 ((IDataXMLValues)item).SetXMLValues(itemNode.ChildNodes[0]);
                 this.Weight = item;
             }
