@@ -363,10 +363,8 @@ namespace OBDETIA.Project
             fpanchorforcesL.Clear();
             fpanchorforcesR.Clear();
 
-            // Everything else in the file depends on this element: the OBDETIA forces are read only
-            // inside this branch, and without it the method returns before the spacer-bolt part.
-            // The spacer-bolt lists then keep their previous contents, neither cleared nor
-            // reloaded.
+            // The OBDETIA load combinations are read from this element when present. The OBDETIA
+            // forces and the spacer-bolt part below are read whether or not it exists.
             XmlNode node = xmlNode.SelectSingleNode("OBDETIALoadcombination");
             if (node != null)
             {
@@ -382,7 +380,9 @@ namespace OBDETIA.Project
                         fpaloadcombiList.Add(loadcombi);
                     }
                 }
+            }
 
+            {
                 //OBDETIA-Forces
                 XmlNodeList nodeList = null;
                 node = xmlNode.SelectSingleNode("OBDETIAForcesL");
@@ -428,14 +428,12 @@ namespace OBDETIA.Project
                     }
                 }
             }
-            else
-                return;
 
 
 
             // SpacerBolt-Loadcombination
             SpacerBoltLoadCombiList.Clear();
-            // The spacer-bolt lists are cleared only once OBDETIALoadcombination has been found. A
+            // The spacer-bolt lists are always cleared here. A
             // missing SpacerBoltLoadCombination element then leaves them empty.
             SpacerBoltForcesTL.Clear();
             SpacerBoltForcesTR.Clear();
