@@ -184,6 +184,10 @@ namespace OBDETIA.Project
                         return "DS-18";
                     case EHorizontalAnchorType.DS25:
                         return "DS-25";
+                    case EHorizontalAnchorType.DS30:
+                        return "DS-30";
+                    case EHorizontalAnchorType.DS35:
+                        return "DS-35";
                     case Contracts.EHorizontalAnchorType.HFV:
                         return "HFV";
                     case Contracts.EHorizontalAnchorType.HKZ:
