@@ -929,6 +929,7 @@ namespace OBDETIA.Project
             sb.Append(SellaVia.XML.ValueString("alphaN", m_alphaN.ToString("0.##")));
             sb.Append(SellaVia.XML.ValueString("lb", m_lb));
             sb.Append(SellaVia.XML.ValueString("k", m_k.ToString("0.##")));
+            sb.Append(appendString());
             sb.Append("</FPAnchor>");
             return sb.ToString();
         }

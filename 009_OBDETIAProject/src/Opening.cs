@@ -370,6 +370,7 @@ namespace OBDETIA.Project
             str.Append(XML.ValueString("specificweight", m_specificweight[Distributedload.kN_m2].ToString("0.##")));
             str.Append(XML.ValueString("bWindload", m_bwindload.ToString()));
 
+            str.Append(appendString());
             str.Append(@"</Opening>");
             return str.ToString();
         }

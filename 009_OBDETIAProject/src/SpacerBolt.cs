@@ -1017,6 +1017,7 @@ namespace OBDETIA.Project
             sb.Append(SellaVia.XML.ValueString("nrdc", m_nrdc[Pointload.N].ToString("0.##")));
             sb.Append(SellaVia.XML.ValueString("nrdg", m_nrdg[Pointload.N].ToString("0.##")));
             sb.Append(SellaVia.XML.ValueString("nrdw", m_nrdw[Pointload.N].ToString("0.##")));
+            sb.Append(appendString());
             sb.Append("</SpacerBolt>");
             return sb.ToString();
         }

@@ -380,6 +380,7 @@ namespace OBDETIA.Project
             str.Append(XML.ValueString("specificweight", m_specificweight.ToString("0.##")));            
            
 
+            str.Append(appendString());
             str.Append(@"</Strenthening>");
             return str.ToString();
         }
