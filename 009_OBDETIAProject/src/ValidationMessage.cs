@@ -42,7 +42,7 @@ namespace OBDETIA.Project
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (this.Type.GetHashCode() * 397) ^ this.ID;
         }
 
         public override bool Equals(object obj)
