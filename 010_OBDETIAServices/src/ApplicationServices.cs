@@ -70,9 +70,17 @@ namespace OBDETIA.Services
                             if (m_singleton == null)
                             {
                                 m_singleton = new ApplicationServices(0);
-                                // Runs inside the lock; if loading throws, m_singleton stays set
-                                // with a partly filled container.
-                                m_singleton.LoadAssemblyServices();
+                                // Runs inside the lock; if loading throws, m_singleton is reset
+                                // so the next caller loads again.
+                                try
+                                {
+                                    m_singleton.LoadAssemblyServices();
+                                }
+                                catch
+                                {
+                                    m_singleton = null;
+                                    throw;
+                                }
                             }
                         }
                     }
