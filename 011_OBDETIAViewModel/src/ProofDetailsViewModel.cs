@@ -487,9 +487,8 @@ namespace OBDETIA.ViewModel
                             if (elteza_LoadDwsFinal > 0.0)
                                 elteza_LoadDwsFinal = 0.0;
                             rdk = Math.Abs(elteza_LoadDwsFinal).ToString("0.00");
-                            // Nrdc is compared with a value that is 0 or below, so any positive
-                            // cone resistance takes this branch.
-                            if (sb.Nrdc[Pointload.kN] > elteza_LoadDwsFinal)
+                            // Nrdc is compared with the magnitude of the tension load.
+                            if (sb.Nrdc[Pointload.kN] > Math.Abs(elteza_LoadDwsFinal))
                             {
                                 rk = sb.Nrdc[Pointload.kN].ToString("0.00");
                                 rkStr = (Math.Abs(elteza_LoadDwsFinal) / sb.Nrdc[Pointload.kN]).ToString("0.00");

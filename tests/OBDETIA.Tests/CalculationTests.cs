@@ -379,6 +379,8 @@ namespace OBDETIA.Tests
             Assert.Contains(GeneralResource.DSN_label, text);
             var dsProofs = new[] { EValidationMessageID.DS_SOCKET, EValidationMessageID.DS_DURCHSTANZ, EValidationMessageID.DS_KNICK, EValidationMessageID.DS_TFP };
             Assert.DoesNotContain(position.Results.MessageList, m => dsProofs.Contains((EValidationMessageID)m.ID));
+            // The DS bolts stand 2.2 m apart: no too-close marker.
+            Assert.DoesNotContain(GeneralResource.DS_MinDist_DS, text);
 
             // The HFV bolts get the HFV proofs: no DS resistances, their Frd kept, and for load group 5 at
             // sb_f >= 120 mm the HFV-RE hint.
@@ -386,6 +388,13 @@ namespace OBDETIA.Tests
             Assert.Equal(hfvFrd, position.SpacerBoltBL.Frd[Pointload.kN]);
             Assert.Contains(position.Results.MessageList, m => m.ID == (int)EValidationMessageID.HFV_RERQD && m.Type == EValidationMessageType.Note);
             Assert.Contains("* " + GeneralResource.HintHFVReRqd, text);
+
+            // A suction of 10 kN/m² pulls the top DS bolts (M20) with 17.29 kN, beyond their cone resistance of 16.47 kN.
+            position = NewPosition("C30/37");
+            position.Loads.Windload.Ws[Distributedload.kN_m2] = 10.0;
+            core = Calculate<Core>(position, new Listener());
+            new ProofDetailsViewModel(position, (ICalculationService)new CoreService(core).GetTransparentProxy()).getProofText();
+            Assert.Contains(position.Results.MessageList, m => m.ID == (int)EValidationMessageID.DS_CCF);
         }
 
         [Fact]
