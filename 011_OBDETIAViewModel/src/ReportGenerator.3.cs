@@ -26,8 +26,7 @@ namespace OBDETIA.ViewModel
     {
         /// <summary>
         /// Builds the fallback sheet, with geometry, approvals, errors, remark and version, as a
-        /// FlowDocument XAML string. It returns an empty string if there is no position or no
-        /// results object.
+        /// FlowDocument XAML string. It returns an empty string if there is no position.
         /// </summary>
         private string getNoResultText()
         {
@@ -35,7 +34,6 @@ namespace OBDETIA.ViewModel
             // In case no result is there, we generate a sheet with geometry and error messages etc.
             if (pos2report == null) return string.Empty;
             IResults res = pos2report.Results;
-            if (res == null) return string.Empty;
 
             CultureInfo ci = CultureInfo.InvariantCulture;
             InitFlowDocument("Arial", "12", "650", "");
@@ -63,7 +61,7 @@ namespace OBDETIA.ViewModel
             // Error messages. 
             List<string> statusMessages = new List<string>();
             List<string> warnMessages = new List<string>(1);
-            for (int i = 0; i < pos2report.Results.MessageList.Count; i++)
+            for (int i = 0; res != null && i < res.MessageList.Count; i++)
             {
                 if (pos2report.Results.MessageList[i].Type == EValidationMessageType.Error)
                 {
@@ -377,10 +375,10 @@ namespace OBDETIA.ViewModel
                             lines4pages.Add(line2page);
                             // Each pass re-lays out only the rows that did not fit so far and
                             // measures how many of them land on the first page. line2page is the
-                            // running count of table children placed, and the loop ends once it
-                            // reaches the data row count, which is nCat - 1 because nCat starts at
-                            // 1.
-                            while (line2page < nCat - 1)
+                            // running count of data rows placed plus the two header rows of the
+                            // first page, and the loop ends once the data rows placed reach the
+                            // data row count, which is nCat - 1 because nCat starts at 1.
+                            while (line2page - 2 < nCat - 1)
                             {
                                 // Each page's table repeats the title and header rows, so the next
                                 // page starts two rows back. Example: if the first page holds 30
@@ -425,7 +423,7 @@ namespace OBDETIA.ViewModel
                                         // and this count is later reduced by 2 to get the number
                                         // of data rows.
                                         lineonPage = VisualTreeHelper.GetChildrenCount(tableVisual);//including headerline +spave line are rows in
-                                        line2page = line2page + lineonPage;
+                                        line2page = line2page + lineonPage - 2;
                                         lines4pages.Add(lineonPage);
                                     }
                                 }
