@@ -104,6 +104,8 @@ namespace OBDETIA.ViewModel
                                 strH = tmpFix[1].TrimStart(' ');
                                 int s = strH.IndexOf('M');
                                 int d = strH.IndexOf('x');
+                                if (d < 0) d = strH.IndexOf('-', s);
+                                if (d < 0) d = strH.Length;
                                 MT = strH.Substring(s, d - s);
 
                                 BomData.CalcFixingOrderNo(DataBaseService, strH, ref strHOrderNo);
