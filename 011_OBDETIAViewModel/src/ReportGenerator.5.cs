@@ -280,6 +280,7 @@ namespace OBDETIA.ViewModel
                         }
                         else
                         {
+                            xpsReport.Close();
                             ProcessStartInfo startInfo = new ProcessStartInfo();
                             startInfo.FileName = "xpsrchvw.exe";
                             startInfo.Arguments = "\"" + reportFileName + "\"";
@@ -309,10 +310,10 @@ namespace OBDETIA.ViewModel
                     xpsReport = null;
                     return;
                 }
+                xpsReport.Close();
                 // delete the tmp-File
                 File.Delete(reportFileName);
 
-                xpsReport.Close();
                 xpsReport = null;
             }
             catch (Exception ex)
