@@ -1044,24 +1044,25 @@ namespace OBDETIA.ViewModel
                 table.Add(new List<string>() { GeneralResource.OBDETIAAnchor, pos2report.FPAnchorL.ObdetiaStr, pos2report.FPAnchorR.ObdetiaStr });
 
                 // The fixing loads use the maximum combination at nMax.
-                string fv1Max = string.Format("{0:0.00} kN", pos2report.Results.FPAnchorForcesL[nMax][Pointload.kN]);
-                string fv2Max = string.Format("{0:0.00} kN", pos2report.Results.FPAnchorForcesR[nMax][Pointload.kN]);
-                string fh1Max = string.Format("{0:0.00} kN", pos2report.Results.FPAnchorForcesL[nMax][Pointload.kN] * Math.Tan(pos2report.FPAnchorL.Alpha * Calculation.Resources.CalcResource.DegToRad));
-                string fh2Max = string.Format("{0:0.00} kN", pos2report.Results.FPAnchorForcesR[nMax][Pointload.kN] * Math.Tan(pos2report.FPAnchorR.Alpha * Calculation.Resources.CalcResource.DegToRad));
-                string fr1Max = string.Format("{0:0.00} kN", pos2report.Results.FPAnchorForcesL[nMax][Pointload.kN] / Math.Cos(pos2report.FPAnchorL.Alpha * Calculation.Resources.CalcResource.DegToRad));
-                string fr2Max = string.Format("{0:0.00} kN", pos2report.Results.FPAnchorForcesR[nMax][Pointload.kN] / Math.Cos(pos2report.FPAnchorR.Alpha * Calculation.Resources.CalcResource.DegToRad));
+                bool hasMax = pos2report.Results.FPAnchorForcesL.Count > nMax && pos2report.Results.FPAnchorForcesR.Count > nMax;
+                string fv1Max = hasMax ? string.Format("{0:0.00} kN", pos2report.Results.FPAnchorForcesL[nMax][Pointload.kN]) : "-";
+                string fv2Max = hasMax ? string.Format("{0:0.00} kN", pos2report.Results.FPAnchorForcesR[nMax][Pointload.kN]) : "-";
+                string fh1Max = hasMax ? string.Format("{0:0.00} kN", pos2report.Results.FPAnchorForcesL[nMax][Pointload.kN] * Math.Tan(pos2report.FPAnchorL.Alpha * Calculation.Resources.CalcResource.DegToRad)) : "-";
+                string fh2Max = hasMax ? string.Format("{0:0.00} kN", pos2report.Results.FPAnchorForcesR[nMax][Pointload.kN] * Math.Tan(pos2report.FPAnchorR.Alpha * Calculation.Resources.CalcResource.DegToRad)) : "-";
+                string fr1Max = hasMax ? string.Format("{0:0.00} kN", pos2report.Results.FPAnchorForcesL[nMax][Pointload.kN] / Math.Cos(pos2report.FPAnchorL.Alpha * Calculation.Resources.CalcResource.DegToRad)) : "-";
+                string fr2Max = hasMax ? string.Format("{0:0.00} kN", pos2report.Results.FPAnchorForcesR[nMax][Pointload.kN] / Math.Cos(pos2report.FPAnchorR.Alpha * Calculation.Resources.CalcResource.DegToRad)) : "-";
                 // These types get an asterisk on their values, which HintVEd5Z5AZ explains later.
-                if (pos2report.FPAnchorL.OBDETIA_type == EAnchorType.XT_ET_1 ||
+                if (hasMax && (pos2report.FPAnchorL.OBDETIA_type == EAnchorType.XT_ET_1 ||
                     pos2report.FPAnchorL.OBDETIA_type == EAnchorType.OBDETIA_US10_12 ||
-                    pos2report.FPAnchorL.OBDETIA_type == EAnchorType.OBDETIA_EU15 || pos2report.FPAnchorL.OBDETIA_type == EAnchorType.OBDETIA_TM15_SL32)
+                    pos2report.FPAnchorL.OBDETIA_type == EAnchorType.OBDETIA_EU15 || pos2report.FPAnchorL.OBDETIA_type == EAnchorType.OBDETIA_TM15_SL32))
                 {
                     fv1Max = string.Format("{0:0.00}{1} kN", pos2report.Results.FPAnchorForcesL[nMax][Pointload.kN], Superscript("*", "", false));
                     fh1Max = string.Format("{0:0.00}{1} kN", pos2report.Results.FPAnchorForcesL[nMax][Pointload.kN] * Math.Tan(pos2report.FPAnchorL.Alpha * Calculation.Resources.CalcResource.DegToRad), Superscript("*", "", false));
                     fr1Max = string.Format("{0:0.00}{1} kN", pos2report.Results.FPAnchorForcesL[nMax][Pointload.kN] / Math.Cos(pos2report.FPAnchorL.Alpha * Calculation.Resources.CalcResource.DegToRad), Superscript("*", "", false));
                 }
-                if (pos2report.FPAnchorR.OBDETIA_type == EAnchorType.XT_ET_1 ||
+                if (hasMax && (pos2report.FPAnchorR.OBDETIA_type == EAnchorType.XT_ET_1 ||
                     pos2report.FPAnchorR.OBDETIA_type == EAnchorType.OBDETIA_US10_12 ||
-                    pos2report.FPAnchorR.OBDETIA_type == EAnchorType.OBDETIA_EU15 || pos2report.FPAnchorR.OBDETIA_type == EAnchorType.OBDETIA_TM15_SL32)
+                    pos2report.FPAnchorR.OBDETIA_type == EAnchorType.OBDETIA_EU15 || pos2report.FPAnchorR.OBDETIA_type == EAnchorType.OBDETIA_TM15_SL32))
                 {
                     fv2Max = string.Format("{0:0.00}{1} kN", pos2report.Results.FPAnchorForcesR[nMax][Pointload.kN], Superscript("*", "", false));
                     fh2Max = string.Format("{0:0.00}{1} kN", pos2report.Results.FPAnchorForcesR[nMax][Pointload.kN] * Math.Tan(pos2report.FPAnchorR.Alpha * Calculation.Resources.CalcResource.DegToRad), Superscript("*", "", false));
@@ -1416,10 +1417,10 @@ namespace OBDETIA.ViewModel
                     loadState.Add(new List<string>() { GeneralResource.SupportBottom_Header, "", "" });
                 }
 
-                // The factors are only raised here, never reset to 1.9, so a value set for the top
-                // side stays in force for the bottom side.
-                if (pos2report.SpacerBoltBL.LD.StartsWith("LD-A")) f_LD_1 = 2.1;
-                if (pos2report.SpacerBoltBR.LD.StartsWith("LD-A")) f_LD_2 = 2.1;
+                // The factors are set again for the bottom side, so a value set for the top
+                // side does not carry over.
+                f_LD_1 = pos2report.SpacerBoltBL.LD.StartsWith("LD-A") ? 2.1 : 1.9;
+                f_LD_2 = pos2report.SpacerBoltBR.LD.StartsWith("LD-A") ? 2.1 : 1.9;
 
                 if (pos2report.SpacerBoltBL.LD != "" || pos2report.SpacerBoltBR.LD != "")
                 {
