@@ -123,13 +123,16 @@ namespace OBDETIA.Windows
 
             window.Cursor = Cursors.Wait;
 
+            IViewController controller = null;
+            IModel model = null;
+
             try {
 
-                IViewController controller = ApplicationServices.getService<IViewController>();
+                controller = ApplicationServices.getService<IViewController>();
                 controller.Enabled = false;
 
                 //abmelden von Model
-                IModel model = controller.Model;
+                model = controller.Model;
                 // The view controller is detached from its model before loading so it does not
                 // react to every element the load replaces; the old model is only re-attached if
                 // loading did not already set a new one.
@@ -170,6 +173,11 @@ namespace OBDETIA.Windows
                 window.Cursor = Cursors.Arrow;
                 return true;
             } catch (Exception e) {
+                if (controller != null) {
+                    if (controller.Model == null)
+                        controller.Model = model;
+                    controller.Enabled = true;
+                }
                 MessageBox.Show(e.Message);
                 window.Cursor = Cursors.Arrow;
                 return false;
