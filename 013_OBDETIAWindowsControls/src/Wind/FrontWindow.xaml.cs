@@ -3,6 +3,7 @@ using OBDETIA.Services;
 using SellaVia.Measurement;
 using System;
 using System.Configuration;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -88,9 +89,10 @@ namespace OBDETIA.Windows.Controls.Wind
         {
             TextBox TB = (TextBox)sender;
             decimal result;
-            // A keystroke is rejected unless the current text with that character added at the end
-            // still parses as a decimal.
-            e.Handled = !decimal.TryParse((TB.Text + e.Text[0].ToString()), out result);
+            // A keystroke is rejected unless the text it would produce (replacing the selection at
+            // the caret) still parses as a number.
+            string newText = TB.Text.Remove(TB.SelectionStart, TB.SelectionLength).Insert(TB.SelectionStart, e.Text);
+            e.Handled = !decimal.TryParse(newText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out result);
             if (TB.Text.Length == 0)
                 TB.Text = "0";
         }
@@ -133,7 +135,7 @@ namespace OBDETIA.Windows.Controls.Wind
                 weLabeld.Content = String.Format("{0:0.###} kN/m²", _WindD.weCalculation(h, Distributedload.kN_m2));
 
                 StatusBarMessageItem.Content = "";
-                PrintToolStripMenuItem.Visibility = Visibility.Hidden;
+                PrintToolStripMenuItem.Visibility = Visibility.Visible;
             }
             catch (Exception ex)
             {
