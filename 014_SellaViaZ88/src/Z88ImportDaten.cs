@@ -173,8 +173,8 @@ namespace SellaVia.Z88
 
     /// <summary>
     /// Reads "z88.xml" from the project path and fills the lists in the order they appear in the
-    /// file. Repeated calls add to what is already held. Any exception is caught and dropped, so a
-    /// missing or malformed file leaves the lists with whatever had been read before the failure.
+    /// file. Repeated calls add to what is already held. Any exception is passed on to the caller,
+    /// and a missing or malformed file leaves the lists with whatever had been read before the failure.
     /// </summary>
     public void Import()
     {
@@ -383,6 +383,7 @@ namespace SellaVia.Z88
       catch (Exception ex)
       {
         string errmsg = ex.Message; 
+        throw;
       }
     }
   }

@@ -54,6 +54,9 @@ namespace OBDETIA.Tests
             Assert.Equal(-5, import.BcList[2].Val);
             Assert.Equal((int)EDegreeOfFreedom.Uz, import.BcList[2].FreedomIndex);
             Assert.Equal(new List<int> { 1 }, import.LoadCombinationList[0]);
+
+            // A folder without z88.xml fails the import instead of leaving the lists empty.
+            Assert.Throws<FileNotFoundException>(() => new Z88ImportDaten { Projectpath = NewFolder() }.Import());
         }
 
         [Fact]
