@@ -184,6 +184,10 @@ namespace OBDETIA.Project
                         return "DS-18";
                     case EHorizontalAnchorType.DS25:
                         return "DS-25";
+                    case EHorizontalAnchorType.DS30:
+                        return "DS-30";
+                    case EHorizontalAnchorType.DS35:
+                        return "DS-35";
                     case Contracts.EHorizontalAnchorType.HFV:
                         return "HFV";
                     case Contracts.EHorizontalAnchorType.HKZ:
@@ -1013,6 +1017,7 @@ namespace OBDETIA.Project
             sb.Append(SellaVia.XML.ValueString("nrdc", m_nrdc[Pointload.N].ToString("0.##")));
             sb.Append(SellaVia.XML.ValueString("nrdg", m_nrdg[Pointload.N].ToString("0.##")));
             sb.Append(SellaVia.XML.ValueString("nrdw", m_nrdw[Pointload.N].ToString("0.##")));
+            sb.Append(appendString());
             sb.Append("</SpacerBolt>");
             return sb.ToString();
         }

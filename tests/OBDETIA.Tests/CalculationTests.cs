@@ -379,6 +379,8 @@ namespace OBDETIA.Tests
             Assert.Contains(GeneralResource.DSN_label, text);
             var dsProofs = new[] { EValidationMessageID.DS_SOCKET, EValidationMessageID.DS_DURCHSTANZ, EValidationMessageID.DS_KNICK, EValidationMessageID.DS_TFP };
             Assert.DoesNotContain(position.Results.MessageList, m => dsProofs.Contains((EValidationMessageID)m.ID));
+            // The DS bolts stand 2.2 m apart: no too-close marker.
+            Assert.DoesNotContain(GeneralResource.DS_MinDist_DS, text);
 
             // The HFV bolts get the HFV proofs: no DS resistances, their Frd kept, and for load group 5 at
             // sb_f >= 120 mm the HFV-RE hint.
@@ -386,6 +388,13 @@ namespace OBDETIA.Tests
             Assert.Equal(hfvFrd, position.SpacerBoltBL.Frd[Pointload.kN]);
             Assert.Contains(position.Results.MessageList, m => m.ID == (int)EValidationMessageID.HFV_RERQD && m.Type == EValidationMessageType.Note);
             Assert.Contains("* " + GeneralResource.HintHFVReRqd, text);
+
+            // A suction of 10 kN/m² pulls the top DS bolts (M20) with 17.29 kN, beyond their cone resistance of 16.47 kN.
+            position = NewPosition("C30/37");
+            position.Loads.Windload.Ws[Distributedload.kN_m2] = 10.0;
+            core = Calculate<Core>(position, new Listener());
+            new ProofDetailsViewModel(position, (ICalculationService)new CoreService(core).GetTransparentProxy()).getProofText();
+            Assert.Contains(position.Results.MessageList, m => m.ID == (int)EValidationMessageID.DS_CCF);
         }
 
         [Fact]
@@ -406,6 +415,22 @@ namespace OBDETIA.Tests
             Position weak = NewPosition("C20/25");
             Calculate<Core>(weak, new Listener());
             Assert.Contains(weak.Results.MessageList, m => m.ID == (int)EValidationMessageID.CONCRET_OVERLOAD && m.Type == EValidationMessageType.Rule);
+
+            // DS-13 bolts on concrete at the bottom (thread 12); the anchor pane puts the top bolts on thread 16 and
+            // the check runs again: the top left bolt 70 mm from the side lies inside its Cmin of 80 mm; moved back,
+            // the next check drops the rule.
+            Position edge = NewPosition("C30/37");
+            foreach (ISpacerBolt bolt in new[] { edge.SpacerBoltBL, edge.SpacerBoltBR }) { bolt.Kat = ESuportArt.Beton; bolt.Type = EHorizontalAnchorType.DS13; }
+            Core core = Calculate<Core>(edge, new Listener());
+            Assert.Equal("12", edge.SpacerBoltBL.Thread);
+            edge.SpacerBoltTL.Thread = edge.SpacerBoltTR.Thread = "16";
+            edge.SpacerBoltTL.x[Linear.mm] = 70;
+            core.CheckSelection();
+            Func<IValidationMessage, bool> edgeRule = m => m.ID == (int)EValidationMessageID.DS_MinR0 && m.Type == EValidationMessageType.Rule;
+            Assert.Contains(edge.Results.MessageList, m => edgeRule(m) && m.Message.Contains("80"));
+            edge.SpacerBoltTL.x[Linear.mm] = 400;
+            core.CheckSelection();
+            Assert.DoesNotContain(edge.Results.MessageList, m => edgeRule(m));
         }
 
         // FEM (Z88): the panel under its dead weight, wind and v1 on its top edge, without horizontal loads.
