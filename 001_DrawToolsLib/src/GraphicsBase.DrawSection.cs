@@ -35,7 +35,7 @@ namespace DrawToolsLib
             List<String> QC2 = new List<String>();
             List<String> QC3 = new List<String>();
             // get loads on connectors
-            // x, annotation, height: the canvas fills x, height, annotation (as in .6 and .7).
+            // x, annotation, height: the canvas fills x, height, annotation (as in ExportSectionwithLoad2 and ExportSectionwithLoad).
             Parent.getDowelFixingLoadFromPositionStr(QC1, QC3, QC2);
 
             //get Extraloads

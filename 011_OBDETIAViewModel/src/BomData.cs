@@ -60,7 +60,7 @@ namespace OBDETIA.ViewModel
             {
                 if (anchor.OBDETIA_type == EAnchorType.None)
                     continue;
-                // The article keys of the detail catalogue (ReportGenerator2): SL30 anchors use the
+                // The article keys of the detail catalogue (AddOBDETIA3Tables, AddOBDETIA5Tables): SL30 anchors use the
                 // base designation for the mounting and support-arm parts.
                 string loadGroup = anchor.LoadGroup[Pointload.kN].ToString("F1", CultureInfo.InvariantCulture);
                 string baseName = anchor.ObdetiaStr.Replace("-SL30", "");
