@@ -327,7 +327,7 @@ namespace DrawToolsLib
             TextDecoration textDecoration = new TextDecoration();
             if (lineBrush==null) lineBrush= Brushes.Black;
             textDecoration.Pen =
-                new Pen((SolidColorBrush)lineBrush,thick);
+                new Pen(lineBrush,thick);
             textDecoration.PenThicknessUnit = TextDecorationUnit.FontRecommended;
             textDecoration.Location = TextDecorationLocation.Underline;
             TextDecorationCollection collection = new TextDecorationCollection();

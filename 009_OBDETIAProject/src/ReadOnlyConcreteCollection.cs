@@ -41,12 +41,12 @@ namespace OBDETIA.Project
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return (IEnumerator)this.Values.Values.GetEnumerator();
+            return this.Values.Values.GetEnumerator();
         }
 
         public IEnumerator<IConcrete> GetEnumerator()
         {
-            return (IEnumerator<IConcrete>)this.Values.Values.GetEnumerator();
+            return this.Values.Values.GetEnumerator();
         }
     }
 }

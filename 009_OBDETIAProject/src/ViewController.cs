@@ -24,17 +24,17 @@ namespace OBDETIA.Project
     {
         #region Ctor
         #region Fields
-        private List<IView> m_listener = ( List<IView> ) null;
-        private IModel m_model = ( IModel ) null;
+        private List<IView> m_listener = null;
+        private IModel m_model = null;
         private string m_workPlace = string.Empty;
-        private StructureData m_dataControler = ( StructureData ) null;
+        private StructureData m_dataControler = null;
         private bool isDataWritingBack = false;
-        private DrawingCanvas m_drawingcanvas = ( DrawingCanvas ) null;
+        private DrawingCanvas m_drawingcanvas = null;
         /// <summary>
         /// Snapshot of the selected position, used as the baseline for detecting edits. While it is
         /// null, leaving the current selection never prompts.
         /// </summary>
-        private IPosition m_orginalPositionBuffer = ( IPosition ) null;
+        private IPosition m_orginalPositionBuffer = null;
         private ICalculationService calculationService = null;
         #endregion
 
@@ -51,7 +51,7 @@ namespace OBDETIA.Project
             position.Text = "1";
             Model = position;
 
-            this.m_dataControler = ( StructureData ) new OBDETIAData();
+            this.m_dataControler = new OBDETIAData();
             this.m_dataControler.Changed = false;
             IsDialogRequestEnabled = true;
 
@@ -101,7 +101,7 @@ namespace OBDETIA.Project
             set
             {
                 // Assigning the same instance raises nothing.
-                if ( object.ReferenceEquals( ( object ) value, ( object ) this.Model ) )
+                if ( object.ReferenceEquals( value, this.Model ) )
                     return;
 
                 IModel model1 = this.Model;
@@ -115,7 +115,7 @@ namespace OBDETIA.Project
 
                 this.m_model = model2;
                 // Views receive the name "IModel", the same name that Refresh raises.
-                this.firePropertyChanged( ( object ) this, new PropertyChangedEventArgs( "IModel" ) );
+                this.firePropertyChanged( this, new PropertyChangedEventArgs( "IModel" ) );
             }
         }
 
@@ -208,7 +208,7 @@ namespace OBDETIA.Project
         /// </summary>
         public void Refresh()
         {
-            this.firePropertyChanged((object)this, new PropertyChangedEventArgs("IModel"));
+            this.firePropertyChanged(this, new PropertyChangedEventArgs("IModel"));
         }
 
         /// <summary>
@@ -335,7 +335,7 @@ namespace OBDETIA.Project
                 if ( data.SelectedElement is StructureComponent ||
                      data.SelectedElement == null )
                 {
-                    this.firePropertyChanged( ( object ) this, new PropertyChangedEventArgs( "StructureComponent" ) );
+                    this.firePropertyChanged( this, new PropertyChangedEventArgs( "StructureComponent" ) );
                     m_orginalPositionBuffer = null;
                 }
                 else if ( data.SelectedElement is IPosition )

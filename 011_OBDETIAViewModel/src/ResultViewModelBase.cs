@@ -29,7 +29,7 @@ namespace OBDETIA.ViewModel
         /// document order.
         /// </summary>
         protected StringBuilder sb = new StringBuilder();
-        protected double einsKommaNull = (double)1.0001;
+        protected double einsKommaNull = 1.0001;
 
         #region Variables
 
@@ -377,7 +377,7 @@ namespace OBDETIA.ViewModel
                 // A missing or zero width leaves the column at automatic width; e.g. colWidth
                 // {100, 0} with nCols 3 gives widths 100, Auto, Auto.
                 if (colWidth != null && i < colWidth.Count && colWidth[i] != 0)
-                    sb.Append(string.Format("<TableColumn Width=\"{0}\"/>", (int)(colWidth[i] )));
+                    sb.Append(string.Format("<TableColumn Width=\"{0}\"/>", colWidth[i]));
                 else
                     sb.Append("<TableColumn />");
             }
