@@ -262,7 +262,7 @@ namespace OBDETIA.ViewModel
                         if (component1 != null)
                         {
                             StructureCollection list = component1.List;
-                            int num4 = 1;
+                            int offset = 1;
                             foreach (StructureElement element in list)
                             {
                                 // Inserting the component's children directly after index i
@@ -270,8 +270,8 @@ namespace OBDETIA.ViewModel
                                 // nested components expand depth first and keep their order. Count
                                 // is re-read every pass, which makes the loop grow with the
                                 // inserts.
-                                Positions.Insert((int)(i + num4), element);
-                                num4++;
+                                Positions.Insert(i + offset, element);
+                                offset++;
                             }
                         }
                     }
@@ -386,11 +386,11 @@ namespace OBDETIA.ViewModel
                         if (component1 != null)
                         {
                             StructureCollection list = component1.List;
-                            int num4 = 1;
+                            int offset = 1;
                             foreach (StructureElement element in list)
                             {
-                                Positions.Insert((int)(i + num4), element);
-                                num4++;
+                                Positions.Insert(i + offset, element);
+                                offset++;
                             }
                         }
                     }
