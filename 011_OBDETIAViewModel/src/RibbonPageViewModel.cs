@@ -272,8 +272,7 @@ namespace OBDETIA.ViewModel
                 // This takes the first AssemblyDescriptionAttribute of the entry assembly. Without
                 // one, indexing [0] throws.
                 string version = ((AssemblyDescriptionAttribute)Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false)[0]).Description;
-                string programName = "OBDETIA " + version;
-                return programName;
+                return "OBDETIA " + version;
             }
         }
         public string New_ToolTip
@@ -542,8 +541,7 @@ namespace OBDETIA.ViewModel
                 }
                 // The log path is absolute, built from the entry assembly's directory, so the Uri
                 // is a file URI.
-                Uri uriSource = new Uri(strLogPath);
-                return uriSource;
+                return new Uri(strLogPath);
             }
         }
 

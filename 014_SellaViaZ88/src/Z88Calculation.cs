@@ -1566,8 +1566,7 @@ namespace SellaVia.Z88
         {
             try
             {
-                bool bl = false;
-                return bl;
+                return false;
             }
             catch (System.Exception)
             {
@@ -1579,8 +1578,7 @@ namespace SellaVia.Z88
         {
             try
             {
-                bool bl = false;
-                return bl;
+                return false;
             }
             catch (System.Exception)
             {
@@ -1850,8 +1848,7 @@ namespace SellaVia.Z88
         {
             try
             {
-                bool bl = false;
-                return bl;
+                return false;
             }
             catch (System.Exception)
             {
