@@ -144,7 +144,7 @@ namespace OBDETIA.Tests
 
         private static T Calculate<T>(IPosition position, Listener listener) where T : CalculationBase, IHeld, new()
         {
-            IApplicationServices statics = (IApplicationServices)ApplicationServices.getService<IApplicationService>();
+            IApplicationServices statics = ApplicationServices.getService<IApplicationService>();
             if (ApplicationServices.getService<IPlusService>() == null)
                 statics.AddService(new PlusService());
             T core = new T();
@@ -228,7 +228,7 @@ namespace OBDETIA.Tests
         public void PositionEnteredInThePanesIsAddedToTheProjectAndCalculated()
         {
             // The panes edit the view controller's position with the program's design-code service.
-            IApplicationServices statics = (IApplicationServices)ApplicationServices.getService<IApplicationService>();
+            IApplicationServices statics = ApplicationServices.getService<IApplicationService>();
             if (ApplicationServices.getService<IDesignCodeService>() == null)
                 statics.AddService(DataBaseTests.Registry().GetService<IDesignCodeService>());
             Position position = NewPosition("C30/37");
@@ -298,7 +298,7 @@ namespace OBDETIA.Tests
             OBDETIAData project = new OBDETIAData();
             project.AddElement(above, true);
             ProjectService.Instance.Root = project;
-            ((IApplicationServices)ApplicationServices.getService<IApplicationService>()).AddService(ProjectService.Instance);
+            ApplicationServices.getService<IApplicationService>().AddService(ProjectService.Instance);
 
             // Its left side chosen goes to slot 1, as the loads pane's left dowel button takes it.
             Position position = NewPosition("C30/37"), plain = NewPosition("C30/37");
@@ -492,7 +492,7 @@ namespace OBDETIA.Tests
             // Started is raised on the caller's thread before the worker runs; the run is cancelled while it runs.
             Thread started = null;
             listener.Started = () => started = Thread.CurrentThread;
-            IApplicationServices statics = (IApplicationServices)ApplicationServices.getService<IApplicationService>();
+            IApplicationServices statics = ApplicationServices.getService<IApplicationService>();
             if (ApplicationServices.getService<IPlusService>() == null)
                 statics.AddService(new PlusService());
             core = new Core();

@@ -83,7 +83,7 @@ namespace OBDETIA.Tests
         internal static IApplicationService Registry()
         {
             IApplicationService runtime = ApplicationServices.getService<IApplicationService>().CreateNewRuntime();
-            IApplicationServices services = (IApplicationServices)runtime;
+            IApplicationServices services = runtime;
             services.AddService(new DataBaseServiceFactory().CreateService());
             services.AddService(new FactoryServiceFactory().CreateService());
             services.AddService(new DesignCodeServiceFactory().CreateService());

@@ -69,7 +69,7 @@ namespace OBDETIA.Tests
             copy.SetXMLValues(Element(original.GetXMLValues()));
 
             Assert.Equal(original.GetXMLValues(), copy.GetXMLValues());
-            Assert.True(original.Equals((IPosition)copy));
+            Assert.True(original.Equals(copy));
             Assert.Equal(EAnchorType.OBDETIA_5AZ_SL30, copy.FPAnchorR.OBDETIA_type);
             Assert.Equal(EBaseSide.FrontSide, copy.StrentheningList[0].refSide);
             Assert.Equal(new List<int> { 1, 2 }, copy.Results.OBDETIALoadCombiList[0].Loadcases);
@@ -83,7 +83,7 @@ namespace OBDETIA.Tests
             Assert.Equal(new[] { "Opening_List", "Strenthening_List" }, changes);
 
             copy.SpacerBoltBL.x[Linear.cm] = 45;
-            Assert.False(original.Equals((IPosition)copy));
+            Assert.False(original.Equals(copy));
         }
 
         [Fact]
@@ -99,8 +99,8 @@ namespace OBDETIA.Tests
             loaded.Load(file);
             List<Position> positions = loaded.RootComponent.List.OfType<Position>().ToList();
             Assert.Equal(new[] { "P1", "P2" }, positions.Select(p => p.Name).ToArray());
-            Assert.True(NewPosition("P1", 420).Equals((IPosition)positions[0]));
-            Assert.True(NewPosition("P2", 615).Equals((IPosition)positions[1]));
+            Assert.True(NewPosition("P1", 420).Equals(positions[0]));
+            Assert.True(NewPosition("P2", 615).Equals(positions[1]));
             Assert.Equal(615, positions[1].Geometry.sb_l[Linear.cm]);
         }
 

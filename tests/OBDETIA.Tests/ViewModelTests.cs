@@ -38,7 +38,7 @@ namespace OBDETIA.Tests
         public void BillOfMaterialsListsEachArticleOnceWithItsCountAndOrderNumber()
         {
             IDataBaseService db = DataBaseTests.Registry().GetService<IDataBaseService>();
-            ((IApplicationServices)ApplicationServices.getService<IApplicationService>()).AddService(db);
+            ApplicationServices.getService<IApplicationService>().AddService(db);
 
             // A project of two positions: 2 and 3 panels, each with two OBDETIA-3 anchors and one DS-13 bolt.
             Position first = NewPosition(2), second = NewPosition(3);
