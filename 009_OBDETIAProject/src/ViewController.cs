@@ -174,8 +174,8 @@ namespace OBDETIA.Project
         /// </summary>
         public void Attach(IView view)
         {
-            bool flag = view != null && !this.m_listener.Contains(view);
-            if ( !flag )
+            bool isNewView = view != null && !this.m_listener.Contains(view);
+            if ( !isNewView )
                 return;
             this.PropertyChanged += new PropertyChangedEventHandler( view.ModelPropertyChanged );
             this.m_listener.Add( view );
@@ -186,8 +186,8 @@ namespace OBDETIA.Project
         /// </summary>
         public void Detach(IView view)
         {
-            bool flag = view != null && this.m_listener.Contains( view );
-            if ( !flag )
+            bool isAttached = view != null && this.m_listener.Contains( view );
+            if ( !isAttached )
                 return;
             this.PropertyChanged -= new PropertyChangedEventHandler( view.ModelPropertyChanged );
             this.m_listener.Remove( view );
