@@ -318,8 +318,7 @@ namespace OBDETIA.Project
             {
                 // Math.Ceiling rather than Round: a 101 cavity names as 110, never 100.
                 double dCav1 = Math.Ceiling(Cavity / 10.0) * 10.0;
-                string sAnkername = string.Format("{0}-G-{1:0.0}-{2:###}", ObdetiaStr, LoadGroup[Pointload.kN].ToString("F1", System.Globalization.CultureInfo.InvariantCulture), dCav1);
-                return sAnkername;
+                return string.Format("{0}-G-{1:0.0}-{2:###}", ObdetiaStr, LoadGroup[Pointload.kN].ToString("F1", System.Globalization.CultureInfo.InvariantCulture), dCav1);
             }
         }
 

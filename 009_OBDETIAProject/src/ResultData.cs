@@ -152,7 +152,7 @@ namespace OBDETIA.Project
             // the list throws InvalidCastException here.
             foreach (ValidationMessage mess in messageList)
             {
-                if (mess.Equals((IValidationMessage)message))
+                if (mess.Equals(message))
                 {
                     // The break is needed because removing from the list invalidates the foreach
                     // enumerator. Only the first matching message is removed.

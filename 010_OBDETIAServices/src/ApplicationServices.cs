@@ -261,7 +261,7 @@ namespace OBDETIA.Services
             where T : class, IService, R
             where R : class
         {
-            return GetService<T>() as R;
+            return GetService<T>();
         }
 
         public IApplicationService CreateNewRuntime()

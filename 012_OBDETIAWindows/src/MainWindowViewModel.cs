@@ -519,7 +519,7 @@ namespace OBDETIA.Windows
         /// one that has no list.
         /// </summary>
         public void initLoadSave(WPFRecentFileList recentfilelist) {
-            m_loadSave = new LoadSave(this as ILoadSave, recentfilelist as IRecentFileList);
+            m_loadSave = new LoadSave(this, recentfilelist);
             m_loadSave.Filter = "OBDETIA (*.obdetia)|*.obdetia";
         }
         #endregion
@@ -534,7 +534,7 @@ namespace OBDETIA.Windows
 
             // This replaces any helper created by initLoadSave, so the recent file list is dropped
             // unless initLoadSave runs afterwards.
-            m_loadSave = new LoadSave(this as ILoadSave, null as IRecentFileList);
+            m_loadSave = new LoadSave(this, null);
             m_loadSave.Filter = "OBDETIA (*.obdetia)|*.obdetia";
 
             SetWindowText();
