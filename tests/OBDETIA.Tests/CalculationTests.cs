@@ -21,7 +21,7 @@ namespace OBDETIA.Tests
 {
     /// <summary>
     /// The Classic and FEM cores as the calculation service starts them (InitServices on the registry with the
-    /// database, factory and design-code services, attach of a listener, Calculate), on a Position of 009.
+    /// database, factory and design-code services, attach of a listener, Calculate), on a Position of OBDETIA.Project.
     /// The service itself does not run under Mono (it calls members of the view controller, below).
     /// The view controller's contract names the WPF DrawingCanvas, so no class implementing it loads under
     /// Mono; the core reads only IController.Model from it, so it gets a model holder through that base

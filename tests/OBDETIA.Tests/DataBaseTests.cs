@@ -75,8 +75,8 @@ namespace OBDETIA.Tests
     }
 
     /// <summary>
-    /// The database services as the program registers them (005 DataBaseService, 009 FactoryService, 010
-    /// DesignCodeService), against the MariaDB server loaded from 005_OBDETIAData/sql/OBDETIA.DB.sql.
+    /// The database services as the program registers them (OBDETIA.Data DataBaseService, OBDETIA.Project FactoryService, OBDETIA.Services
+    /// DesignCodeService), against the MariaDB server loaded from OBDETIA.Data/sql/OBDETIA.DB.sql.
     /// </summary>
     public class DataBaseTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace OBDETIA.Tests
 {
     /// <summary>
-    /// The program's own App.config (012), as the registry reads it at start behind the licence check.
+    /// The program's own App.config (OBDETIA.Windows), as the registry reads it at start behind the licence check.
     /// </summary>
     public class ProgramConfigTests
     {

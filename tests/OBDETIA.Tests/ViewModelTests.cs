@@ -12,7 +12,7 @@ using Xunit;
 namespace OBDETIA.Tests
 {
     /// <summary>
-    /// The view models' plain logic (011): the bill of materials of a project, order numbers from the database.
+    /// The view models' plain logic (OBDETIA.ViewModel): the bill of materials of a project, order numbers from the database.
     /// </summary>
     public class ViewModelTests
     {

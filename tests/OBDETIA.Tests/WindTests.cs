@@ -7,7 +7,7 @@ using static WindDIN1055_4_2005_03.WindOnVerticalWall;
 namespace OBDETIA.Tests
 {
     /// <summary>
-    /// The wind wizard's calculation (013 Wind/FrontWindow, WindWizard) through WindOnVerticalWall, against
+    /// The wind wizard's calculation (OBDETIA.Windows.Controls Wind/FrontWindow, WindWizard) through WindOnVerticalWall, against
     /// DIN 1055-4:2005-03 table 2 (velocity pressure) and table 3 (cpe of vertical walls).
     /// </summary>
     public class WindTests
