@@ -53,10 +53,8 @@ namespace OBDETIA.Calculation
             // Thickness in mm selects the table rows; below 80 mm every thread case yields zero
             // capacity.
             double thickness = Position.Geometry.sb_f[Linear.mm];
-            // SL30 ignores the favourite and the thickness. Its limits are divided by lLf here and
-            // Frd is multiplied by lLf at the end, so 2.7 and 4.3 stay the stored capacities only
-            // when lLf is 1. An overload here still falls through to the zero check below and can
-            // add a second message.
+            // SL30 ignores the favourite and the thickness. Its limits are divided by lLf here. An
+            // overload here is reported once and ends the selection, keeping the SL30 thread.
             if (Position.IsSL30ToUse)
             {
                 SpacerBolt.Thread = "SL30";
@@ -75,7 +73,10 @@ namespace OBDETIA.Calculation
                     SpacerBolt.Frd[Pointload.kN] = 0;
 
                 if (SpacerBolt.Frd[Pointload.kN] == 0)
+                {
                     Position.Results.AddMsg(EValidationMessageType.Error, EValidationMessageID.HFV_OVERLOAD, Resources.CalcResource.HFV_OVERLOAD);
+                    return false;
+                }
                 else
                     return true;
             }
@@ -115,7 +116,7 @@ namespace OBDETIA.Calculation
                         else if (thickness >= 120)
                         {
                             if (LowerForce <= 2.4 * VReduction * Faktor) { SpacerBolt.LoadGroup[Pointload.kN] = 2.5; if (VerticalB) { soll_frdH = 2.5 * VReduction; } else { soll_frdH = 2.4 * VReduction; } }
-                            else if ((LowerForce <= 2.5 * VReduction * Faktor) && VerticalB) { soll_frdH = 2.5; SpacerBolt.LoadGroup[Pointload.kN] = 2.5; }
+                            else if ((LowerForce <= 2.5 * VReduction * Faktor) && VerticalB) { soll_frdH = 2.5 * VReduction; SpacerBolt.LoadGroup[Pointload.kN] = 2.5; }
                             else if ((LowerForce <= 3.5 * VReduction * Faktor) && VerticalB) { soll_frdH = 3.5 * VReduction; SpacerBolt.LoadGroup[Pointload.kN] = 5; }
                             else soll_frdH = 0;
                         }
@@ -160,7 +161,7 @@ namespace OBDETIA.Calculation
                         {
                             if (LowerForce <= Math.Min(1.7 * VReduction, 2.5) * Faktor) { SpacerBolt.LoadGroup[Pointload.kN] = 2.5; if (VerticalB) { soll_frdH = 2.5; } else { soll_frdH = Math.Min(1.7 * VReduction, 2.5); } }
                             else if ((LowerForce <= 2.5 * Faktor) && VerticalB) { soll_frdH = 2.5; SpacerBolt.LoadGroup[Pointload.kN] = 2.5; }
-                            else if ((LowerForce <= Math.Min(2.7 * VReduction, 2.5) * Faktor) && VerticalB) { soll_frdH = Math.Min(2.7 * VReduction, 2.5); SpacerBolt.LoadGroup[Pointload.kN] = 5; }
+                            else if ((LowerForce <= Math.Min(2.7 * VReduction, 5.0) * Faktor) && VerticalB) { soll_frdH = Math.Min(2.7 * VReduction, 5.0); SpacerBolt.LoadGroup[Pointload.kN] = 5; }
                             else soll_frdH = 0;
                         }
                         else if (thickness >= 80)

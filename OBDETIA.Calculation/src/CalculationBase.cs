@@ -420,7 +420,8 @@ namespace OBDETIA.Calculation
             Clear();
 
             /* Results Evaluation */
-            if (Position.Geometry.sb_f[Linear.cm] == 6)
+            // Panels from 3 to 5 cm take SL30 (IsSL30ToUse); thicker ones below 7 cm are too thin.
+            if (Position.Geometry.sb_f[Linear.cm] > 5 && Position.Geometry.sb_f[Linear.cm] < 7)
                 Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.GENERIC, string.Format(Resources.CalcResource.OBDETIA_PanelThickMin, 7.0));
             if (Position.Geometry.sb_f[Linear.cm] < 3)  // HFV-S dicke correktur
                 Position.Results.AddMsg(EValidationMessageType.Warning, EValidationMessageID.GENERIC, string.Format(Resources.CalcResource.OBDETIA_PanelThickMin, 3.0));

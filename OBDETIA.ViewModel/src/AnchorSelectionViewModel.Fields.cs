@@ -53,6 +53,7 @@ namespace OBDETIA.ViewModel
         private List<string> m_availabeWDI = new List<string>() { "WDI-M12-A4", "WDI-M16-A4" };
         private List<string> m_availabeHFVB = new List<string>() { "HFV-B-A4", "HFV-B-WB" };
         private List<string> m_availabeHFVKombi = new List<string>();
+        private List<string> m_availabeHFVKombiBR = new List<string>();
         private List<string> m_availabeHKZ = new List<string>();
         private List<string> m_availabeSPV = new List<string>();
 

@@ -529,14 +529,14 @@ namespace OBDETIA.ViewModel
                 {
                     if (Position.SpacerBoltBR.Type == EHorizontalAnchorType.HFV)
                     {
-                        if (isValidIndex(value, m_availabeHFVKombi))
+                        if (isValidIndex(value, m_availabeHFVKombiBR))
                         {
                             // In SL30 mode the load group is 2.5 kN and Frd is 4.3 kN for SL30x2
                             // or 2.7 kN otherwise. In this branch no change events are raised for
                             // the index or the HFV list visibility.
                             if (Position.IsSL30ToUse)
                             {
-                                if (m_availabeHFVKombi[value].StartsWith("2 x "))
+                                if (m_availabeHFVKombiBR[value].StartsWith("2 x "))
                                     Position.SpacerBoltBR.Thread = "SL30x2";
                                 else
                                     Position.SpacerBoltBR.Thread = "SL30";
@@ -553,8 +553,8 @@ namespace OBDETIA.ViewModel
                             {
                                 // The same fixed columns as on the left: thread at 4 to 8, load
                                 // group at 10 to 12.
-                                Position.SpacerBoltBR.Thread = m_availabeHFVKombi[value].Substring(4, 5);
-                                Position.SpacerBoltBR.LoadGroup[Pointload.kN] = Double.Parse(m_availabeHFVKombi[value].Substring(10, 3), System.Globalization.CultureInfo.InvariantCulture);
+                                Position.SpacerBoltBR.Thread = m_availabeHFVKombiBR[value].Substring(4, 5);
+                                Position.SpacerBoltBR.LoadGroup[Pointload.kN] = Double.Parse(m_availabeHFVKombiBR[value].Substring(10, 3), System.Globalization.CultureInfo.InvariantCulture);
                                 Position.SpacerBoltBR.UpdateHFVFrd(Position.Geometry.sb_f[Linear.mm], Position.Loads.LiveLoadFactor, Position.HFVBR.Equals("HFVx2"), facConcrete);
                                 firePropertyChangedEvent("BottomMRight_Index");
                                 firePropertyChangedEvent("HFVBListRightVis");
@@ -730,8 +730,7 @@ namespace OBDETIA.ViewModel
                 // change and skip the text update, which is why the text is rebuilt here.
                 if (isChanged)
                 {
-                    // This replaces the shared m_availabeHFVKombi, which the left and right size
-                    // setters both read.
+                    // The left size list; the right side keeps its own in m_availabeHFVKombiBR.
                     m_availabeHFVKombi = CalculationService.SelectedCalculationCore.GetSuitableHFVList(Position, Position.SpacerBoltBL);
                     int index = m_availabeHFVKombi.IndexOf(Position.SpacerBoltBL.Name);
                     if (index != -1)
@@ -761,10 +760,9 @@ namespace OBDETIA.ViewModel
                 }
                 if (isChanged)
                 {
-                    // This also overwrites the shared m_availabeHFVKombi, here with the right
-                    // anchor's combinations.
-                    m_availabeHFVKombi = CalculationService.SelectedCalculationCore.GetSuitableHFVList(Position, Position.SpacerBoltBR);
-                    int index = m_availabeHFVKombi.IndexOf(Position.SpacerBoltBR.Name);                   
+                    // The right anchor's combinations, read by the right size setter and list.
+                    m_availabeHFVKombiBR = CalculationService.SelectedCalculationCore.GetSuitableHFVList(Position, Position.SpacerBoltBR);
+                    int index = m_availabeHFVKombiBR.IndexOf(Position.SpacerBoltBR.Name);                   
                     if (index != -1)
                         BottomMRight_Index = index;
                     else

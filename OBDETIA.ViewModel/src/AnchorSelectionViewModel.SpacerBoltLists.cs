@@ -59,7 +59,7 @@ namespace OBDETIA.ViewModel
                     strList.Add("2 x HFV-SL30");
                 }
                 else
-                    strList.AddRange(m_availabeHFVKombi);
+                    strList.AddRange(Spacerbolt == Position.SpacerBoltBR ? m_availabeHFVKombiBR : m_availabeHFVKombi);
             }
             else if (Spacerbolt.Type == EHorizontalAnchorType.HKZ)
             {

@@ -41,8 +41,12 @@ namespace SellaVia.Debug {
     internal void UpdateMessageList(System.Collections.Generic.List<string> list) {
       TraceListBox.SuspendLayout();
       TraceListBox.Items.Clear();
-      foreach (string s in list) {
-        this.CreateNewItem(s);
+      // Locked as TraceToListBox.Write locks it, so a worker thread's trace cannot change the list
+      // while it is read.
+      lock (list) {
+        foreach (string s in list) {
+          this.CreateNewItem(s);
+        }
       }
       TraceListBox.ResumeLayout(true);
       foreach (ListViewItem item in TraceListBox.Items) {

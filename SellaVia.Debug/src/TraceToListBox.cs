@@ -25,7 +25,7 @@ namespace SellaVia.Debug
 
         public override void Write(string message)
         {
-            _traceList.Add(message);
+            lock (_traceList) _traceList.Add(message);
             OnNewTraceItem();
         }
 

@@ -228,6 +228,7 @@ namespace SellaVia.Z88
                 impDaten.Import();
                 // Every combination starts as linear. InitTempBoundarycondition later switches
                 // combinations that have temperature pairs to thermal.
+                analyseTypeOfLC.Clear();
                 for (int i = 0; i < impDaten.LoadCombinationList.Count; i++)
                     analyseTypeOfLC.Add(EAnalysisType.Linear); 
 
@@ -2590,7 +2591,7 @@ namespace SellaVia.Z88
                             C2DPoint eestpt;
                             if (zElement.GetXYCenter(out eestpt))
                             {
-                                if (zElement.Nodes[0].Z != double.NaN)
+                                if (!double.IsNaN(zElement.Nodes[0].Z))
                                 {
                                     for (int k = 0; k < impDaten.StrentheningPolygonList.Count; k++)
                                     {
@@ -2716,7 +2717,7 @@ namespace SellaVia.Z88
                 pmaterial = pmaterial.Replace('<', '_');
                 pmaterial = pmaterial.Replace('>', '_');
                 pmaterial = pmaterial.Replace('|', '_');
-                pmaterial+=".txt";
+                pmaterial = new Z88Material(pmaterial).Name;
 
                 List<string> matronedlist = new List<string>();
                 if (this.eleType == 1 || this.eleType == 10)
@@ -2761,7 +2762,7 @@ namespace SellaVia.Z88
                             pmaterial = pmaterial.Replace('<', '_');
                             pmaterial = pmaterial.Replace('>', '_');
                             pmaterial = pmaterial.Replace('|', '_');
-                            pmaterial += ".txt";
+                            pmaterial = new Z88Material(pmaterial).Name;
                             strlist.Add(pmaterial);
                         }
 
@@ -3141,7 +3142,7 @@ namespace SellaVia.Z88
                     filename = string.Format("{0}z88ti2.lc{1}", this.projectPath, i + 1);
                     using (StreamWriter sw = File.CreateText(filename))
                     {
-                        sw.WriteLine("{0}", (plthicklist.Count + plbottomlist.Count));
+                        sw.WriteLine("{0}", (plthicklist.Count + plbottomlist.Count) * (bdmpln.Count / 2));
 
                         for (int k = 0; k < bdmpln.Count - 1; k += 2)
                         {
@@ -3503,13 +3504,13 @@ namespace SellaVia.Z88
                         Y = Convert.ToInt32(Math.Floor(bndRectXY.Height() / meshWidth + 0.5));
                         // A superelement flatter than 0.1 in z, such as the planar type 20
                         // elements at z = 0, gets only x and y counts. Layered elements get a
-                        // third count from meshThick. Example: a 200-thick layer with meshThick 50
+                        // third count from meshThick, at least 1. Example: a 200-thick layer with meshThick 50
                         // gives 4, and the line reads "20E 2E 4E".
                         if (Math.Abs(bndRectXZ.Height()) < 0.1)
                             Z = 0;
                         else
                             Z = Convert.ToInt32(Math.Floor(bndRectXZ.Height() / meshThick + 0.5));
-                        if (Z > 0 && Z < 1) Z = 1;
+                        if (Z < 1 && Math.Abs(bndRectXZ.Height()) >= 0.1) Z = 1;
                         // At least one division per direction, so a cell narrower than half a mesh
                         // width still produces one element.
                         if (X < 1) X = 1;
@@ -3846,6 +3847,8 @@ namespace SellaVia.Z88
                                                                out val))
                                                             reacFroces.Add(node.Nr, val);
                                                     }
+                                                    // The same support in several load cases has one reaction.
+                                                    break;
                                                 }
                                             }
                                         }
@@ -3900,6 +3903,7 @@ namespace SellaVia.Z88
                                                         // value from the first file. Otherwise it throws.
                                                         reacFroces[node.Nr] -= val;
                                                     }
+                                                    break;
                                                 }
                                             }
                                         }

@@ -49,6 +49,8 @@ namespace OBDETIA.Tests
             {
                 viewController = new ModelHolder(position).AsViewController();
             }
+
+            public bool SelectHFV(ISpacerBolt bolt) => selectHFV(bolt);
         }
 
         private class FemCore : CalculationFEM, IHeld
@@ -398,6 +400,32 @@ namespace OBDETIA.Tests
         }
 
         [Fact]
+        public void HfvSelectionTakesTheTabulatedRowAndEndsAnSl30Overload()
+        {
+            Position position = NewPosition("C30/37");
+            Core core = Calculate<Core>(position, new Listener());
+            ISpacerBolt bolt = position.SpacerBoltBL;
+            bolt.SuctionLoad[Pointload.kN] = bolt.LoadDws[Pointload.kN] = 0;
+            // 1/3/4 at 100 mm with a vertical bracket: 2.6 kN takes the 2.7 kN row of load group 5.
+            position.Geometry.sb_f[Linear.mm] = 100;
+            bolt.HFV_B = "HFV-B-WB"; bolt.FavHFV = "1/3/4"; bolt.LoadDwd[Pointload.kN] = 2.6 * 1.5;
+            Assert.True(core.SelectHFV(bolt));
+            Assert.Equal(2.7 * 1.5, bolt.Frd[Pointload.kN], 9);
+            Assert.Equal(5, bolt.LoadGroup[Pointload.kN]);
+            // 1/3/9 at 120 mm on C35/45: 2.7 kN takes the 2.5 kN row raised by 1.1.
+            position.Geometry.sb_f[Linear.mm] = 120; position.Material.Concrete = "C35/45";
+            bolt.FavHFV = "1/3/9"; bolt.LoadDwd[Pointload.kN] = 2.7 * 1.5;
+            Assert.True(core.SelectHFV(bolt));
+            Assert.Equal(2.5 * 1.1 * 1.5, bolt.Frd[Pointload.kN], 9);
+            // A 4 cm panel takes SL30: beyond SL30x2 it is overloaded once, and the thread stays SL30.
+            position.Geometry.sb_f[Linear.mm] = 40; position.Results.MessageList.Clear();
+            bolt.FavHFV = "none"; bolt.LoadDwd[Pointload.kN] = 5 * 1.5;
+            Assert.False(core.SelectHFV(bolt));
+            Assert.Equal("SL30", bolt.Thread);
+            Assert.Single(position.Results.MessageList, m => m.ID == (int)EValidationMessageID.HFV_OVERLOAD);
+        }
+
+        [Fact]
         public void InputChecksAndRulesRaiseTheirMessages()
         {
             // A bottom bolt inside an opening (x 300..600 mm, y 200..500 mm) stops the run before the statics.
@@ -410,6 +438,13 @@ namespace OBDETIA.Tests
             string message = string.Format(Calculation.Resources.CalcResource.InsideOpening, EHorizontalAnchorType.HFV, Calculation.Resources.CalcResource.Left);
             Assert.Contains(inside.Results.MessageList, m => m.ID == (int)EValidationMessageID.GENERICDS && m.Type == EValidationMessageType.Error && m.Message == message);
             Assert.Empty(inside.Results.SpacerBoltForcesBL);
+
+            // A 6.5 cm panel, thicker than SL30's 3 to 5 cm, is below the 7 cm minimum and is not calculated.
+            Position thin = NewPosition("C30/37");
+            thin.Geometry.sb_f[Linear.mm] = 65;
+            Calculate<Core>(thin, new Listener());
+            Assert.Contains(thin.Results.MessageList, m => m.Type == EValidationMessageType.Warning && m.Message == string.Format(Calculation.Resources.CalcResource.OBDETIA_PanelThickMin, 7.0));
+            Assert.Empty(thin.Results.SpacerBoltForcesBL);
 
             // Concrete below C25/30 for the load classes under 22 kN.
             Position weak = NewPosition("C20/25");

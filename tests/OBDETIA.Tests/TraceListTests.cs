@@ -1,5 +1,7 @@
+using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 using SellaVia.Common;
 using SellaVia.Debug;
@@ -52,6 +54,34 @@ namespace OBDETIA.Tests
 
                 window.TraceLevelComboBox.SelectedItem = "Verbose";
                 Assert.Equal(TraceLevel.Verbose, traceSwitch.Level);
+            }
+        }
+
+        [Fact]
+        public void TraceListLoadsWhileAWorkerTraces()
+        {
+            TraceToListBox listener = new TraceToListBox();
+            for (int i = 0; i < 100; i++)
+                listener.WriteLine("Info: line " + i);
+            using (TraceList window = new TraceList(listener, null))
+            {
+                ManualResetEventSlim tracing = new ManualResetEventSlim();
+                bool stop = false;
+                Thread worker = new Thread(() =>
+                {
+                    for (int i = 0; i < 100000 && !Volatile.Read(ref stop); i++, Thread.Sleep(1))
+                    {
+                        // Before the window has a handle its BeginInvoke throws; the trace is stored all the same.
+                        try { listener.WriteLine("Info: worker " + i); } catch (InvalidOperationException) { }
+                        tracing.Set();
+                    }
+                });
+                worker.Start();
+                tracing.Wait();
+                try { window.Show(); }
+                finally { Volatile.Write(ref stop, true); worker.Join(); }
+                Application.DoEvents();
+                Assert.True(window.TraceListBox.Items.Count >= 100);
             }
         }
     }

@@ -104,6 +104,8 @@ namespace OBDETIA.Tests
             calc.Boundaryconditions.Add(new Z88BoundaryConditon { NodeNr = 2, Flag = 1, FreedomIndex = 3 });
             calc.Boundaryconditions.Add(new Z88BoundaryConditon { NodeNr = 3, Flag = 2, FreedomIndex = 3 });
             calc.Boundaryconditions.Add(new Z88BoundaryConditon { NodeNr = 3, Flag = 2, FreedomIndex = 1 });
+            // Node 1 is supported in a second load case too: its one reaction is read once.
+            calc.Boundaryconditions.Add(new Z88BoundaryConditon { NodeNr = 1, Flag = 2, FreedomIndex = 3, Loadcase = 2 });
 
             Dictionary<int, double> forces = new Dictionary<int, double>();
             calc.GetReactionForcesZ88(1, 3, forces);
