@@ -506,6 +506,20 @@ namespace OBDETIA.Tests
         }
 
         [Fact]
+        public void FemCalculationMeshesAThinStrengthening()
+        {
+            // A strengthening of 20 mm, under half the mesh thickness of 50 mm, is still one element layer.
+            Position position = FemPosition(1200, 800);
+            IStrenthening strengthening = new Strenthening();
+            strengthening.x[Linear.mm] = 200; strengthening.y[Linear.mm] = 100; strengthening.b[Linear.mm] = 800; strengthening.h[Linear.mm] = 200;
+            strengthening.d[Linear.mm] = 20;
+            position.StrentheningList.Add(strengthening);
+            FemCore core = Calculate<FemCore>(position, new Listener());
+
+            Assert.True(core.IsSuccessful, string.Join("; ", position.Results.MessageList.Select(m => m.Message)));
+        }
+
+        [Fact]
         public void FemRunTheSolverRefusesEndsUnsuccessfulWithItsMessage()
         {
             // 12 x 4 m meshed at 50 mm exceeds the mesher's memory (z88.dyn).
