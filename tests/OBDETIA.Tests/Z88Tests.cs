@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows;
 using System.Xml.Serialization;
 using SellaVia.Z88;
@@ -57,6 +58,59 @@ namespace OBDETIA.Tests
 
             // A folder without z88.xml fails the import instead of leaving the lists empty.
             Assert.Throws<FileNotFoundException>(() => new Z88ImportDaten { Projectpath = NewFolder() }.Import());
+        }
+
+        /// <summary>Runs the worker's completion on the worker, as the FEM core's context does, and keeps its error.</summary>
+        private class Inline : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) { try { d(state); } catch (Exception) { } }
+        }
+
+        private static void Run(Z88Calculation calc, XmlSerializationHelper model)
+        {
+            using (FileStream fs = File.Create(calc.ProjectPath + "z88.xml"))
+                new XmlSerializer(typeof(XmlSerializationHelper)).Serialize(fs, model);
+            SynchronizationContext caller = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new Inline());
+            try { calc.Start(); }
+            finally { SynchronizationContext.SetSynchronizationContext(caller); }
+            Assert.True(SpinWait.SpinUntil(() => !calc.IsBusy, 300000));
+        }
+
+        [Fact]
+        public void StartWritesEachRunsTemperaturesAndMaterialsAnew()
+        {
+            // A 200 x 100 x 60 mm panel of a material named with its file's extension, on six supports, pressed in
+            // its middle; load cases 1 and 2 each warm its top, and one combination takes both.
+            XmlSerializationHelper model = new XmlSerializationHelper();
+            model.Materials.Add(new FemMaterial { Name = "Concrete.txt", EModul = 30000, Poisonratio = 0.2, Density = 2.5e-9 });
+            FemGraphicsPolyLine body = Rect(ShapeCat.Body, 0, 0, 200, 100);
+            body.Material = "Concrete.txt";
+            model.Graphics.Add(body);
+            foreach (Point p in new[] { new Point(0, 0), new Point(200, 0), new Point(0, 100), new Point(200, 100) })
+                model.Displacements.Add(new FemDisplacement(1, EDegreeOfFreedom.Uz, p.X, p.Y, 0, 0));
+            model.Displacements.Add(new FemDisplacement(1, EDegreeOfFreedom.Ux, 0, 0, 0, 0));
+            model.Displacements.Add(new FemDisplacement(1, EDegreeOfFreedom.Uy, 0, 0, 0, 0));
+            model.Displacements.Add(new FemDisplacement(1, EDegreeOfFreedom.Uy, 200, 0, 0, 0));
+            model.Loads.Add(new FemPointLoad(1, ELoadCat.Permanent, EDegreeOfFreedom.Uz, 100, 50, 60, -5));
+            model.Temploads.Add(new FemPanelTemperaturLoad(1, ELoadCat.Permanent, 20, 5));
+            model.Temploads.Add(new FemPanelTemperaturLoad(2, ELoadCat.Variable, 30, 5));
+            model.LoadCombinations.Add(new FemLoadCombination("LC1", 1, "1+2", new List<int> { 1, 2 }));
+            Z88Calculation calc = new Z88Calculation { ProjectPath = NewFolder() };
+
+            // Debian has no thermal solver, so the run fails after its input is written: the temperature file counts
+            // the lines of both cases, and the material table names the material file written.
+            Run(calc, model);
+            Assert.Equal(EAnalysisType.Thermal, Assert.Single(calc.AnalyseTypeOfLC));
+            string[] temperatures = File.ReadAllLines(calc.ProjectPath + "z88ti2.lc1");
+            Assert.Equal(temperatures.Length - 1, int.Parse(temperatures[0]));
+            Assert.All(File.ReadAllLines(calc.ProjectPath + "z88Mat.txt").Skip(1), line => Assert.True(File.Exists(calc.ProjectPath + line.Split(' ')[2]), line));
+
+            // Without the temperatures the next run on the same calculation is linear and succeeds.
+            model.Temploads.Clear();
+            Run(calc, model);
+            Assert.Equal(EAnalysisType.Linear, Assert.Single(calc.AnalyseTypeOfLC));
+            Assert.True(calc.IsSuccessful);
         }
 
         [Fact]
