@@ -3504,13 +3504,13 @@ namespace SellaVia.Z88
                         Y = Convert.ToInt32(Math.Floor(bndRectXY.Height() / meshWidth + 0.5));
                         // A superelement flatter than 0.1 in z, such as the planar type 20
                         // elements at z = 0, gets only x and y counts. Layered elements get a
-                        // third count from meshThick, at least 1. Example: a 200-thick layer with meshThick 50
-                        // gives 4, and the line reads "20E 2E 4E".
+                        // third count from meshThick, at least 1. Example: a 200-thick layer with
+                        // meshThick 50 gives 4, and the line reads "20E 2E 4E".
                         if (Math.Abs(bndRectXZ.Height()) < 0.1)
                             Z = 0;
                         else
-                            Z = Convert.ToInt32(Math.Floor(bndRectXZ.Height() / meshThick + 0.5));
-                        if (Z < 1 && Math.Abs(bndRectXZ.Height()) >= 0.1) Z = 1;
+                            Z = Math.Max(1, Convert.ToInt32(Math.Floor(bndRectXZ.Height() / meshThick + 0.5)));
+                        if (Z > 0 && Z < 1) Z = 1;
                         // At least one division per direction, so a cell narrower than half a mesh
                         // width still produces one element.
                         if (X < 1) X = 1;
